@@ -1,0 +1,7 @@
+using UnityEngine;
+using LitJson;
+[ExecuteInEditMode]
+public class PrefabInstance : MonoBehaviour {
+
+   public GameObject prefab;
+}
