@@ -1,0 +1,121 @@
+// The start: the Unity player's part. Builds the scenes (Scenes.cs), runs frames, takes typed taps,
+// prints the screen (every active label with its path).
+using System;
+using System.IO;
+using UnityEngine;
+
+namespace Host
+{
+	public static class Program
+	{
+		public const float FrameTime = 1f / 30f;
+
+		public static void Main(string[] args)
+		{
+			Application.persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".shooter");
+			Directory.CreateDirectory(Application.persistentDataPath);
+			Scenes.Start();
+			Run(1f);
+			Console.WriteLine(Screen());
+			string line;
+			while ((line = Console.ReadLine()) != null)
+			{
+				line = line.Trim();
+				if (line == "quit")
+				{
+					break;
+				}
+				Console.WriteLine(Input(line));
+			}
+		}
+
+		/// <summary> One typed line: a path to tap, "back", "wait N". Returns the screen after it. </summary>
+		public static string Input(string line)
+		{
+			if (line.StartsWith("wait "))
+			{
+				Run(float.Parse(line.Substring(5)));
+			}
+			else if (line == "back")
+			{
+				EngineHost.PressKey(KeyCode.Escape);
+				Run(0.5f);
+			}
+			else if (line.Length > 0)
+			{
+				if (!Tap(line))
+				{
+					return "no active object at " + line;
+				}
+				Run(0.5f);
+			}
+			return Screen();
+		}
+
+		public static void Run(float seconds)
+		{
+			for (float t = 0f; t < seconds; t += FrameTime)
+			{
+				EngineHost.Step(FrameTime);
+			}
+		}
+
+		/// <summary> Taps the active object at the path as NGUI's camera does: it sends OnClick. </summary>
+		public static bool Tap(string path)
+		{
+			GameObject go = Find(path);
+			if (go == null)
+			{
+				return false;
+			}
+			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			return true;
+		}
+
+		/// <summary> The active object at a path from a root, without making placeholders. </summary>
+		public static GameObject Find(string path)
+		{
+			string[] names = path.Split('/');
+			foreach (Transform root in Scenes.Roots())
+			{
+				Transform t = root.name == names[0] ? root : null;
+				for (int i = 1; t != null && i < names.Length; i++)
+				{
+					Transform next = null;
+					for (int c = 0; c < t.childCount && next == null; c++)
+					{
+						if (t.GetChild(c).name == names[i])
+						{
+							next = t.GetChild(c);
+						}
+					}
+					t = next;
+				}
+				if (t != null && t.gameObject.activeInHierarchy)
+				{
+					return t.gameObject;
+				}
+			}
+			return null;
+		}
+
+		/// <summary> The path and text of every active label. </summary>
+		public static string Screen()
+		{
+			System.Text.StringBuilder sb = new System.Text.StringBuilder();
+			foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
+			{
+				if (label.gameObject.activeInHierarchy && label.enabled && !string.IsNullOrEmpty(label.text))
+				{
+					sb.Append(PathOf(label.transform)).Append(": ").AppendLine(label.text.Replace("\n", " "));
+				}
+			}
+			return sb.Append("--").ToString();
+		}
+
+		public static string PathOf(Transform t)
+		{
+			return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+		}
+	}
+}

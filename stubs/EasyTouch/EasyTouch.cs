@@ -1,0 +1,28 @@
+// Stand-in for EasyTouch 3.x (outside library): the Gesture type and the swipe/pinch events, raised by the host or tests.
+using UnityEngine;
+
+public class Gesture
+{
+	public int fingerIndex;
+	public Vector2 position;
+	public Vector2 deltaPosition;
+}
+
+public class EasyTouch : MonoBehaviour
+{
+	public delegate void SwipeStartHandler(Gesture gesture);
+	public delegate void SwipeHandler(Gesture gesture);
+	public delegate void SwipeEndHandler(Gesture gesture);
+	public delegate void PinchHandler(Gesture gesture);
+
+	public static event SwipeStartHandler On_SwipeStart;
+	public static event SwipeHandler On_Swipe;
+	public static event SwipeEndHandler On_SwipeEnd;
+	public static event PinchHandler On_Pinch;
+
+	// Not EasyTouch members: the device's touches come from the host or tests through these.
+	public static void RaiseSwipeStart(Gesture gesture) { if (On_SwipeStart != null) On_SwipeStart(gesture); }
+	public static void RaiseSwipe(Gesture gesture) { if (On_Swipe != null) On_Swipe(gesture); }
+	public static void RaiseSwipeEnd(Gesture gesture) { if (On_SwipeEnd != null) On_SwipeEnd(gesture); }
+	public static void RaisePinch(Gesture gesture) { if (On_Pinch != null) On_Pinch(gesture); }
+}

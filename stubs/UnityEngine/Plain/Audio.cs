@@ -1,0 +1,50 @@
+// Stand-in for Unity's audio (AudioSource, AudioClip, AudioListener): nothing sounds; isPlaying follows Play/Stop and the clip's length.
+namespace UnityEngine
+{
+	public class AudioClip : Object
+	{
+		internal AudioClip() { }
+		public float length { get; internal set; }
+	}
+
+	public class AudioListener : Behaviour
+	{
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f;
+		public bool loop;
+		public float minDistance = 1f;
+		public float maxDistance = 500f;
+		bool playing;
+		float startTime, oneShotEnd = -1f;
+
+		// A clip "plays" for its length in real time (a blank clip for the frame it started in), a looping one until stopped.
+		public bool isPlaying
+		{
+			get
+			{
+				if (!isActiveAndEnabled) return false;
+				if (Time.realtimeSinceStartup <= oneShotEnd) return true;
+				if (!playing || clip == null) return false;
+				return loop || Time.realtimeSinceStartup - startTime <= clip.length;
+			}
+		}
+
+		public void Play()
+		{
+			playing = clip != null && isActiveAndEnabled;
+			startTime = Time.realtimeSinceStartup;
+		}
+
+		public void Stop() { playing = false; oneShotEnd = -1f; }
+
+		// Plays beside the current clip, which stays as it is.
+		public void PlayOneShot(AudioClip clip, float volumeScale)
+		{
+			if (clip != null && isActiveAndEnabled) oneShotEnd = Mathf.Max(oneShotEnd, Time.realtimeSinceStartup + clip.length);
+		}
+	}
+}

@@ -1,0 +1,40 @@
+// Stand-in for Unity's device classes (Screen, SystemInfo, Handheld, WWW): a fixed 1280x720 screen, a fixed device id, no movie and no network.
+namespace UnityEngine
+{
+	public static class Screen
+	{
+		public static int width { get { return 1280; } }
+		public static int height { get { return 720; } }
+	}
+
+	public static class SystemInfo
+	{
+		public static string deviceUniqueIdentifier { get { return "0123456789abcdef0123456789abcdef"; } }
+	}
+
+	public enum FullScreenMovieControlMode
+	{
+		CancelOnInput = 2
+	}
+
+	public enum FullScreenMovieScalingMode
+	{
+		Fill = 3
+	}
+
+	public static class Handheld
+	{
+		// No movie is shown: it ends at once.
+		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode) { return true; }
+	}
+
+	// Downloads nothing: done at once, with an error and no text.
+	public class WWW
+	{
+		public WWW(string url) { this.url = url; }
+		public string url { get; private set; }
+		public bool isDone { get { return true; } }
+		public string error { get { return "offline"; } }
+		public string text { get { return ""; } }
+	}
+}
