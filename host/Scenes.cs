@@ -27,20 +27,20 @@ namespace Host
 			roots.RemoveAll(t => t == null);
 			if (scene == "UI")
 			{
-				BuildMenu();
+				MenuScene.Build();
+			}
+			else
+			{
+				BattleScene.Build(scene);
 			}
 		}
 
-		static GameObject Root(string name)
+		/// <summary> A new root object of the scene. </summary>
+		public static GameObject Root(string name)
 		{
 			GameObject go = new GameObject(name);
 			roots.Add(go.transform);
 			return go;
-		}
-
-		static void BuildMenu()
-		{
-			Root("UI Root");
 		}
 	}
 }

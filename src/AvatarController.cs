@@ -114,7 +114,7 @@ public class AvatarController : MonoBehaviour
     /// <param name="accurate1">Accurate1.</param>
     /// <param name="damageLv">Damage lv.</param>
     /// <param name="accurate2">Accurate2.</param>
-    public void SetSniperWeapon(WeaponData weaponData, WeaponUpgrade weaponUpgrade, int weaponStar = 1, int critPer = 1, int shootSpeed = 1, int boxLevel = 1, int accurate1 = 1, int damageLv = 1, int accurate2 = 1)
+    public void SetSniperWeapon(ShootGame.Datas.Weapon.WeaponData weaponData, WeaponUpgrade weaponUpgrade, int weaponStar = 1, int critPer = 1, int shootSpeed = 1, int boxLevel = 1, int accurate1 = 1, int damageLv = 1, int accurate2 = 1)
     {
         Sniper = new WeaponConfig();
         Sniper.weaponObj = Weapons.CurrentSniper;
@@ -170,7 +170,7 @@ public class AvatarController : MonoBehaviour
 
     }
 
-    public void SetRifleWeapon(WeaponData weaponData, WeaponUpgrade weaponUpgrade, int weaponStar = 1, int critPer = 1, int shootSpeed = 1, int boxLevel = 1, int accurate1 = 1, int damageLv = 1, int accurate2 = 1)
+    public void SetRifleWeapon(ShootGame.Datas.Weapon.WeaponData weaponData, WeaponUpgrade weaponUpgrade, int weaponStar = 1, int critPer = 1, int shootSpeed = 1, int boxLevel = 1, int accurate1 = 1, int damageLv = 1, int accurate2 = 1)
     {
         Rifle = new WeaponConfig();
         Rifle.weaponObj = Weapons.CurrentRifle;

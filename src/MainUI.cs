@@ -216,9 +216,9 @@ public class MainUI : MonoBehaviour
 
 	private UILabel springlabel;
 
-	private WeaponData sniperData;
+	private ShootGame.Datas.Weapon.WeaponData sniperData;
 
-	private WeaponData rifleData;
+	private ShootGame.Datas.Weapon.WeaponData rifleData;
 
 	private bool kaishoot;
 
@@ -475,7 +475,7 @@ public class MainUI : MonoBehaviour
 				playerCtrl.m_tree.SendEvent("SwapWeapon");
 			}
 		}
-		Hash<WeaponData> weaponHash = Hash<WeaponData>.LoadFromCache("weaponData");
+		Hash<ShootGame.Datas.Weapon.WeaponData> weaponHash = Hash<ShootGame.Datas.Weapon.WeaponData>.LoadFromCache("weaponData");
 		// The saved slots are 1-based and clamped to 0..8. Back weapons map to ids 9..17 and hand
 		// weapons map to ids 1..9.
 		int backIndex = Mathf.Clamp(SaveLoad.backWeapon - 1, 0, 8);
@@ -493,8 +493,8 @@ public class MainUI : MonoBehaviour
 		{
 			sniperId = 18;
 		}
-		sniperData = weaponHash.GetDataByID(sniperId) as WeaponData;
-		rifleData = weaponHash.GetDataByID(rifleId) as WeaponData;
+		sniperData = weaponHash.GetDataByID(sniperId) as ShootGame.Datas.Weapon.WeaponData;
+		rifleData = weaponHash.GetDataByID(rifleId) as ShootGame.Datas.Weapon.WeaponData;
 		UIControl.instance.OnShow();
 	}
 
@@ -1871,12 +1871,12 @@ public class MainUI : MonoBehaviour
 
 	public void OnReloadDate(int rifle = 1)
 	{
-		Hash<WeaponData> hash = Hash<WeaponData>.LoadFromCache("weaponData");
+		Hash<ShootGame.Datas.Weapon.WeaponData> hash = Hash<ShootGame.Datas.Weapon.WeaponData>.LoadFromCache("weaponData");
 		if (rifle == 7)
 		{
-			sniperData = hash.GetDataByID(15) as WeaponData;
+			sniperData = hash.GetDataByID(15) as ShootGame.Datas.Weapon.WeaponData;
 		}
-		rifleData = hash.GetDataByID(rifle) as WeaponData;
+		rifleData = hash.GetDataByID(rifle) as ShootGame.Datas.Weapon.WeaponData;
 	}
 
 	private void OnCover()

@@ -374,7 +374,7 @@ public class TopBar : MonoBehaviour
 	static string PathOf(GameObject go)
 	{
 		string path = go.name;
-		for (Transform t = go.transform.parent; t != null && t.parent != null; t = t.parent)
+		for (Transform t = go.transform.parent; t != null && t.name != "UI"; t = t.parent)
 			path = t.name + "/" + path;
 		return path;
 	}

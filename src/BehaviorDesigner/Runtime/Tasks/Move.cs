@@ -87,7 +87,7 @@ namespace BehaviorDesigner.Runtime.Tasks
         public override TaskStatus OnUpdate()
         {
             // Checked before moving so that dead units stop at once.
-            if (sIsDead.GetValue())
+            if ((bool)sIsDead.GetValue())
             {
                 StopMove();
                 return TaskStatus.Success;
@@ -252,7 +252,7 @@ namespace BehaviorDesigner.Runtime.Tasks
                 StopMove();
                 return TaskStatus.Success;
             }
-            if (sIsDead.GetValue())
+            if ((bool)sIsDead.GetValue())
             {
                 StopMove();
                 return TaskStatus.Success;

@@ -1,0 +1,355 @@
+// The menu scene "UI": its root objects from the game's classes, with the inspector links and button
+// bindings that the unwritten scene would hold. Pages start inactive (Awake at their first showing);
+// the root is built inactive and shown at the end, so every link is set before any Awake runs.
+using UnityEngine;
+
+namespace Host
+{
+	public static class MenuScene
+	{
+		public static void Build()
+		{
+			// The save outlives scene loads: made once, before any menu code runs.
+			if (SaveLoad._instance == null)
+			{
+				GameObject save = Scenes.Root("SaveLoad");
+				Object.DontDestroyOnLoad(save);
+				save.AddComponent<SaveLoad>();
+			}
+			// Ads, purchases and analytics start once; the object keeps itself over loads.
+			GameLiveTools.getInstance();
+			Scenes.Root("Main Camera").AddComponent<AudioListener>();
+
+			GameObject root = Scenes.Root("UI Root");
+			root.SetActive(false);
+			root.AddComponent<UIRoot>();
+			root.AddComponent<LoadScreen>();
+			root.AddComponent<VersionMark>();
+			root.AddComponent<WeaponData>();
+			root.AddComponent<SoundUI>().btnAudio = new AudioClip[2];
+			Add<AudioSource>(root, "Camera");
+			GameObject prefabs = Obj(root, "Prefabs");
+			prefabs.SetActive(false);
+
+			// The pages under "UI", hidden until opened (TopBar.nowShow is a path under it).
+			GameObject ui = Obj(root, "UI");
+			LogoManger logo = Add<LogoManger>(ui, "Logo");
+			TopBar top = Add<TopBar>(ui, "TopBar");
+			MainButtonClick main = Page<MainButtonClick>(ui, "MainInf");
+			CreateRoleUI create = Page<CreateRoleUI>(ui, "CreateRole");
+			ButtonMain levels = Page<ButtonMain>(ui, "Levels");
+			WeaponUI weapon = Page<WeaponUI>(ui, "WeaponUI");
+			StoreUI store = Page<StoreUI>(ui, "StoreUI");
+			StrengthenUI strengthen = Page<StrengthenUI>(ui, "StrengthenUI");
+			SignInUI signIn = Page<SignInUI>(ui, "SignInUI");
+			SignManger welfare = Page<SignManger>(ui, "Welfare");
+			VipManager vip = Page<VipManager>(ui, "VipUI");
+			TaskManger task = Page<TaskManger>(ui, "TaskUI");
+			LuckyDrawUI lucky = Page<LuckyDrawUI>(ui, "LuckyDrawUI");
+			AwardUI award = Page<AwardUI>(ui, "AwardUI");
+			BossUI boss = Page<BossUI>(ui, "BossUI");
+			PKManager pk = Page<PKManager>(ui, "PKUI");
+			RoleInfoManager roleInfo = Page<RoleInfoManager>(ui, "RoleInfoUI");
+			RoleShowUI roleShow = Page<RoleShowUI>(ui, "RoleShowUI");
+			TXSelect txSelect = Page<TXSelect>(ui, "TXSelect");
+			TopUpUI topUp = Page<TopUpUI>(ui, "TopUpUI");
+			DiamondManger diamondPopup = Page<DiamondManger>(ui, "DiamondPopup");
+			GiftPrompt giftPrompt = Page<GiftPrompt>(ui, "GiftPrompt");
+			TurnoverManger turnover = Page<TurnoverManger>(ui, "TurnoverUI");
+			CDKeyManger cdKey = Page<CDKeyManger>(ui, "CDKeyUI");
+			TryOutManger tryOut = Page<TryOutManger>(ui, "TryOutUI");
+			PlayerUpEffects playerUp = Page<PlayerUpEffects>(ui, "PlayerUp");
+			DialogueUI dialogue = Page<DialogueUI>(ui, "DialogueUI");
+			dialogue.gameObject.AddComponent<AudioSource>();
+			dialogue.clip = new AudioClip[18];
+			GetTS ts = Page<GetTS>(ui, "TS");
+			GameObject prompt = Obj(ui, "PromptUI");
+			prompt.SetActive(false);
+			GameObject prompt2 = Obj(ui, "PromptUI2");
+			prompt2.SetActive(false);
+			Add<MoreAppMnager>(ui, "MoreApp");
+
+			// The title: start, sound toggle, the exit hint; about and old-player popups hidden.
+			logo.MainInf = main.gameObject;
+			logo.CreateRole = create.gameObject;
+			logo.Levels = levels.gameObject;
+			logo.BossUI = boss.gameObject;
+			logo.PKUI = pk.gameObject;
+			Bind(logo.gameObject, "Panel/start", logo, "StartButton");
+			Add<UILabel>(logo.gameObject, "Panel/start/Label").text = "开始游戏";
+			Add<TweenAlpha>(logo.gameObject, "Panel/close");
+			Add<UISprite>(logo.gameObject, "Panel/sound").spriteName = "btn_sound1";
+			Add<UIButton>(logo.gameObject, "Panel/sound").normalSprite = "btn_sound1";
+			Add<SoundManger>(logo.gameObject, "Panel/sound");
+			Obj(logo.gameObject, "about").SetActive(false);
+			Obj(logo.gameObject, "oldPlayer").SetActive(false);
+
+			top.TS = ts.gameObject;
+			top.topUpUI = topUp.gameObject;
+			top.txSelect = txSelect.gameObject;
+			top.promptUI = prompt;
+			top.strengthenUI = strengthen.gameObject;
+			top.weaponUI = weapon.gameObject;
+			top.mainInf = main.gameObject;
+			top.roleInfoUI = roleInfo.gameObject;
+			top.vipUI = vip.gameObject;
+			top.playerUp = playerUp.gameObject;
+			playerUp.topbar = top.gameObject;
+			roleInfo.topbar = top.gameObject;
+			roleInfo.txSelect = txSelect.gameObject;
+			txSelect.roleInfo = roleInfo.gameObject;
+			ts.dialogueUI = dialogue.gameObject;
+			Bind(ts.gameObject, "bg/sure", ts, "BtnSure");
+
+			// The main page opens the others itself (MainButtonClick binds its buttons).
+			main.levels = levels.gameObject;
+			main.bossUI = boss.gameObject;
+			main.pkUI = pk.gameObject;
+			main.storeUI = store.gameObject;
+			main.taskUI = task.gameObject;
+			main.welfareUI = welfare.gameObject;
+			main.luckyDrawUI = lucky.gameObject;
+			main.signInUI = signIn.gameObject;
+			main.dialogueUI = dialogue.gameObject;
+			create.mainface = main.gameObject;
+
+			// Level select: Levels (ButtonMain) / GK (GkManger, GkXin) / QY (ButtonClick) / Bg1..Bg5 / level buttons.
+			SDManger sweep = Page<SDManger>(levels.gameObject, "SD");
+			sweep.sdClip = new AudioClip[3];
+			GameObject sd = sweep.gameObject;
+			Obj(levels.gameObject, "TS").SetActive(false);
+			levels.weaponUI = weapon.gameObject;
+			levels.SD = sd;
+			levels.dialogueUI = dialogue.gameObject;
+			levels.storeUI = store.gameObject;
+			levels.giftPrompt = giftPrompt.gameObject;
+			levels.diamondPopup = diamondPopup.gameObject;
+			GkManger gk = Add<GkManger>(levels.gameObject, "GK");
+			gk.gameObject.AddComponent<GkXin>();
+			ButtonClick map = Add<ButtonClick>(gk.gameObject, "QY");
+			gk.quan = Obj(gk.gameObject, "quan");
+			gk.TS = ts.gameObject;
+			gk.giftPrompt = giftPrompt.gameObject;
+			gk.diamondPopup = diamondPopup.gameObject;
+			gk.suo = Add<TweenScale>(gk.gameObject, "suo").gameObject;
+			Obj(gk.gameObject, "Award").SetActive(false);
+			Obj(gk.gameObject, "Shard").SetActive(false);
+			Obj(gk.gameObject, "diamond").SetActive(false);
+			Obj(gk.gameObject, "TSGK").SetActive(false);
+			Obj(gk.gameObject, "QY/Bg0").SetActive(false);
+			for (int i = 1; i <= 39; i++)
+			{
+				int n = i <= 35 ? i : i + 25;
+				string path = n <= 30 ? "QY/Bg" + ((n - 1) / 6 + 1) + "/" + n : n <= 35 ? "QY/Bg" + (n - 30) + "/" + n : "TSGK/" + n;
+				GameObject b = Obj(gk.gameObject, path);
+				b.AddComponent<UISprite>().spriteName = n > 60 ? "btn_gk_ts2" : "btn_gk_pt2";
+				GkButton button = b.AddComponent<GkButton>();
+				button.gkNum = n;
+				Bind(gk.gameObject, path, button, "OnPress");
+				gk.invGkBList.Add(button);
+			}
+			dialogue.GK1 = gk.invGkBList[0];
+			dialogue.TS = ts.gameObject;
+			map.le = Obj(map.gameObject, "left");
+			map.ri = Obj(map.gameObject, "right");
+			map.suo = gk.suo;
+			map.diamondPopup = diamondPopup.gameObject;
+			map.SD = sd;
+			map.dialogueUI = dialogue.gameObject;
+			map.sd = Add<UIPlaySound>(gk.gameObject, "SD");
+			map.start = Add<UIPlaySound>(gk.gameObject, "Start");
+			Bind(map.gameObject, "left", map, "Right");
+			Bind(map.gameObject, "right", map, "Left");
+			Bind(gk.gameObject, "Start", map, "Starkai");
+			Bind(gk.gameObject, "SD", map, "SDkai");
+			Bind(map.gameObject, "guo", levels, "GUO");
+
+			// Weapons, arsenal, upgrades.
+			weapon.strengthenUI = strengthen.gameObject;
+			weapon.star1 = Prefab(prefabs, "Star");
+			weapon.star1.AddComponent<UISprite>();
+			weapon.storeUI = store.gameObject;
+			weapon.dialogueUI = dialogue.gameObject;
+			weapon.promptUI = prompt;
+			weapon.topUpUI = topUp.gameObject;
+			weapon.lens = Obj(weapon.gameObject, "lens");
+			store.strengthenUI = strengthen.gameObject;
+			store.weaponShow = Obj(store.gameObject, "WeaponShow");
+			store.weaponShow.SetActive(false);
+			store.weaponCard = Prefab(prefabs, "WeaponCard");
+			store.weaponCard.AddComponent<WeaponCard>().star = Prefab(prefabs, "WeaponStar");
+			store.roleCard = Prefab(prefabs, "RoleCard");
+			store.roleCard.AddComponent<RoleCard>();
+			store.roleShowUI = roleShow.gameObject;
+			store.promptUI = prompt;
+			store.dialogueUI = dialogue.gameObject;
+			store.topUpUI = topUp.gameObject;
+			store.LuckyDrawUI = lucky.gameObject;
+			roleShow.lens = Obj(roleShow.gameObject, "lens");
+			// The item shop's cards: each one's name label picks its item.
+			string[] goods = { "grenades", "手雷", "medicalkit", "医疗包", "fire", "火力压制", "chip", "强化芯片", "sweep", "扫荡券" };
+			for (int i = 0; i < goods.Length; i += 2)
+			{
+				GoodsCard card = Add<GoodsCard>(store.gameObject, "KnapsackScroll/Scroll View/Grid/" + goods[i]);
+				Add<UILabel>(card.gameObject, "name").text = goods[i + 1];
+				card.promptUI = prompt;
+				card.promptUI2 = prompt2;
+			}
+			strengthen.promptUI = prompt;
+			strengthen.star1 = Prefab(prefabs, "Star1");
+			strengthen.star2 = Prefab(prefabs, "Star2");
+			strengthen.bar = Prefab(prefabs, "Bar");
+			strengthen.effectsUI = Page<EffectsUI>(ui, "EffectsUI").gameObject;
+			strengthen.dialogueUI = dialogue.gameObject;
+			strengthen.topUpUI = topUp.gameObject;
+			strengthen.resetUI = Obj(strengthen.gameObject, "ResetUI");
+			strengthen.resetUI.SetActive(false);
+
+			// Sign-in: seven-day gifts, the month's calendar with cumulative gifts, week and month cards.
+			SevenDayUI seven = Add<SevenDayUI>(signIn.gameObject, "Panel/BG/7day");
+			for (int i = 0; i < seven.signIn7.Length; i++)
+			{
+				seven.signIn7[i] = Add<SignInSevenDay>(seven.gameObject, "Grid/" + (i + 1));
+			}
+			Add<SignInManger>(signIn.gameObject, "Panel/BG/addup/SignIn").goods = Prefab(prefabs, "SignInGoods");
+			Add<AddUpManger>(signIn.gameObject, "Panel/BG/addup/AddUp");
+			Add<VipWeekManger>(signIn.gameObject, "Panel/BG/vipWeek");
+			Add<VipMonthManger>(signIn.gameObject, "Panel/BG/vipMonth");
+
+			// Welfare: daily sign-in, streak, VIP daily, top-up rebate.
+			MrqdManger mrqd = Add<MrqdManger>(welfare.gameObject, "MR");
+			LxManger lx = Add<LxManger>(welfare.gameObject, "LX");
+			VipQDManger vipQD = Add<VipQDManger>(welfare.gameObject, "VIP");
+			FlManger fl = Add<FlManger>(welfare.gameObject, "FL");
+			welfare.mrButton = Add<UIButton>(welfare.gameObject, "Tabs/MR");
+			welfare.lxButton = Add<UIButton>(welfare.gameObject, "Tabs/LX");
+			welfare.vipButton = Add<UIButton>(welfare.gameObject, "Tabs/VIP");
+			welfare.flButton = Add<UIButton>(welfare.gameObject, "Tabs/FL");
+			welfare.mrInterface = mrqd.gameObject;
+			welfare.lxInterface = lx.gameObject;
+			welfare.vipInterface = vipQD.gameObject;
+			welfare.flInterface = fl.gameObject;
+			welfare.vipUI = vip.gameObject;
+			mrqd.wt = Prefab(prefabs, "MrqdGoods");
+			mrqd.WP = Prefab(prefabs, "MrqdWP");
+			mrqd.gri = Add<UIGrid>(mrqd.gameObject, "Scroll View/Grid");
+			mrqd.nowQd = Add<UILabel>(mrqd.gameObject, "BG/NowQd");
+			mrqd.nowBq = Add<UILabel>(mrqd.gameObject, "BG/NowBq");
+			mrqd.TS = ts.gameObject;
+			mrqd.topUpUI = topUp.gameObject;
+			Bind(mrqd.gameObject, "BG/QD", mrqd, "OnQdClick");
+			Bind(mrqd.gameObject, "BG/QD2", mrqd, "OnDbQdClick");
+			Bind(mrqd.gameObject, "BG/BQ", mrqd, "OnBQClick");
+			lx.gri = Add<UIGrid>(lx.gameObject, "Scroll View/Grid");
+			lx.LXWP = Prefab(prefabs, "LXWP");
+			lx.TS = ts.gameObject;
+			vipQD.gri = Add<UIGrid>(vipQD.gameObject, "Scroll View/Grid");
+			vipQD.VipWP = Prefab(prefabs, "VipWP");
+			vipQD.TS = ts.gameObject;
+			fl.card = Prefab(prefabs, "FLCard");
+			fl.topUpUI = topUp.gameObject;
+			fl.TS = ts.gameObject;
+			vip.EachInfo = Prefab(prefabs, "EachInfo");
+			vip.topUpUI = topUp.gameObject;
+			Bind(vip.gameObject, "Right/TopUp", vip, "VipTopUp");
+
+			// Tasks, lucky draw, boss, PvP.
+			task.rWK = Prefab(prefabs, "RWK");
+			task.rWK.AddComponent<RWKManger>().getW = Add<UIButton>(task.rWK, "getW");
+			Add<UISprite>(task.rWK, "getW");
+			task.levels = levels.gameObject;
+			task.storeUI = store.gameObject;
+			task.dialogueUI = dialogue.gameObject;
+			task.TS = ts.gameObject;
+			lucky.awardUI = award.gameObject;
+			lucky.dialogueUI = dialogue.gameObject;
+			award.boxEffects = Obj(award.gameObject, "BoxEffects");
+			award.boxEffects.AddComponent<BoxEffects>().boxMaterial = new Material[8];
+			boss.topUpUI = topUp.gameObject;
+			boss.txSelect = txSelect.gameObject;
+			boss.promptUI = prompt;
+			boss.storeUI = store.gameObject;
+			boss.giftPrompt = giftPrompt.gameObject;
+			boss.weaponUI = weapon.gameObject;
+			boss.diamondPopup = diamondPopup.gameObject;
+			boss.TS = ts.gameObject;
+			pk.boxEffects = Obj(pk.gameObject, "BoxEffects");
+			pk.boxEffects.AddComponent<BoxEffects>().boxMaterial = new Material[8];
+			CharacterManger matching = Add<CharacterManger>(pk.gameObject, "Matching");
+			matching.personReand = new PersonManger[CharacterManger.persondata.Length];
+			matching.personShow = new PersonManger[CharacterManger.persondata.Length];
+			for (int i = 0; i < matching.personShow.Length; i++)
+			{
+				matching.personReand[i] = Add<PersonManger>(matching.gameObject, "Grid/" + i);
+				matching.personShow[i] = Add<PersonManger>(matching.gameObject, "GridSure/" + i);
+			}
+
+			// The billing and ads callbacks' receiver: rebuilt with each menu scene (not kept over loads).
+			GameObject sms = Scenes.Root("SMSsuccess");
+			sms.SetActive(false);
+			SMSsuccess smsSuccess = sms.AddComponent<SMSsuccess>();
+			smsSuccess.TS = ts.gameObject;
+			smsSuccess.topUpUI = topUp.gameObject;
+			smsSuccess.weaponUI = weapon.gameObject;
+			smsSuccess.weaponScroll = Obj(store.gameObject, "WeaponScroll");
+			smsSuccess.KnapsackScroll = Obj(store.gameObject, "KnapsackScroll");
+			smsSuccess.diamondPopup = diamondPopup.gameObject;
+			smsSuccess.FL = fl.gameObject;
+			sms.SetActive(true);
+			root.SetActive(true);
+		}
+
+		/// <summary> The object at a path under parent, made (plain, active) where missing. </summary>
+		static GameObject Obj(GameObject parent, string path)
+		{
+			Transform t = parent.transform;
+			foreach (string name in path.Split('/'))
+			{
+				Transform next = null;
+				for (int i = 0; i < t.childCount && next == null; i++)
+				{
+					if (t.GetChild(i).name == name)
+					{
+						next = t.GetChild(i);
+					}
+				}
+				if (next == null)
+				{
+					next = new GameObject(name).transform;
+					next.parent = t;
+				}
+				t = next;
+			}
+			return t.gameObject;
+		}
+
+		static T Add<T>(GameObject parent, string path) where T : Component
+		{
+			GameObject go = Obj(parent, path);
+			T c = go.GetComponent<T>();
+			return c != null ? c : go.AddComponent<T>();
+		}
+
+		/// <summary> A page: hidden until opened, so its Awake runs at its first showing. </summary>
+		static T Page<T>(GameObject parent, string path) where T : Component
+		{
+			T c = Add<T>(parent, path);
+			c.gameObject.SetActive(false);
+			return c;
+		}
+
+		/// <summary> A prefab the scene refers to: blank, answering GetComponent as loaded prefabs do. </summary>
+		static GameObject Prefab(GameObject holder, string name)
+		{
+			GameObject go = Obj(holder, name);
+			go.IsPlaceholder = true;
+			return go;
+		}
+
+		/// <summary> The scene's own binding: a UIButton at path whose onClick calls target.method. </summary>
+		static void Bind(GameObject parent, string path, MonoBehaviour target, string method)
+		{
+			Add<UIButton>(parent, path).onClick.Add(new EventDelegate(target, method));
+		}
+	}
+}

@@ -1,0 +1,250 @@
+using System.Collections.Generic;
+using BehaviorDesigner.Runtime;
+using UnityEngine;
+
+/// <summary>
+/// The battle's singleton, on the scene root "System". At start it makes the player from the save (the
+/// prefab for the saved sex, or a plain one built here), whose PlayerController then takes the equipped
+/// weapons, armour and HP from the save; it holds the cameras, the action camera and the grenade warning
+/// halo, and tells the other parts when the player is ready (playerInit, IsAllInitOK).
+/// </summary>
+public class GameSystem : MonoBehaviour
+{
+	public enum CameraType
+	{
+		TPCamera = 0,
+		AnimCamera = 1,
+	}
+
+	public static GameSystem instance;
+
+	public GameObject PlayerMale;
+	public GameObject PlayerFemale;
+	public Transform PlayerSpawnPoint;
+
+	public GameCamera TPCamera;
+	public GameCamera AnimCamera;
+	[HideInInspector]
+	public GameCamera CurrentCamera;
+	[HideInInspector]
+	public CameraType CamType;
+
+	public AS_ActionCamera actionCam;
+	public GameObject WarningHalo;
+	public WaveManager currentWave;
+
+	[HideInInspector]
+	public GameObject player;
+	[HideInInspector]
+	public bool playerInit;
+	[HideInInspector]
+	public bool playerIsMale;
+
+	/// <summary> The player has run its first frame, taken its weapons from the save and holds one. </summary>
+	public bool IsAllInitOK
+	{
+		get
+		{
+			if (!playerInit || player == null)
+			{
+				return false;
+			}
+			PlayerController ctrl = player.GetComponent<PlayerController>();
+			return ctrl != null && ctrl.IsInit && ctrl.properties.CurrentSelectedWeapon != null;
+		}
+	}
+
+	/// <summary> The level's difficulty factor from its coefficient; a level without one (0: PvP, a missing row) counts 1. </summary>
+	public static float OnMaxStar(float coefficient)
+	{
+		return coefficient > 0f ? coefficient : 1f;
+	}
+
+	void Awake()
+	{
+		instance = this;
+		playerIsMale = SaveLoad.sex != 2;
+		GameConst.playerIsMale = playerIsMale;
+	}
+
+	void Start()
+	{
+		if (currentWave == null)
+		{
+			currentWave = WaveManager.instance;
+		}
+		if (actionCam == null)
+		{
+			actionCam = FindObjectOfType<AS_ActionCamera>();
+		}
+		if (actionCam == null)
+		{
+			actionCam = gameObject.AddComponent<AS_ActionCamera>();
+		}
+		if (TPCamera == null)
+		{
+			TPCamera = MakeCamera("TPCamera");
+		}
+		if (WarningHalo == null)
+		{
+			WarningHalo = new GameObject("WarningHalo");
+			WarningHalo.transform.parent = transform;
+			WarningHalo.SetActive(false);
+		}
+		Transform audioEnv = transform.Find("AudioEnv");
+		if (audioEnv.GetComponent<AudioSource>() == null)
+		{
+			audioEnv.gameObject.AddComponent<AudioSource>();
+		}
+		ChangeCameraByType(CameraType.TPCamera);
+		BuildPlayer();
+	}
+
+	/// <summary> Only the camera of that type stays active and becomes CurrentCamera (TPCamera when the scene has no other). </summary>
+	public void ChangeCameraByType(CameraType type)
+	{
+		GameCamera next = type == CameraType.AnimCamera && AnimCamera != null ? AnimCamera : TPCamera;
+		if (CurrentCamera != null && CurrentCamera != next)
+		{
+			CurrentCamera.gameObject.SetActive(false);
+		}
+		next.gameObject.SetActive(true);
+		CurrentCamera = next;
+		CamType = type;
+	}
+
+	private void BuildPlayer()
+	{
+		FillWeaponsFromSave();
+		GameObject prefab = playerIsMale ? PlayerMale : PlayerFemale;
+		if (prefab == null)
+		{
+			prefab = playerIsMale ? PlayerFemale : PlayerMale;
+		}
+		Vector3 position = PlayerSpawnPoint != null ? PlayerSpawnPoint.position : Vector3.zero;
+		Quaternion rotation = PlayerSpawnPoint != null ? PlayerSpawnPoint.rotation : Quaternion.identity;
+		player = prefab != null ? (GameObject)Instantiate(prefab, position, rotation) : MakePlayer(position, rotation);
+		player.name = "Player";
+	}
+
+	/// <summary>
+	/// A save whose equipped pair was never laid out by the weapon screen (both positions 0) gets them
+	/// here: handWeapon and backWeapon are the rifle's and the sniper's place in their kind (17 and 18
+	/// are the ninth), and their part levels come from the weapon rows.
+	/// </summary>
+	private static void FillWeaponsFromSave()
+	{
+		if (SaveLoad.handWeapon != 0 || SaveLoad.backWeapon != 0)
+		{
+			return;
+		}
+		int[] ids = { SaveLoad.useWeapon1, SaveLoad.useWeapon2 };
+		foreach (int id in ids)
+		{
+			if (id < 1 || id > 18)
+			{
+				continue;
+			}
+			bool rifle = id < 9 || id == 17;
+			int[] levels = rifle ? SaveLoad.assaultLevel : SaveLoad.sniperLevel;
+			for (int c = 0; c < levels.Length; c++)
+			{
+				levels[c] = SaveLoad.weapon[id - 1, c];
+			}
+			if (rifle)
+			{
+				SaveLoad.handWeapon = id == 17 ? 9 : id;
+			}
+			else
+			{
+				SaveLoad.backWeapon = id == 18 ? 9 : id - 8;
+			}
+		}
+	}
+
+	private GameCamera MakeCamera(string name)
+	{
+		GameCamera cam = new GameObject(name).AddComponent<GameCamera>();
+		cam.transform.parent = transform;
+		GameObject camBase = new GameObject("Main Camera");
+		camBase.tag = "MainCamera";
+		camBase.transform.parent = cam.transform;
+		cam.CameraBase = camBase.AddComponent<Camera>();
+		camBase.AddComponent<vp_FPCamera2>();
+		cam.Target = new GameObject("Target");
+		cam.Target.transform.parent = cam.transform;
+		return cam;
+	}
+
+	/// <summary>
+	/// The plain player used when the scene gives no prefab: the components PlayerController needs, a
+	/// tree with the variables the player's code reads and the WeaponCtrl task, and weapon models of
+	/// the right kinds (WeaponObj only).
+	/// </summary>
+	private GameObject MakePlayer(Vector3 position, Quaternion rotation)
+	{
+		GameObject go = new GameObject("Player");
+		go.SetActive(false);
+		go.tag = GameTagMask.LocalPlayer;
+		go.layer = GameLayerMask.LocalPlayer;
+		go.transform.position = position;
+		go.transform.rotation = rotation;
+		go.AddComponent<Animator>();
+		go.AddComponent<NavMeshAgent>();
+		go.AddComponent<PlayerProperties>();
+		BehaviorTree tree = go.AddComponent<BehaviorTree>();
+		foreach (string name in new string[] { "IsReload", "IsSwap", "IsHoldingGrenade", "IsHeavyWeapon", "IsInCover", "IsPress", "IsRevive", "IsDead", "IsAim", "IsAttack", "ActiveScope", "UseScope", "CanReload", "IsHoldingWeapon", "IsGameOver", "ReachMinimumDistance" })
+		{
+			tree.SetVariable(name, new SharedBool());
+		}
+		foreach (string name in new string[] { "WeaponId", "OldWeaponId", "ToId", "IsReviveType" })
+		{
+			tree.SetVariable(name, new SharedInt());
+		}
+		foreach (string name in new string[] { "ReloadTimeout", "Spine1RotationAdjust", "Spine1RotationOffsetY" })
+		{
+			tree.SetVariable(name, new SharedFloat());
+		}
+		tree.SetVariable("SelfGameObject", new SharedGameObject());
+		tree.SetVariable("AimGo", new SharedGameObject());
+		tree.SetVariable("LookAt", new SharedTransform());
+		tree.SetVariable("Cubes", new SharedGameObjectList());
+		tree.SetVariable("RevivePos", new SharedTransformList());
+		tree.AddTask(new WeaponCtrl());
+
+		GameObject models = new GameObject("WeaponModels");
+		models.transform.parent = go.transform;
+		models.SetActive(false);
+		PlayerWeapons weapons = go.AddComponent<PlayerWeapons>();
+		weapons.RiflePrefab = WeaponModels(models, 1, 17, BulletType.Type.M4A1);
+		weapons.SniperPrefab = WeaponModels(models, 9, 18, BulletType.Type.Sniper);
+		weapons.GrenadePrefab = new List<GameObject> { WeaponModel(models, "Grenade", BulletType.Type.Grenade) };
+		weapons.HeavyPrefab = new List<GameObject> { WeaponModel(models, "Heavy", BulletType.Type.Heavy) };
+		PlayerController ctrl = go.AddComponent<PlayerController>();
+		ctrl.Weapons = weapons;
+		ctrl.playerWeapons = weapons;
+		go.SetActive(true);
+		return go;
+	}
+
+	/// <summary> Nine models of a kind: ids first..first+7, then the special id. </summary>
+	private static List<GameObject> WeaponModels(GameObject parent, int first, int special, BulletType.Type type)
+	{
+		List<GameObject> list = new List<GameObject>();
+		for (int i = 0; i < 9; i++)
+		{
+			list.Add(WeaponModel(parent, "Weapon" + (i < 8 ? first + i : special), type));
+		}
+		return list;
+	}
+
+	private static GameObject WeaponModel(GameObject parent, string name, BulletType.Type type)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		WeaponObj obj = go.AddComponent<WeaponObj>();
+		obj.BulletType = type;
+		obj.FireType = type == BulletType.Type.Grenade ? FireType.Type.Trajectory : FireType.Type.Raycast;
+		return go;
+	}
+}
