@@ -1,5 +1,11 @@
 // The battle scenes "map0".."map7" and "mapPVP": their root objects from the game's classes, with the
-// inspector links that the unwritten scenes would hold.
+// inspector links that the unwritten scenes would hold. The roots are built inactive and shown at the
+// end, so every link is set before any Awake runs. The wave tree asset is missing: its first wave's
+// spawn task is given here as the tree would run it.
+using System.Collections.Generic;
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+using PathologicalGames;
 using UnityEngine;
 
 namespace Host
@@ -8,6 +14,309 @@ namespace Host
 	{
 		public static void Build(string scene)
 		{
+			foreach (string pool in new string[] { "Objects", "Avatars", "Particles" })
+			{
+				if (PoolManager.Pools.ContainsKey(pool))
+				{
+					PoolManager.Pools.Remove(PoolManager.Pools[pool]);
+				}
+				PoolManager.Pools.Create(pool);
+			}
+			GameObject prefabs = Scenes.Root("Prefabs");
+			prefabs.SetActive(false);
+
+			// The battle singleton: cameras, the music source, the player's spawn point; it makes the player.
+			GameObject system = Scenes.Root("System");
+			system.SetActive(false);
+			GameSystem game = system.AddComponent<GameSystem>();
+			system.AddComponent<EasyTouchManager>();
+			Add<AudioSource>(system, "AudioEnv");
+			game.TPCamera = Add<GameCamera>(system, "TPCamera");
+			GameObject camBase = Obj(game.TPCamera.gameObject, "Main Camera");
+			camBase.tag = "MainCamera";
+			game.TPCamera.CameraBase = camBase.AddComponent<Camera>();
+			camBase.AddComponent<vp_FPCamera2>();
+			camBase.AddComponent<AudioListener>();
+			game.TPCamera.Target = Obj(game.TPCamera.gameObject, "Target");
+			game.PlayerSpawnPoint = Obj(system, "PlayerSpawnPoint").transform;
+			game.WarningHalo = Obj(system, "WarningHalo");
+			game.WarningHalo.SetActive(false);
+
+			// The wave director with its spawn points (each with idle cover spots) and the player's covers.
+			GameObject waves = Scenes.Root("WaveManager");
+			waves.SetActive(false);
+			WaveManager wave = waves.AddComponent<WaveManager>();
+			BehaviorTree tree = waves.AddComponent<BehaviorTree>();
+			game.currentWave = wave;
+			wave.MaxCubPos = Obj(waves, "MaxCubPos");
+			wave.MinCubPos = Obj(waves, "MinCubPos");
+			for (int i = 0; i < 3; i++)
+			{
+				GameObject cub = Obj(waves, "Team1Cubs/" + i);
+				cub.transform.position = new Vector3(i * 2f - 2f, 0f, 0f);
+				cub.AddComponent<CubeController>().cubeType = CubeController.CUBE_TYPE.Cover;
+				wave.Team1Cubs.Add(cub);
+				wave.PlayerSpawnPointsNear.Add(cub.transform);
+			}
+			wave.EnemySpawnPointsCloser = SpawnPoints(waves, "Closer", 3, 10f);
+			wave.EnemySpawnPointsNear = SpawnPoints(waves, "Near", 3, 20f);
+			wave.EnemySpawnPointsFar = SpawnPoints(waves, "Far", 3, 35f);
+			wave.EnemySpawnPointsOther = SpawnPoints(waves, "Other", 2, 25f);
+			wave.EnemySpawnPointsPlane = SpawnPoints(waves, "Plane", 1, 40f);
+
+			// The enemies of the first wave: a troop truck, then riflemen at the close and near points.
+			GameObject soldier = Enemy(prefabs, "Soldier", 1, AvatarController.PositionType.Closed);
+			GameObject soldierNear = Enemy(prefabs, "SoldierNear", 1, AvatarController.PositionType.Near);
+			GameObject truck = Enemy(prefabs, "Truck", 16, AvatarController.PositionType.Other);
+			TruckController2 truckCtrl = truck.AddComponent<TruckController2>();
+			truckCtrl.Truck = Obj(truck, "Truck");
+			truckCtrl.SpawnEnemie = soldier;
+			truckCtrl.SpawnPoint = Obj(truck, "SpawnPoint").transform;
+			truckCtrl.SpawnPoint.gameObject.SetActive(false);
+			Declare(truck.GetComponent<BehaviorTree>(), new SharedGameObject(), "Truck");
+
+			// The wave tree's variables, as its asset declares them, and its spawn task.
+			tree.SetVariable("SpawnPointsFar", new SharedTransformList());
+			tree.SetVariable("SpawnPointsNear", new SharedTransformList());
+			tree.SetVariable("SpawnPointsClose", new SharedTransformList());
+			tree.SetVariable("SpawnPointsOther", new SharedTransformList());
+			tree.SetVariable("SpawnPointsPlane", new SharedTransformList());
+			tree.SetVariable("SpawnPointsBoss", new SharedTransformList { Value = new List<Transform>() });
+			// (The PvP match's fighters are not level enemies: its wave is not given here.)
+			List<GameObject> first = scene == "mapPVP" ? new List<GameObject>() : new List<GameObject> { truck, soldier, soldierNear, soldier };
+			tree.SetVariable("EnemiesPrefab", new SharedGameObjectList { Value = first });
+			tree.SetVariable("EnemyPrefab", new SharedGameObject());
+			tree.SetVariable("StoreCurrentEnemy", new SharedGameObject());
+			tree.SetVariable("SpawnPoolName", new SharedString { Value = "Avatars" });
+			tree.SetVariable("WaveGM", new SharedGameObject { Value = waves });
+			tree.AddTask(new SpawnEnemyAction());
+
+			// The battle UI: UIControl on the root, the HUD (MainUI) and the pages, hidden until opened.
+			GameObject root = Scenes.Root("UI Root");
+			root.SetActive(false);
+			root.AddComponent<UIRoot>();
+			Add<UICamera>(root, "Camera").gameObject.AddComponent<Camera>();
+			UIControl control = root.AddComponent<UIControl>();
+			MainUI main = Add<MainUI>(root, "MainUI");
+			control.mainUI = main;
+			main.gameObject.AddComponent<AudioSource>();
+			Hud(main, prefabs);
+			Add<UILabel>(root, "Textintroduce");
+			Page<TryOutManger>(root, "TyrOut");
+			control.OptionsUI = Page<OptionsUI>(root, "OptionsUI").gameObject;
+			control.ShopUI = Page<TopUpUI>(root, "TopUpUI").gameObject;
+			control.ResurgenceUI = Page<ResurgenceManger>(root, "ResurgenceUI").gameObject;
+			control.PvPResurgenceUI = Page<PvPResurgenManger>(root, "PvPResurgenceUI").gameObject;
+			control.TurnoverUI = Page<TurnoverManger>(root, "TurnoverUI").gameObject;
+			control.SuccessUI = Page<SuccessUI>(root, "SuccessUI").gameObject;
+			control.FailedUI = Page<FailedUI>(root, "FailedUI").gameObject;
+			control.PvPEndUI = Page<PvPEndUiManger>(root, "PvPEndUI").gameObject;
+			GetTS ts = Page<GetTS>(root, "TS");
+			GameObject dialogue = Obj(prefabs, "DialguaUI");
+			dialogue.AddComponent<DialguaManger>();
+			dialogue.AddComponent<BoxCollider>();
+			control.DialguaUI = dialogue;
+
+			// The enemy introduction camera (ITDCManger), shown by MainUI over the battle camera.
+			GameObject itdc = Obj(system, "ITDCCamera");
+			itdc.SetActive(false);
+			main.itdc = itdc.AddComponent<Camera>();
+			ITDCManger intro = itdc.AddComponent<ITDCManger>();
+			intro.maincam = game.TPCamera.transform;
+			intro.maincam2 = game.TPCamera.transform;
+
+			// The billing and ads callbacks' receiver of this scene.
+			GameObject sms = Scenes.Root("SMSsuccess");
+			sms.SetActive(false);
+			SMSsuccess smsSuccess = sms.AddComponent<SMSsuccess>();
+			smsSuccess.TS = ts.gameObject;
+			smsSuccess.topUpUI = control.ShopUI;
+			smsSuccess._MainUI = main.gameObject;
+			smsSuccess.Paused = control.OptionsUI;
+
+			sms.SetActive(true);
+			system.SetActive(true);
+			waves.SetActive(true);
+			root.SetActive(true);
+		}
+
+		/// <summary> The HUD's pieces that MainUI finds, shown or hidden as the scene holds them, and its sound arrays. </summary>
+		static void Hud(MainUI main, GameObject prefabs)
+		{
+			GameObject hud = main.gameObject;
+			main.GuideSound = new AudioClip[46];
+			main.SuccessSound = new AudioClip[4];
+			main.CountDownSound = new AudioClip[10];
+			main.moveAudio = new AudioClip[2];
+			main.pointAt = Obj(prefabs, "PointAt");
+			Add<UIPanel>(hud, "TopLeft/Scroll View").gameObject.AddComponent<UIScrollView>();
+			Add<UILabel>(hud, "TopLeft/BloodBarInfo/BloodLabel");
+			Add<UILabel>(hud, "TopLeft/BloodBarInfo/LevelLabel");
+			Add<UIButton>(hud, "TopLeft/Pause");
+			Add<UIButton>(hud, "TopRight/SwapContainer");
+			Add<UISprite>(hud, "TopRight/SwapContainer/BtnChange");
+			Add<UISprite>(hud, "TopRight/SwapContainer/BtnChange/WeaponIcon");
+			Add<UILabel>(hud, "TopRight/SwapContainer/BtnChange/BulletLabel");
+			Add<UISprite>(hud, "TopRight/SwapContainer/BtnChange2");
+			Add<UISprite>(hud, "TopRight/SwapContainer/BtnChange2/WeaponIcon");
+			Add<UIButton>(hud, "MoveLeft");
+			Add<UIButton>(hud, "MoveRight");
+			Add<UIButton>(hud, "BottomRight/BtnCover");
+			Add<UIButton>(hud, "BottomRight/Reload");
+			Add<UIEventTrigger>(hud, "BottomRight/Attack");
+			foreach (string item in new string[] { "shoulei/ShouLeiLabel", "xuebao/XueBaoLabel", "kongxi/KongXiLabel" })
+			{
+				Add<UIButton>(hud, "BottomLeft/" + item.Split('/')[0]);
+				Add<UILabel>(hud, "BottomLeft/" + item);
+			}
+			Add<UILabel>(hud, "time/TimerLabel").gameObject.AddComponent<TweenScale>().enabled = false;
+			Add<UIButton>(hud, "PvPTime");
+			Add<UILabel>(hud, "PvPTime/TimeLabel").gameObject.AddComponent<TweenScale>().enabled = false;
+			Add<UILabel>(hud, "PvPTime/MyNumber");
+			Add<UILabel>(hud, "PvPTime/EnemyNumber");
+			HurtDirUI hurt = Add<HurtDirUI>(hud, "HurtDirUI");
+			hurt.dirs = new List<Transform>();
+			for (int i = 0; i < 8; i++)
+			{
+				GameObject dir = Obj(hurt.gameObject, "Dir" + i);
+				dir.AddComponent<UISprite>();
+				dir.SetActive(false);
+				hurt.dirs.Add(dir.transform);
+			}
+			Add<CrossHairUI>(hud, "CrossHairUI");
+			foreach (string part in new string[] { "up", "down", "left", "right", "leftUp", "rightUp", "leftDown", "rightDown" })
+			{
+				Add<UISprite>(hud, "CrossHairUI/" + part);
+			}
+			ScopeCrossUI scope = Add<ScopeCrossUI>(hud, "ScopeCrossUI");
+			scope.ScopeCross1 = Add<UISprite>(scope.gameObject, "ScopeCross1");
+			scope.ScopeCross2 = Add<UISprite>(scope.gameObject, "ScopeCross2");
+			scope.gameObject.SetActive(false);
+			Add<WarningUI>(hud, "WarningUI").gameObject.AddComponent<UISprite>().alpha = 0f;
+			Add<UISprite>(hud, "Guide/Sprite");
+			Add<UILabel>(hud, "Guide/Sprite/Text");
+			Add<UILabel>(hud, "Guide/Text2");
+			Add<UIButton>(hud, "Guide/Container/Panel/Bg");
+			Add<UISprite>(hud, "Guide/Click");
+			Add<UISprite>(hud, "Guide/Finger");
+			Add<UISlider>(hud, "BossBar/Sprite");
+			Add<UILabel>(hud, "BossBar/Sprite/Label");
+			Add<UISlider>(hud, "CountDown");
+			Add<UISlider>(hud, "ExplosiveT");
+			Add<UISlider>(hud, "SpringTime");
+			Add<UILabel>(hud, "SpringTime/Sprite/Label");
+			foreach (string hidden in new string[] { "time", "PvPTime", "Guide/Sprite", "Guide/Text2", "Guide/Container", "Guide/Click", "Guide/Finger", "BossBar/Sprite", "CountDown", "ExplosiveT", "SpringTime", "Human/Left", "Human/Right", "Billing", "Toolmark", "Toolmark/LR", "Tool", "Tool2", "WeakUI", "Xian/Right", "Xian/Left", "Xian/Up", "Xian/Down" })
+			{
+				Obj(hud, hidden).SetActive(false);
+			}
+		}
+
+		/// <summary> Spawn points of a kind, in a row at a distance, each with an idle cover spot. </summary>
+		static List<Transform> SpawnPoints(GameObject waves, string kind, int count, float distance)
+		{
+			List<Transform> list = new List<Transform>();
+			for (int i = 0; i < count; i++)
+			{
+				GameObject point = Obj(waves, "SpawnPoints/" + kind + "/" + i);
+				point.transform.position = new Vector3(i * 4f - 4f, 0f, distance);
+				GameObject idle = Obj(point, "IdlePoints/0");
+				idle.transform.position = point.transform.position + new Vector3(0f, 0f, -3f);
+				idle.AddComponent<CubeController>().cubeType = CubeController.CUBE_TYPE.Cover;
+				point.AddComponent<SpawnPointCtrl>().IdlePoints.Add(idle);
+				list.Add(point.transform);
+			}
+			return list;
+		}
+
+		/// <summary>
+		/// An enemy prefab: its controller, properties with two weapon slots (models of WeaponObj), damage,
+		/// and its tree with the variables its code sets and the weapon task.
+		/// </summary>
+		static GameObject Enemy(GameObject prefabs, string name, int type, AvatarController.PositionType position)
+		{
+			GameObject go = Obj(prefabs, name);
+			go.tag = "Enemy";
+			go.AddComponent<Animator>();
+			go.AddComponent<NavMeshAgent>();
+			AvatarProperties props = go.AddComponent<AvatarProperties>();
+			props.IsEnemy = true;
+			props.weapons = new WeaponConfig[2];
+			AvatarWeapons weapons = go.AddComponent<AvatarWeapons>();
+			for (int i = 0; i < 2; i++)
+			{
+				WeaponObj model = Add<WeaponObj>(go, "Weapon" + i);
+				model.BulletType = i == 0 ? BulletType.Type.M4A1 : BulletType.Type.Grenade;
+				model.PhysicsFireObject = Obj(go, "Weapon" + i + "/Shell");
+				model.PhysicsFireObjectPosition = Obj(go, "Weapon" + i + "/ShellPos").transform;
+				props.weapons[i] = new WeaponConfig { weaponObj = model, HasWeapon = true };
+			}
+			Obj(go, AvatarProperties.AVATAR_HEAD_PATH);
+			BehaviorTree tree = go.AddComponent<BehaviorTree>();
+			foreach (string v in new string[] { "IsPause", "IsFirst", "AIStart", "IsDead", "IsFromSpawn", "IsBombIdle" })
+			{
+				Declare(tree, new SharedBool(), v);
+			}
+			foreach (string v in new string[] { "WeaponId", "Damage", "Damage2", "ThrowOdds" })
+			{
+				Declare(tree, new SharedInt(), v);
+			}
+			Declare(tree, new SharedFloat(), "Coefficient");
+			foreach (string v in new string[] { "CubPosGM", "OldCubPosGM", "SelfGameObject", "LookAtGameObject", "GrenadeGM", "WaveGM", "UAVGameObject" })
+			{
+				Declare(tree, new SharedGameObject(), v);
+			}
+			Declare(tree, new SharedVector3(), "CubPos");
+			Declare(tree, new SharedGameObjectList(), "Cubes");
+			tree.AddTask(new WeaponCtrl_Enemy());
+			EnemyController ctrl = go.AddComponent<EnemyController>();
+			ctrl.enemyType = type;
+			ctrl.positionType = position;
+			ctrl.Weapons = weapons;
+			go.AddComponent<DamageController>();
+			return go;
+		}
+
+		static void Declare(BehaviorTree tree, SharedVariable v, string name)
+		{
+			tree.SetVariable(name, v);
+		}
+
+		/// <summary> The object at a path under parent, made (plain, active) where missing. </summary>
+		static GameObject Obj(GameObject parent, string path)
+		{
+			Transform t = parent.transform;
+			foreach (string name in path.Split('/'))
+			{
+				Transform next = null;
+				for (int i = 0; i < t.childCount && next == null; i++)
+				{
+					if (t.GetChild(i).name == name)
+					{
+						next = t.GetChild(i);
+					}
+				}
+				if (next == null)
+				{
+					next = new GameObject(name).transform;
+					next.parent = t;
+				}
+				t = next;
+			}
+			return t.gameObject;
+		}
+
+		static T Add<T>(GameObject parent, string path) where T : Component
+		{
+			GameObject go = Obj(parent, path);
+			T c = go.GetComponent<T>();
+			return c != null ? c : go.AddComponent<T>();
+		}
+
+		static T Page<T>(GameObject parent, string path) where T : Component
+		{
+			T c = Add<T>(parent, path);
+			c.gameObject.SetActive(false);
+			return c;
 		}
 	}
 }

@@ -83,6 +83,12 @@ namespace Host
 			Add<SoundManger>(logo.gameObject, "Panel/sound");
 			Obj(logo.gameObject, "about").SetActive(false);
 			Obj(logo.gameObject, "oldPlayer").SetActive(false);
+			// The reset dialog's prefab (blank) carries its manager, as the real prefab does.
+			GameObject resetPrefab = Resources.Load<GameObject>("ResetTheArchive");
+			if (resetPrefab.GetComponents<ResetTheArchiveManger>().Length == 0)
+			{
+				resetPrefab.AddComponent<ResetTheArchiveManger>();
+			}
 
 			top.TS = ts.gameObject;
 			top.topUpUI = topUp.gameObject;
@@ -99,6 +105,9 @@ namespace Host
 			roleInfo.txSelect = txSelect.gameObject;
 			txSelect.roleInfo = roleInfo.gameObject;
 			ts.dialogueUI = dialogue.gameObject;
+			ts.tx_jb = Obj(ts.gameObject, "tx_jb");
+			ts.tx_zs = Obj(ts.gameObject, "tx_zs");
+			ts.gameObject.AddComponent<AudioSource>();
 			Bind(ts.gameObject, "bg/sure", ts, "BtnSure");
 
 			// The main page opens the others itself (MainButtonClick binds its buttons).
@@ -117,6 +126,29 @@ namespace Host
 			SDManger sweep = Page<SDManger>(levels.gameObject, "SD");
 			sweep.sdClip = new AudioClip[3];
 			GameObject sd = sweep.gameObject;
+			// Sweep: one / ten sweeps, close; the result grid and its reward rows are prefabs.
+			sd.AddComponent<AudioSource>();
+			sweep.promptUI = prompt;
+			sweep.playerUp = playerUp.gameObject;
+			sweep.dialogueUI = dialogue.gameObject;
+			sweep.gril = Prefab(prefabs, "SDGrid");
+			sweep.SDJL = Prefab(prefabs, "SDJL");
+			sweep.shu1 = Prefab(prefabs, "SDExp");
+			sweep.shu2 = Prefab(prefabs, "SDGold");
+			sweep.SDZ = Prefab(prefabs, "SDZ");
+			SDZManger sdz = sweep.SDZ.AddComponent<SDZManger>();
+			sdz.sao = Add<TweenPosition>(sweep.SDZ, "sao");
+			sdz.dang = Add<TweenPosition>(sweep.SDZ, "dang");
+			sdz.zhong = Add<TweenPosition>(sweep.SDZ, "zhong");
+			sdz.d0 = Add<TweenPosition>(sweep.SDZ, "d0");
+			sdz.d1 = Add<TweenPosition>(sweep.SDZ, "d1");
+			sdz.d2 = Add<TweenPosition>(sweep.SDZ, "d2");
+			sweep.clos = Obj(sd, "close");
+			Bind(sd, "close", sweep, "Close");
+			Bind(sd, "SDY", sweep, "SDY");
+			Bind(sd, "SDQ", sweep, "SDQ");
+			Add<UIPlaySound>(sd, "SDY");
+			Add<UIPlaySound>(sd, "SDQ");
 			Obj(levels.gameObject, "TS").SetActive(false);
 			levels.weaponUI = weapon.gameObject;
 			levels.SD = sd;
@@ -150,6 +182,12 @@ namespace Host
 			}
 			dialogue.GK1 = gk.invGkBList[0];
 			dialogue.TS = ts.gameObject;
+			dialogue.SDclose = Obj(sd, "SDclose");
+			Bind(dialogue.gameObject, "pointer/weapon/award", dialogue, "OnNext");
+			Obj(dialogue.gameObject, "pointer/weapon/award").SetActive(false);
+			Bind(dialogue.gameObject, "pointer/GK2", dialogue, "OnNext");
+			Bind(dialogue.gameObject, "pointer/GK3", dialogue, "OnNext");
+			Add<GuideChapter>(gk.gameObject, "Guide");
 			map.le = Obj(map.gameObject, "left");
 			map.ri = Obj(map.gameObject, "right");
 			map.suo = gk.suo;
@@ -173,6 +211,9 @@ namespace Host
 			weapon.promptUI = prompt;
 			weapon.topUpUI = topUp.gameObject;
 			weapon.lens = Obj(weapon.gameObject, "lens");
+			EquipShow equipShow = Page<EquipShow>(weapon.gameObject, "EquipShow");
+			equipShow.dialogueUI = dialogue.gameObject;
+			equipShow.topUpUI = topUp.gameObject;
 			store.strengthenUI = strengthen.gameObject;
 			store.weaponShow = Obj(store.gameObject, "WeaponShow");
 			store.weaponShow.SetActive(false);
@@ -185,6 +226,15 @@ namespace Host
 			store.dialogueUI = dialogue.gameObject;
 			store.topUpUI = topUp.gameObject;
 			store.LuckyDrawUI = lucky.gameObject;
+			// A card's icon opens the weapon's details (WeaponShow); its compare button opens CompareUI.
+			WeaponShow weaponShow = store.weaponShow.AddComponent<WeaponShow>();
+			weaponShow.weaponShow = store.weaponShow;
+			Bind(store.weaponShow, "Close", weaponShow, "HideUI");
+			Add<WeaponRotate>(store.weaponShow, "Weapon/Weapon");
+			CompareUI compare = Page<CompareUI>(store.gameObject, "CompareUI");
+			compare.promptUI = prompt;
+			compare.topUpUI = topUp.gameObject;
+			weaponShow.compare = compare.gameObject;
 			roleShow.lens = Obj(roleShow.gameObject, "lens");
 			// The item shop's cards: each one's name label picks its item.
 			string[] goods = { "grenades", "手雷", "medicalkit", "医疗包", "fire", "火力压制", "chip", "强化芯片", "sweep", "扫荡券" };
@@ -195,6 +245,12 @@ namespace Host
 				card.promptUI = prompt;
 				card.promptUI2 = prompt2;
 			}
+			// The second buy prompt: confirm buys addType (TopBar.OnBuyGoods); both buttons close it.
+			Bind(prompt2, "sure", top, "OnBuyGoods");
+			foreach (string b in new[] { "sure", "close" })
+			{
+				Add<UIButton>(prompt2, b).onClick.Add(new EventDelegate(() => prompt2.SetActive(false)));
+			}
 			strengthen.promptUI = prompt;
 			strengthen.star1 = Prefab(prefabs, "Star1");
 			strengthen.star2 = Prefab(prefabs, "Star2");
@@ -204,6 +260,11 @@ namespace Host
 			strengthen.topUpUI = topUp.gameObject;
 			strengthen.resetUI = Obj(strengthen.gameObject, "ResetUI");
 			strengthen.resetUI.SetActive(false);
+			Bind(strengthen.resetUI, "sure", strengthen, "SureReset");
+			foreach (string b in new[] { "sure", "close" })
+			{
+				Add<UIButton>(strengthen.resetUI, b).onClick.Add(new EventDelegate(() => strengthen.resetUI.SetActive(false)));
+			}
 
 			// Sign-in: seven-day gifts, the month's calendar with cumulative gifts, week and month cards.
 			SevenDayUI seven = Add<SevenDayUI>(signIn.gameObject, "Panel/BG/7day");
@@ -240,6 +301,10 @@ namespace Host
 			Bind(mrqd.gameObject, "BG/QD", mrqd, "OnQdClick");
 			Bind(mrqd.gameObject, "BG/QD2", mrqd, "OnDbQdClick");
 			Bind(mrqd.gameObject, "BG/BQ", mrqd, "OnBQClick");
+			foreach (string b in new[] { "Tabs/MR", "Tabs/LX", "Tabs/VIP", "Tabs/FL", "MR/BG/QD", "MR/BG/QD2", "MR/BG/BQ" })
+			{
+				Add<UISprite>(welfare.gameObject, b);
+			}
 			lx.gri = Add<UIGrid>(lx.gameObject, "Scroll View/Grid");
 			lx.LXWP = Prefab(prefabs, "LXWP");
 			lx.TS = ts.gameObject;
@@ -257,12 +322,17 @@ namespace Host
 			task.rWK = Prefab(prefabs, "RWK");
 			task.rWK.AddComponent<RWKManger>().getW = Add<UIButton>(task.rWK, "getW");
 			Add<UISprite>(task.rWK, "getW");
+			// A goal's done mark shows only once the goal is met.
+			Add<UILabel>(task.rWK, "END1").gameObject.SetActive(false);
+			Add<UILabel>(task.rWK, "END2").gameObject.SetActive(false);
 			task.levels = levels.gameObject;
 			task.storeUI = store.gameObject;
 			task.dialogueUI = dialogue.gameObject;
 			task.TS = ts.gameObject;
 			lucky.awardUI = award.gameObject;
 			lucky.dialogueUI = dialogue.gameObject;
+			root.AddComponent<AwardDate>();
+			award.gameObject.AddComponent<AudioSource>();
 			award.boxEffects = Obj(award.gameObject, "BoxEffects");
 			award.boxEffects.AddComponent<BoxEffects>().boxMaterial = new Material[8];
 			boss.topUpUI = topUp.gameObject;
@@ -275,6 +345,13 @@ namespace Host
 			boss.TS = ts.gameObject;
 			pk.boxEffects = Obj(pk.gameObject, "BoxEffects");
 			pk.boxEffects.AddComponent<BoxEffects>().boxMaterial = new Material[8];
+			// PvP crates: the opening effect shows the prize (AwardUI) under it; the crate popup and the tier popup start hidden.
+			AwardUI crateAward = Page<AwardUI>(pk.boxEffects, "award");
+			crateAward.gameObject.AddComponent<AudioSource>();
+			crateAward.boxEffects = pk.boxEffects;
+			pk.boxEffects.SetActive(false);
+			Page<BoxPopup>(pk.gameObject, "boxpopup");
+			Obj(pk.gameObject, "hierarchy").SetActive(false);
 			CharacterManger matching = Add<CharacterManger>(pk.gameObject, "Matching");
 			matching.personReand = new PersonManger[CharacterManger.persondata.Length];
 			matching.personShow = new PersonManger[CharacterManger.persondata.Length];
@@ -295,7 +372,40 @@ namespace Host
 			smsSuccess.KnapsackScroll = Obj(store.gameObject, "KnapsackScroll");
 			smsSuccess.diamondPopup = diamondPopup.gameObject;
 			smsSuccess.FL = fl.gameObject;
+			smsSuccess._MainUI = main.gameObject;
+			smsSuccess.Paused = Obj(ui, "Paused");
+			smsSuccess.Paused.SetActive(false);
 			sms.SetActive(true);
+
+			// Paid offers and ads: the shop's buy buttons (UnitySMS with the product ids), the gift prompt's,
+			// the gift-pack icon, the CD-key page's opener, and the scripts of the prefabs these pages add.
+			string[] offers = { "diamondScroll/Scroll View/Grid/", "6", "1", "12", "2", "30", "3", "50", "4", "99", "5", "199", "6", "288", "7",
+				"goldScroll/Scroll View/Grid/", "3", "8", "12", "9", "30", "10", "50", "11", "99", "12",
+				"giftScroll/Scroll View/Grid/", "1", "15", "6", "190", "10", "160", "20", "170", "30", "180", "120", "210" };
+			string grid = null;
+			for (int i = 0; i < offers.Length; i++)
+			{
+				if (offers[i].EndsWith("/"))
+				{
+					grid = offers[i];
+					continue;
+				}
+				Add<UnitySMS>(topUp.gameObject, "bg/" + grid + offers[i] + "/buy").SMSid = int.Parse(offers[++i]);
+			}
+			Add<UnitySMS>(giftPrompt.gameObject, "award/btn1/sure").giftPrompt = giftPrompt.gameObject;
+			Add<UnitySMS>(giftPrompt.gameObject, "award/btn2/sure").giftPrompt = giftPrompt.gameObject;
+			Obj(main.gameObject, "Tubiao").AddComponent<TubiaoManger>();
+			Obj(levels.gameObject, "Tubiao").AddComponent<TubiaoManger2>();
+			Obj(ui, "MoreApp/Panel/AppBG").SetActive(false);
+			Add<UIButton>(main.gameObject, "Btn/CDKey").onClick.Add(new EventDelegate(() => cdKey.gameObject.SetActive(true)));
+			PrefabScript<ADTSManger>("ADTS");
+			PrefabScript<GetTS>("TS");
+			PrefabScript<GiftWeaponShow>("GiftWeaponShow");
+			string[] packs = { "60", "19", "198", "20", "328", "21" };
+			for (int i = 0; i < packs.Length; i += 2)
+			{
+				PrefabScript<GiftManger>("Gift/" + packs[i]).BuyNumber = int.Parse(packs[i + 1]);
+			}
 			root.SetActive(true);
 		}
 
@@ -344,6 +454,14 @@ namespace Host
 			GameObject go = Obj(holder, name);
 			go.IsPlaceholder = true;
 			return go;
+		}
+
+		/// <summary> The script a prefab in Resources carries (the loaded blank prefab gets it once). </summary>
+		static T PrefabScript<T>(string name) where T : Component
+		{
+			GameObject prefab = Resources.Load(name) as GameObject;
+			T[] have = prefab.GetComponents<T>();
+			return have.Length > 0 ? have[0] : prefab.AddComponent<T>();
 		}
 
 		/// <summary> The scene's own binding: a UIButton at path whose onClick calls target.method. </summary>

@@ -17,8 +17,10 @@ namespace Host
 			Scenes.Start();
 			Run(1f);
 			Console.WriteLine(Screen());
+			bool quit = false;
+			Application.quitting += () => quit = true;
 			string line;
-			while ((line = Console.ReadLine()) != null)
+			while (!quit && (line = Console.ReadLine()) != null)
 			{
 				line = line.Trim();
 				if (line == "quit")

@@ -26,7 +26,7 @@ public class BossUI : MonoBehaviour {
     /// Selected boss, 1 to 4. It is static, so the selection survives when this screen is disabled
     /// and enabled again. The arrow buttons are hidden at 1 and 4, which keeps it in that range.
     /// </summary>
-    public static int bossNum = 0;
+    public static int bossNum = 1;
     /// <summary>
     /// Free-challenge cooldown in seconds for bosses 1 to 4, indexed by bossNum - 1. For example,
     /// 900 is 15 minutes and 1800 is 30 minutes.
@@ -379,8 +379,8 @@ public class BossUI : MonoBehaviour {
                 map.spriteName = "map_Level_" + a.Map;
                 nameLeft.text = nameRight.text = a.Name;
                 nameWeapon.text = "【" + WeaponData._intance.GetWeaponName(a.Weapon) + "】";
-                // Looks up column 7 at row a.ID, the boss number, to choose the award type text.
-                if (SaveLoad.weapon[a.ID, 7] == 0)
+                // Column 7 of the award weapon's row: not owned yet shows the weapon, owned shows parts.
+                if (SaveLoad.weapon[a.Weapon - 1, 7] == 0)
                 {
                     typeWeapon.text = "突击枪";
                 }

@@ -211,6 +211,7 @@ public class GameSystem : MonoBehaviour
 		tree.SetVariable("Cubes", new SharedGameObjectList());
 		tree.SetVariable("RevivePos", new SharedTransformList());
 		tree.AddTask(new WeaponCtrl());
+		tree.AddTask(new BehaviorDesigner.Runtime.Tasks.PlayerCamera());
 
 		GameObject models = new GameObject("WeaponModels");
 		models.transform.parent = go.transform;

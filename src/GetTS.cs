@@ -231,6 +231,7 @@ public class GetTS : MonoBehaviour
                 goods.width = 116;
                 goods.height = 126;
                 break;
+            case "扫荡卷":
             case "扫荡券":
             case "手雷":
             case "火力压制":

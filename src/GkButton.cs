@@ -271,6 +271,9 @@ public class GkButton : MonoBehaviour
 
     public void Show()
     {
+        // Special levels (60 and up) have no stars: OnEnable shows only the others.
+        if (gkNum >= 60)
+            return;
         if (!SaveLoad.isDifficulty)//普通关卡
         {
             if (SaveLoad.Levels_NowGKStart > gkNum || SaveLoad.Xingxing[gkNum - 1, 0] != 0)//如果背景不是亮色 或者是已经通关过的

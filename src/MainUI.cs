@@ -513,6 +513,11 @@ public class MainUI : MonoBehaviour
 			UpdateUserInfoUI();
 			UpdateUserMoveRange();
 		}
+		// Everything below reads what Init sets.
+		if (!isInit)
+		{
+			return;
+		}
 		// The hit-direction marker stays visible only while OnHumLeft keeps setting the flag. The
 		// first frame without a refresh schedules the hide 0.2 s later.
 		if (humLeft.activeSelf)

@@ -128,18 +128,17 @@ public class OptionsUI : MonoBehaviour {
         {
             Hash<Checkpoint> hash = Hash<Checkpoint>.LoadFromCache("CheckPoint");
             Checkpoint cp = null;
-            // For normal levels TryGetValue replaces g, and on a miss g becomes the default value,
-            // so a missing level gives null goal texts.
+            // For normal levels TryGetValue replaces g; on a miss the level's row is read below.
             GkInv g = new GkInv();
-            if (!SaveLoad.isBoss)
+            if (SaveLoad.isBoss || !GkXin.inventoryGkDict.TryGetValue(ButtonClick.Level_G, out g))
             {
-                GkXin.inventoryGkDict.TryGetValue(ButtonClick.Level_G, out g);
-            }
-            else
-            {
+                // A level started before the level-select screen filled the dictionary (the first
+                // tutorial, from role creation) reads its own checkpoint row.
+                g = new GkInv();
+                cp = SaveLoad.isBoss ? null : hash.GetDataByID(ButtonClick.Level_G) as Checkpoint;
                 // Boss waves map to checkpoint ids 100-103. Any other wave leaves cp null, and the
                 // goal copy below throws a NullReferenceException.
-                switch (GameConst.showWaveIndex)
+                switch (SaveLoad.isBoss ? GameConst.showWaveIndex : 0)
                 {
                     case 3:
                         cp = hash.GetDataByID(100) as Checkpoint;

@@ -28,7 +28,7 @@ public class PlayerController : AvatarController
 				m_animator = gameObject.GetComponent<Animator>();
 
 				playerProperties = properties as PlayerProperties;
-				playerWeapons = playerWeapons ;
+				playerWeapons = Weapons as PlayerWeapons ;
 		}
 
 		void Start ()

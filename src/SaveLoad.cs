@@ -159,6 +159,8 @@ public class SaveLoad : MonoBehaviour
 		DateTime now = DateTime.Now;
 		if (now.Month != month || now.Day != day)
 			NewDay(now);
+		// Today's sign-in stays claimed over a restart (LogoManger.UpdateShow set this, but nothing calls it).
+		MrqdManger.qian = YQ != 0;
 	}
 
 	/// <summary>

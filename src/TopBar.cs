@@ -505,6 +505,41 @@ public class TopBar : MonoBehaviour
 		promptUI.SetActive(true);
 	}
 
+	/// <summary> The item shop's second buy prompt (GoodsCard) confirms addType as the battle's buy prompt
+	/// does it (BillingManger): grenades and medkits, 40 diamonds for 4 grenades, 1 airstrike and 2 medkits;
+	/// airstrikes, 3 for 4500 gold. Short of money, the top-up page opens. </summary>
+	public void OnBuyGoods()
+	{
+		bool airstrike = addType == "火力压制";
+		if (!airstrike && addType != "手雷" && addType != "医疗包")
+			return;
+		if (airstrike ? SaveLoad.gold < 4500 : SaveLoad.diamond < 40)
+		{
+			TopUpUI.type = airstrike ? 1 : 2;
+			topUpUI.SetActive(true);
+			return;
+		}
+		if (airstrike)
+		{
+			OnGold(-4500);
+			OnAirstrike(3);
+			SaveLoad.GMHL += 3;
+		}
+		else
+		{
+			OnDiamond(-40);
+			OnGrenades(4);
+			OnAirstrike(1);
+			OnMedikit(2);
+			SaveLoad.GMSL += 4;
+			SaveLoad.GMHL++;
+			SaveLoad.GMYL += 2;
+		}
+		SaveLoad.SaveGMSL();
+		SaveLoad.SaveGMHL();
+		SaveLoad.SaveGMYL();
+	}
+
 	public void TXShow(int i)
 	{
 		tx.spriteName = "img_topbar_tx" + i;

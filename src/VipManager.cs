@@ -134,6 +134,12 @@ public class VipManager : MonoBehaviour
             }
             GetTS.type[0] = "10";
             GetTS.num[0] = 1;
+            // The popup only shows it while TopBar exists: the weapon is given here.
+            if (SaveLoad.weapon[9, 7] == 0)
+            {
+                SaveLoad.SaveWeapon(10, 7, 1);
+                WeaponData.haveWeaponList.Add(10);
+            }
             TopBar._instance.TS.SetActive(true);
             SaveLoad.isGetVipAward = 1;
             SaveLoad._instance.SaveIsGetVipAward();

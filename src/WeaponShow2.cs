@@ -215,7 +215,7 @@ public class WeaponShow2 : MonoBehaviour
                 sh.text = GameUtils.GetRoundFloat(weapon.NowDamage, 0) + "";
                 bjl.text = GameUtils.GetRoundFloat(weapon.NowCrit, 0) + "%";
                 dj.text = GameUtils.GetRoundFloat(weapon.NowCartridge, 0) + "发/弹夹";
-                hzl.text = GameUtils.GetRoundFloat(weapon.NowCartridge, 2) + "";
+                hzl.text = GameUtils.GetRoundFloat(weapon.NowRecoil, 2) + "";
                 isHave = true;
                 break;
             }

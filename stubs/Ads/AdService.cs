@@ -26,7 +26,10 @@ public static class AdService
 			return;
 		RewardNext = false;
 		GameObject receiver = GameObject.Find("SMSsuccess");
-		if (receiver != null)
+		// A video without an id (the shop's ad buttons) is answered by the generic "ADSuccess".
+		if (receiver != null && id == "0")
+			receiver.SendMessage("ADSuccess", SendMessageOptions.DontRequireReceiver);
+		else if (receiver != null)
 			receiver.SendMessage("VideoHandleAds", id, SendMessageOptions.DontRequireReceiver);
 	}
 }

@@ -15,6 +15,12 @@ namespace Game.Tests
 			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "shooter-test-" + Path.GetRandomFileName());
 			Directory.CreateDirectory(Application.persistentDataPath);
 			PlayerPrefs.DeleteAll();
+			// Statics that live as long as the process: each test starts as a fresh launch.
+			LogoManger.KAI = false;
+			LogoManger.isMain = false;
+			SaveLoad.isSelectRole = false;
+			SaveLoad.OperatorID = -1;
+			ButtonClick.Level_Z = 0;
 			Host.Scenes.Start();
 			Host.Program.Run(1f);
 		}
