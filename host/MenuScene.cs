@@ -360,6 +360,9 @@ namespace Host
 				matching.personReand[i] = Add<PersonManger>(matching.gameObject, "Grid/" + i);
 				matching.personShow[i] = Add<PersonManger>(matching.gameObject, "GridSure/" + i);
 			}
+			// Start shows one of the two grids: the rolling one on a first visit, else the chosen opponents.
+			Obj(matching.gameObject, "Grid").SetActive(false);
+			Obj(matching.gameObject, "GridSure").SetActive(false);
 
 			// The billing and ads callbacks' receiver: rebuilt with each menu scene (not kept over loads).
 			GameObject sms = Scenes.Root("SMSsuccess");
@@ -397,6 +400,8 @@ namespace Host
 			Obj(main.gameObject, "Tubiao").AddComponent<TubiaoManger>();
 			Obj(levels.gameObject, "Tubiao").AddComponent<TubiaoManger2>();
 			Obj(ui, "MoreApp/Panel/AppBG").SetActive(false);
+			fl.gameObject.SetActive(false);
+			Bind(welfare.gameObject, "Tabs/FL", welfare, "OnFlClick");
 			Add<UIButton>(main.gameObject, "Btn/CDKey").onClick.Add(new EventDelegate(() => cdKey.gameObject.SetActive(true)));
 			PrefabScript<ADTSManger>("ADTS");
 			PrefabScript<GetTS>("TS");

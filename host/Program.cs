@@ -74,7 +74,8 @@ namespace Host
 			return true;
 		}
 
-		/// <summary> The active object at a path from a root, without making placeholders. </summary>
+		/// <summary> The active object at a path from a root, without making placeholders. "Name#2" is the second
+		/// child of that name, as the screen prints it. </summary>
 		public static GameObject Find(string path)
 		{
 			string[] names = path.Split('/');
@@ -83,10 +84,12 @@ namespace Host
 				Transform t = root.name == names[0] ? root : null;
 				for (int i = 1; t != null && i < names.Length; i++)
 				{
+					string[] nameAt = names[i].Split('#');
+					int skip = nameAt.Length > 1 ? int.Parse(nameAt[1]) - 1 : 0;
 					Transform next = null;
 					for (int c = 0; c < t.childCount && next == null; c++)
 					{
-						if (t.GetChild(c).name == names[i])
+						if (t.GetChild(c).name == nameAt[0] && skip-- == 0)
 						{
 							next = t.GetChild(c);
 						}
@@ -117,7 +120,16 @@ namespace Host
 
 		public static string PathOf(Transform t)
 		{
-			return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+			if (t.parent == null)
+			{
+				return t.name;
+			}
+			int n = 1;
+			for (int c = 0; t.parent.GetChild(c) != t; c++)
+			{
+				n += t.parent.GetChild(c).name == t.name ? 1 : 0;
+			}
+			return PathOf(t.parent) + "/" + t.name + (n > 1 ? "#" + n : "");
 		}
 	}
 }

@@ -134,6 +134,7 @@ public class SaveLoad : MonoBehaviour
 
 		PKLevel = Get("PKLevel", 0); PvPNumber = Get("PvPNumber", 0);
 		CarePackage1 = Get("CarePackage1", 0); CarePackage2 = Get("CarePackage2", 0); BoxDrop = Get("BoxDrop", 1);
+		BoxOpenTime = Get("BoxOpenTime", 0);
 
 		year = Get("year", 0); month = Get("month", 0); day = Get("day", 0);
 		hour = Get("hour", 0); Minute = Get("Minute", 0); second = Get("second", 0);

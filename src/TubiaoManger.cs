@@ -27,6 +27,12 @@ public class TubiaoManger : MonoBehaviour
 
         // Integer Range excludes the upper bound, so randtu is 0, 1 or 2.
         randtu = UnityEngine.Random.Range(0, 3);
+        // With all three weapons at 90 no pack is left to offer: the icon hides instead of re-rolling.
+        if (SaveLoad.weaponStar[16] * 10 + SaveLoad.weaponDebris[16] >= 90 && SaveLoad.weaponStar[7] * 10 + SaveLoad.weaponDebris[7] >= 90 && SaveLoad.weaponStar[15] * 10 + SaveLoad.weaponDebris[15] >= 90)
+        {
+            OnClose();
+            return;
+        }
         gameObject.SetActive(true);
         switch (randtu)
         {
@@ -34,8 +40,6 @@ public class TubiaoManger : MonoBehaviour
                 tubiao.mainTexture = (Texture2D)Resources.Load("Gift/shouchongtubiao");
                 tubiaoButton.normalSprite = "shouchongtubiao";
                 // Progress is star*10 + debris, and 90 or more (e.g. star 9, debris 0) rerolls.
-                // The recursion ends only when a pack below 90 is drawn, so at least one of the
-                // three weapons must be below it.
                 if (SaveLoad.weaponStar[16] * 10 + SaveLoad.weaponDebris[16] >= 90)
                 {
                     OnRand();

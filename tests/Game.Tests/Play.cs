@@ -11,16 +11,25 @@ namespace Game.Tests
 		/// <summary> A new save: the title after one second of frames. </summary>
 		public static void Start()
 		{
-			EngineHost.Reset();
 			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "shooter-test-" + Path.GetRandomFileName());
 			Directory.CreateDirectory(Application.persistentDataPath);
 			PlayerPrefs.DeleteAll();
-			// Statics that live as long as the process: each test starts as a fresh launch.
+			SaveLoad.OperatorID = -1;	// no carrier id from the device
+			Relaunch();
+		}
+
+		/// <summary> The game launched again on the same save, as a new process: the title after one second. </summary>
+		public static void Relaunch()
+		{
+			EngineHost.Reset();
+			// Statics that live as long as the process.
 			LogoManger.KAI = false;
 			LogoManger.isMain = false;
 			SaveLoad.isSelectRole = false;
-			SaveLoad.OperatorID = -1;
 			ButtonClick.Level_Z = 0;
+			MrqdManger.qian = false;
+			WeaponData.weaponList.Clear();
+			WeaponData.haveWeaponList.Clear();
 			Host.Scenes.Start();
 			Host.Program.Run(1f);
 		}

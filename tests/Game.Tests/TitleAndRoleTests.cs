@@ -17,9 +17,7 @@ namespace Game.Tests
 			PlayerPrefs.SetInt("txNum", 5);
 			PlayerPrefs.SetInt("LV", 3);
 			PlayerPrefs.SetInt("guide", guide);
-			EngineHost.Reset();
-			Scenes.Start();
-			Program.Run(1f);
+			Play.Relaunch();
 		}
 
 		[Fact]
@@ -29,9 +27,7 @@ namespace Game.Tests
 			Assert.Null(Program.Find("UI Root/UI/Logo/Panel/about"));
 			// The device sends the carrier id; on the next launch the title knows it before it shows.
 			GameObject.Find("SMSsuccess").SendMessage("GetOperatorID", "1");
-			EngineHost.Reset();
-			Scenes.Start();
-			Program.Run(1f);
+			Play.Relaunch();
 			Program.Input("UI Root/UI/Logo/Panel/about");
 			Assert.Contains("UI Root/UI/Logo/about/Sprite/about1: 游戏名称：", Program.Screen());
 			Program.Input("UI Root/UI/Logo/about/Sprite/close");
@@ -60,9 +56,7 @@ namespace Game.Tests
 			Play.Start();
 			PlayerPrefs.SetInt("gold", 1234);
 			PlayerPrefs.SetString("roleName", "李强");
-			EngineHost.Reset();
-			Scenes.Start();
-			Program.Run(1f);
+			Play.Relaunch();
 			Assert.Contains("UI Root/UI/TopBar/Gold/Label: 1234", Program.Screen());
 			for (int i = 0; i < 29; i++)
 			{
@@ -110,9 +104,7 @@ namespace Game.Tests
 			PlayerPrefs.SetInt("energy", 20);
 			PlayerPrefs.SetInt("LV", 3);
 			PlayerPrefs.SetInt("energyTime", (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 650);
-			EngineHost.Reset();
-			Scenes.Start();
-			Program.Run(1f);
+			Play.Relaunch();
 			string screen = Program.Screen();
 			Assert.Contains("UI Root/UI/TopBar/Energy/Label: 22/30", screen);
 			Assert.Contains("UI Root/UI/TopBar/Energy/Time: 04:", screen);

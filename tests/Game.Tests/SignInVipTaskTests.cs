@@ -1,0 +1,171 @@
+// M14 daily sign-in, M15 streak and cumulative gifts, M16 seven-day gifts, M17 VIP, M18 week/month cards, M19 daily tasks.
+using System;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class SignInVipTaskTests
+	{
+		const string Welfare = "UI Root/UI/Welfare/";
+		const string SignIn = "UI Root/UI/SignInUI/Panel/BG/";
+		const string Sure = "UI Root/UI/TS/bg/sure";
+
+		/// <summary> A saved player past the tutorial (with the given saved values), launched again, on the main page. </summary>
+		static void StartOnMain(params (string key, int value)[] saved)
+		{
+			Play.Start();
+			PlayerPrefs.SetInt("Sex", 1);
+			PlayerPrefs.SetInt("guide", 26);
+			foreach (var s in saved)
+			{
+				PlayerPrefs.SetInt(s.key, s.value);
+			}
+			Relaunch();
+		}
+
+		/// <summary> The game closed and started again on the same save, the same day. </summary>
+		static void Relaunch()
+		{
+			Play.Relaunch();
+			Program.Input("UI Root/UI/Logo/Panel/start");
+			Assert.NotNull(Program.Find("UI Root/UI/MainInf"));
+		}
+
+		[Fact]
+		public void DailySignInPaysTheNextDayOnceEvenOverARestart()
+		{
+			// Signed in once this month; a catch-up would need 20 diamonds.
+			StartOnMain(("NowSign", 1), ("diamond", 10));
+			int sweep = SaveLoad.SDJ;
+			Program.Input("UI Root/UI/MainInf/Btn/Welfare");
+			Program.Input(Welfare + "Tabs/MR");
+			string screen = Program.Input(Welfare + "MR/BG/QD");
+			Assert.Contains("UI Root/UI/TS/bg/name: 【扫荡卷】 X2", screen);
+			Assert.Contains(Welfare + "MR/BG/NowQd: 2次", screen);
+			Assert.Equal(sweep + 2, SaveLoad.SDJ);
+			Assert.Equal(2, PlayerPrefs.GetInt("NowSign"));
+			Program.Input(Sure);
+			Program.Input(Welfare + "MR/BG/QD");
+			Program.Input(Welfare + "MR/BG/BQ");
+			Relaunch();
+			Program.Input("UI Root/UI/MainInf/Btn/Welfare");
+			Program.Input(Welfare + "MR/BG/QD");
+			Assert.Equal(sweep + 2, SaveLoad.SDJ);
+			Assert.Equal(2, SaveLoad.NowSign);
+			Assert.Equal(10, SaveLoad.diamond);
+		}
+
+		[Fact]
+		public void StreakRewardAndCumulativeGiftAreClaimedOnce()
+		{
+			StartOnMain(("lxqd", 2), ("AddUpSign", 2), ("SevenDaySign", 7));
+			Program.Input("UI Root/UI/MainInf/Btn/Welfare");
+			Program.Input(Welfare + "Tabs/LX");
+			string screen = Program.Input(Welfare + "LX/Scroll View/Grid/LXWP(Clone)/LQ");
+			Assert.Contains("UI Root/UI/TS/bg/name: 【金币】 X1000", screen);
+			Assert.Contains(Welfare + "LX/Scroll View/Grid/LXWP(Clone)/LQ/Label1: 已领取", screen);
+			Program.Input(Sure);
+			Program.Input(Welfare + "LX/Scroll View/Grid/LXWP(Clone)/LQ");
+			Assert.Equal(6000, SaveLoad.gold);
+			Assert.Equal(1, PlayerPrefs.GetInt("NowLX"));
+
+			// The month calendar: today's sign-in makes three days, enough for the first gift but not the second.
+			Program.Input("UI Root/UI/TopBar/Return");
+			Program.Input("UI Root/UI/MainInf/Btn/Sign");
+			Program.Input(SignIn + "addup/SignIn/btnSign");
+			Program.Input(Sure);
+			Program.Input(SignIn + "addup/AddUp/btn2");
+			Assert.Contains(SignIn + "addup/AddUp/btnLabel: 目标奖励未达成", Program.Screen());
+			Program.Input(SignIn + "addup/AddUp/btn1");
+			screen = Program.Input(SignIn + "addup/AddUp/btnGet");
+			Assert.Contains(SignIn + "addup/AddUp/dayNum: 当前累计签到3天", screen);
+			Assert.Contains(SignIn + "addup/AddUp/btnLabel: 目标奖励已领取", screen);
+			Assert.Equal(1, SaveLoad.weapon[1, 7]);
+			Assert.Equal(new[] { 1, 0, 0 }, SaveLoad.SignInGiftGet);
+		}
+
+		[Fact]
+		public void SevenDayGiftOncePerDay()
+		{
+			StartOnMain();
+			Program.Input(SignIn + "7day/get");
+			Assert.Contains("UI Root/UI/TS/bg/name: 【金币】 X2000", Program.Screen());
+			Program.Input(Sure);
+			Program.Input(SignIn + "7day/get");
+			Assert.Equal(7000, SaveLoad.gold);
+			Assert.Equal(1, PlayerPrefs.GetInt("SevenDaySign"));
+			// The next day: the second gift is the sniper rifle 11.
+			PlayerPrefs.SetString("LastGetTime", "");
+			Relaunch();
+			Assert.Contains("UI Root/UI/TS/bg/name: 【幽灵】X1", Program.Input(SignIn + "7day/get"));
+			Assert.Equal(1, SaveLoad.weapon[10, 7]);
+			Assert.Equal(2, SaveLoad.SevenDaySign);
+		}
+
+		[Fact]
+		public void VipPageGiftAndDailyTierReward()
+		{
+			StartOnMain(("vipNum", 2), ("AddDiamond", 500), ("SevenDaySign", 7));
+			string screen = Program.Input("UI Root/UI/TopBar/VIP");
+			Assert.Contains("UI Root/UI/VipUI/Left/TopUpBG/TopUpNum: 400", screen);
+			Assert.Contains("UI Root/UI/TS/bg/name: 【夜鹰】X1", screen);
+			Assert.Equal(1, SaveLoad.weapon[9, 7]);
+			Program.Input(Sure);
+			Program.Input("UI Root/UI/VipUI/Right/Buy");
+			Assert.NotNull(Program.Find("UI Root/UI/TopUpUI"));
+			Assert.Equal(100, SaveLoad.diamond);
+
+			Program.Input("UI Root/UI/TopBar/Return");
+			Program.Input("UI Root/UI/MainInf/Btn/Welfare");
+			Program.Input(Welfare + "Tabs/VIP");
+			Program.Input(Welfare + "VIP/Scroll View/Grid/VipWP(Clone)/LQ");
+			Program.Input(Sure);
+			Program.Input(Welfare + "VIP/Scroll View/Grid/VipWP(Clone)/LQ");
+			Assert.Equal(7000, SaveLoad.gold);
+			Assert.Equal(1, PlayerPrefs.GetInt("YLQVIP"));
+		}
+
+		[Fact]
+		public void WeekCardAnswersUnpaidMonthCardPaysTodayOnce()
+		{
+			StartOnMain(("GetMonthCardNum", 0));
+			Program.Input(SignIn + "btnVipWeek");
+			Program.Input(SignIn + "vipWeek/get");
+			Assert.Contains(SignIn + "vipWeek/get/Label: 立即抢购", Program.Screen());
+			Assert.Equal(-1, SaveLoad.GetWeekCardNum);
+			Program.Input(SignIn + "btnVipMonth");
+			string screen = Program.Input(SignIn + "vipMonth/get");
+			Assert.Contains("UI Root/UI/TS/bg/name: 【钻石】 X30", screen);
+			Program.Input(Sure);
+			Program.Input(SignIn + "vipMonth/get");
+			Assert.Equal(130, SaveLoad.diamond);
+			Assert.Equal(1, PlayerPrefs.GetInt("GetMonthCardNum"));
+			Assert.Equal(1, PlayerPrefs.GetInt("IsGetTodayMonthCard"));
+		}
+
+		[Fact]
+		public void DailyTaskPaysOnlyWhenBothGoalsAreMet()
+		{
+			StartOnMain(("SevenDaySign", 7));
+			const string task = "UI Root/UI/TaskUI/Scroll View/RWK(Clone)/";
+			Program.Input("UI Root/UI/MainInf/Btn/Task");
+			Assert.Contains(task + "Trsl1: 0/20", Program.Screen());
+			Program.Input(task + "getW");
+			Assert.Equal(5000, SaveLoad.gold);
+			// A battle's kills and head shots count towards the first task.
+			Program.Input("UI Root/UI/TopBar/Return");
+			SaveLoad.JSSL = 20;
+			SaveLoad.BTSL = 10;
+			Program.Input("UI Root/UI/MainInf/Btn/Task");
+			int chip = SaveLoad.chip;
+			string screen = Program.Input(task + "getW");
+			Assert.Contains("UI Root/UI/TS/bg/name: 【金币】 X1000", screen);
+			Assert.Contains(task + "getW/Label1: 已领取", screen);
+			Assert.Equal(6000, SaveLoad.gold);
+			Assert.Equal(chip + 5, SaveLoad.chip);
+			Assert.Equal(1, PlayerPrefs.GetInt("dayTask0"));
+		}
+	}
+}

@@ -1,0 +1,146 @@
+// M8 level start, M9 arsenal, M10 weapon upgrades, M11 armour, M30 item shop, M22 lucky draw.
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class WeaponsAndShopTests
+	{
+		const string Card = "UI Root/UI/StoreUI/WeaponScroll/Scroll View/Grid/WeaponCard(Clone)";
+
+		/// <summary> A saved player past the tutorial (with the given save keys), launched again and on the main page. </summary>
+		static void StartOnMain(params object[] keys)
+		{
+			Play.Start();
+			PlayerPrefs.SetInt("Sex", 1);
+			PlayerPrefs.SetInt("guide", 26);
+			for (int i = 0; i < keys.Length; i += 2)
+			{
+				PlayerPrefs.SetInt((string)keys[i], (int)keys[i + 1]);
+			}
+			Play.Relaunch();
+			Program.Input("UI Root/UI/Logo/Panel/start");
+			Assert.NotNull(Program.Find("UI Root/UI/MainInf"));
+		}
+
+		[Fact]
+		public void ChallengeSpendsEnergyAndLoadsTheLevel()
+		{
+			StartOnMain();
+			Program.Input("UI Root/UI/MainInf/Btn/CG");
+			Program.Input("UI Root/UI/Levels/GK/QY/Bg1/1");
+			Program.Input("UI Root/UI/Levels/GK/Start");
+			Assert.Contains("UI Root/UI/WeaponUI/MainWeapon/Name/Name: 【 猎豹 】", Program.Screen());
+			Program.Input("UI Root/UI/WeaponUI/ExchangeWeapon");
+			Assert.Contains("UI Root/UI/WeaponUI/MainWeapon/Name/Name: 【 AWM 】", Program.Screen());
+			Program.Tap("UI Root/UI/WeaponUI/Challenge");
+			Program.Run(0.1f);
+			Assert.Equal("map1", Application.loadedLevelName);
+			Assert.Equal(24, PlayerPrefs.GetInt("energy"));
+			Assert.Equal(9, PlayerPrefs.GetInt("useWeapon1"));
+			Assert.NotEqual("", Loading.titx);
+		}
+
+		[Fact]
+		public void ArsenalBuysEquipsAndShowsAWeapon()
+		{
+			StartOnMain("useWeapon1", 2, "2Weapon7", 1, "1Weapon7", 0, "gold", 20000);
+			Program.Input("UI Root/UI/MainInf/Btn/Shop");
+			Assert.Contains(Card + "/BtnRight/buy/Gold: 12000", Program.Screen());
+			Program.Input(Card + "/BtnRight");
+			Assert.Equal(8000, SaveLoad.gold);
+			Assert.Equal(1, PlayerPrefs.GetInt("1Weapon7"));
+			Program.Input(Card + "/BtnRight");
+			Assert.Equal(1, PlayerPrefs.GetInt("useWeapon1"));
+			Program.Input(Card + "/Weapon");
+			string screen = Program.Screen();
+			Assert.Contains("UI Root/UI/StoreUI/WeaponShow/state: 武器当前属性", screen);
+			Assert.Contains("UI Root/UI/StoreUI/WeaponShow/HZL/Label: 0.6", screen);
+		}
+
+		[Fact]
+		public void UpgradePromoteAndResetAWeapon()
+		{
+			StartOnMain("weaponDebris0", 12);
+			string s = "UI Root/UI/StrengthenUI/";
+			Program.Input("UI Root/UI/MainInf/Btn/Shop");
+			Program.Input(Card + "/BtnRight");
+			Program.Input(s + "WeaponShow/Component/Sights");
+			Program.Input(s + "Attribute/Upgrade");
+			Assert.Contains(s + "Attribute/Part/Now: 暴击率 6%", Program.Screen());
+			Assert.Equal(3000, SaveLoad.gold);
+			Assert.Equal(4, SaveLoad.chip);
+			// 4000 gold for the next level: not enough, the top-up page opens.
+			Program.Input(s + "Attribute/Upgrade");
+			Assert.Equal(3000, SaveLoad.gold);
+			Assert.NotNull(Program.Find("UI Root/UI/TopUpUI"));
+			Program.Input(s + "Attribute/jinjie");
+			Assert.Equal(2, PlayerPrefs.GetInt("weaponStar0"));
+			Assert.Equal(2, PlayerPrefs.GetInt("weaponDebris0"));
+			Program.Input(s + "Attribute/Reset");
+			Program.Input(s + "ResetUI/sure");
+			Assert.Contains(s + "Attribute/Part/Now: 暴击率 5%", Program.Screen());
+			Assert.Contains(s + "Attribute/Upgrade/Sprite/Label: 1", Program.Screen());
+		}
+
+		[Fact]
+		public void ArmourPiecesAreBoughtWithGold()
+		{
+			StartOnMain("gold", 1200);
+			string w = "UI Root/UI/WeaponUI/";
+			Program.Input("UI Root/UI/MainInf/Btn/CG");
+			Program.Input("UI Root/UI/Levels/GK/QY/Bg1/1");
+			Program.Input("UI Root/UI/Levels/GK/Start");
+			Program.Input(w + "equip/1");
+			Program.Input(w + "EquipShow/1/ZB");
+			Program.Input(w + "EquipShow/2/ZB");
+			Program.Input(w + "EquipShow/3/ZB");
+			Assert.Contains(w + "EquipShow/2/ZB/Label: 已装备", Program.Screen());
+			Assert.Contains(w + "EquipShow/3/ZB/Label: 装备", Program.Screen());
+			Assert.NotNull(Program.Find("UI Root/UI/TopUpUI"));
+			Assert.Equal(200, PlayerPrefs.GetInt("gold"));
+			Assert.Equal(new[] { 1, 1, 0, 0 }, SaveLoad.equip);
+		}
+
+		[Fact]
+		public void ItemShopBuysGrenadesAndAirstrikes()
+		{
+			StartOnMain("diamond", 50);
+			string g = "UI Root/UI/StoreUI/KnapsackScroll/Scroll View/Grid/";
+			Program.Input("UI Root/UI/MainInf/Btn/Shop");
+			Program.Input("UI Root/UI/StoreUI/Knapsack");
+			Program.Input(g + "grenades/btn");
+			Program.Input("UI Root/UI/PromptUI2/sure");
+			Assert.Contains(g + "grenades/Sprite/num: 6", Program.Screen());
+			Assert.Equal(10, SaveLoad.diamond);
+			// 40 diamonds again: not enough, the top-up page opens.
+			Program.Input(g + "medicalkit/btn");
+			Program.Input("UI Root/UI/PromptUI2/sure");
+			Assert.Equal(4, SaveLoad.Medikit);
+			Assert.NotNull(Program.Find("UI Root/UI/TopUpUI"));
+			Program.Input(g + "fire/btn");
+			Program.Input("UI Root/UI/PromptUI2/sure");
+			Assert.Contains(g + "fire/Sprite/num: 5", Program.Screen());
+			Assert.Equal(500, PlayerPrefs.GetInt("gold"));
+			Assert.Equal(new[] { 4, 2, 4 }, new[] { PlayerPrefs.GetInt("GMSL"), PlayerPrefs.GetInt("GMYL"), PlayerPrefs.GetInt("GMHL") });
+		}
+
+		[Fact]
+		public void GuideLuckyDrawGivesAnAwardAndAdDrawsGiveNothing()
+		{
+			StartOnMain("guide", 33);
+			Program.Input("UI Root/UI/MainInf/Btn/LuckyDraw");
+			Program.Input("UI Root/UI/LuckyDrawUI/One");
+			Program.Input("wait 3");
+			Assert.NotNull(Program.Find("UI Root/UI/AwardUI"));
+			Assert.Contains("UI Root/UI/AwardUI/bg/name: 【", Program.Screen());
+			Assert.Equal(34, PlayerPrefs.GetInt("guide"));
+			Program.Input("UI Root/UI/AwardUI/bg/sure");
+			Program.Input("UI Root/UI/LuckyDrawUI/One");
+			Program.Input("wait 3");
+			Assert.Null(Program.Find("UI Root/UI/AwardUI"));
+			Assert.Contains("UI Root/UI/LuckyDrawUI/Num: 剩余次数：5", Program.Screen());
+		}
+	}
+}
