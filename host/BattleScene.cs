@@ -74,6 +74,14 @@ namespace Host
 			truckCtrl.SpawnPoint = Obj(truck, "SpawnPoint").transform;
 			truckCtrl.SpawnPoint.gameObject.SetActive(false);
 			Declare(truck.GetComponent<BehaviorTree>(), new SharedGameObject(), "Truck");
+			// The truck's weak point (its fuel tank), a particle sized by the player's weapon.
+			Add<ParticleSystem>(truck, "Truck/Weakness").gameObject.AddComponent<WeaknessManger>();
+			// The scan missions' result panel (MainUI loads the prefab "scanning") carries its manager.
+			GameObject scan = Resources.Load<GameObject>("scanning");
+			if (scan.GetComponents<ScanningManger>().Length == 0)
+			{
+				scan.AddComponent<ScanningManger>();
+			}
 
 			// The wave tree's variables, as its asset declares them, and its spawn task.
 			tree.SetVariable("SpawnPointsFar", new SharedTransformList());
@@ -183,6 +191,10 @@ namespace Host
 				dir.SetActive(false);
 				hurt.dirs.Add(dir.transform);
 			}
+			// The kill streak counter; its tree (asset missing) sends DoubleHitShow / DoubleHitHide.
+			Add<UILabel>(hud, "DoubleHitUI/Label");
+			Add<BehaviorTree>(hud, "DoubleHitUI");
+			Add<DoubleHitUI>(hud, "DoubleHitUI").HitCountSound = new AudioClip[6];
 			Add<CrossHairUI>(hud, "CrossHairUI");
 			foreach (string part in new string[] { "up", "down", "left", "right", "leftUp", "rightUp", "leftDown", "rightDown" })
 			{
@@ -246,7 +258,16 @@ namespace Host
 			{
 				WeaponObj model = Add<WeaponObj>(go, "Weapon" + i);
 				model.BulletType = i == 0 ? BulletType.Type.M4A1 : BulletType.Type.Grenade;
-				model.PhysicsFireObject = Obj(go, "Weapon" + i + "/Shell");
+				model.FireType = i == 0 ? FireType.Type.Raycast : FireType.Type.Trajectory;
+				model.BulletPrefab = Add<SimpleBullet>(prefabs, "EnemyBullet").gameObject;
+				model.MuzzleFlashPosition = Obj(go, "Weapon" + i + "/Muzzle").transform;
+				// The thrown grenade: it lands (explodes) after the 1.5 s lob the throwers aim for.
+				PhysicsFireObject shell = Add<PhysicsFireObject>(prefabs, "EnemyGrenade");
+				shell.AutoExplode = true;
+				shell.LifeCycle = 1.5f;
+				Add<Rigidbody>(prefabs, "EnemyGrenade");
+				Add<BoxCollider>(prefabs, "EnemyGrenade");
+				model.PhysicsFireObject = shell.gameObject;
 				model.PhysicsFireObjectPosition = Obj(go, "Weapon" + i + "/ShellPos").transform;
 				props.weapons[i] = new WeaponConfig { weaponObj = model, HasWeapon = true };
 			}
@@ -272,7 +293,16 @@ namespace Host
 			ctrl.enemyType = type;
 			ctrl.positionType = position;
 			ctrl.Weapons = weapons;
-			go.AddComponent<DamageController>();
+			// Damage: body and head hit zones, no drops, a ragdoll left where it dies.
+			DamageController damage = go.AddComponent<DamageController>();
+			damage.DeathSpawnObjects = new GameObject[0];
+			damage.DeadWithItems = new List<DamageController>();
+			damage.UseRagdoll = true;
+			damage.RagDoll = Add<RagDollController>(prefabs, "RagDoll").gameObject;
+			Add<Rigidbody>(prefabs, "RagDoll/Bip001 Spine1");
+			Add<Rigidbody>(prefabs, "RagDoll/Body");
+			Add<BoxCollider>(go, "Body").gameObject.AddComponent<Hit_Body>().damageCtrl = damage;
+			Add<BoxCollider>(go, AvatarProperties.AVATAR_HEAD_PATH).gameObject.AddComponent<Hit_Head>().damageCtrl = damage;
 			return go;
 		}
 

@@ -404,7 +404,15 @@ namespace Host
 			Bind(welfare.gameObject, "Tabs/FL", welfare, "OnFlClick");
 			Add<UIButton>(main.gameObject, "Btn/CDKey").onClick.Add(new EventDelegate(() => cdKey.gameObject.SetActive(true)));
 			PrefabScript<ADTSManger>("ADTS");
-			PrefabScript<GetTS>("TS");
+			GameObject tsPrefab = Resources.Load("TS") as GameObject;
+			if (tsPrefab.GetComponents<GetTS>().Length == 0)
+			{
+				GetTS prefabTS = tsPrefab.AddComponent<GetTS>();
+				prefabTS.tx_jb = tsPrefab.transform.Find("tx_jb").gameObject;
+				prefabTS.tx_zs = tsPrefab.transform.Find("tx_zs").gameObject;
+				tsPrefab.transform.Find("bg/sure").GetComponent<UIButton>().onClick.Add(new EventDelegate(prefabTS, "BtnSure"));
+				tsPrefab.SetActive(false);
+			}
 			PrefabScript<GiftWeaponShow>("GiftWeaponShow");
 			string[] packs = { "60", "19", "198", "20", "328", "21" };
 			for (int i = 0; i < packs.Length; i += 2)

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
 
 /// <summary>
@@ -212,6 +213,11 @@ public class GameSystem : MonoBehaviour
 		tree.SetVariable("RevivePos", new SharedTransformList());
 		tree.AddTask(new WeaponCtrl());
 		tree.AddTask(new BehaviorDesigner.Runtime.Tasks.PlayerCamera());
+		tree.AddTask(new WeaponCheck());
+		tree.AddTask(new ShootEnemy());
+		tree.AddTask(new PlayerReload());
+		tree.AddTask(new Aim { sActive = (SharedBool)tree.GetVariable("IsAim") });
+		PlayerTreeBranches(tree, go.GetComponent<Animator>());
 
 		GameObject models = new GameObject("WeaponModels");
 		models.transform.parent = go.transform;
@@ -226,6 +232,75 @@ public class GameSystem : MonoBehaviour
 		ctrl.playerWeapons = weapons;
 		go.SetActive(true);
 		return go;
+	}
+
+	/// <summary>
+	/// The branches of the player's tree asset (missing) that its events start. Attack press throws a grenade in hand, or
+	/// leaves cover, aims and fires while held; reload when the magazine is not full; swap; cover; the airstrike's heavy
+	/// weapon for FPWeaponTimer seconds.
+	/// </summary>
+	private static void PlayerTreeBranches(BehaviorTree tree, Animator anim)
+	{
+		SwapWeapon swap = new SwapWeapon();
+		Cover cover = new Cover();
+		UnCover unCover = new UnCover();
+		tree.RegisterEvent("AttackPress", () =>
+		{
+			if ((bool)tree.GetVariable("IsHoldingGrenade").GetValue())
+			{
+				tree.SetVariableValue("IsHoldingGrenade", false);
+				return;
+			}
+			if ((bool)tree.GetVariable("IsInCover").GetValue())
+			{
+				tree.SetVariableValue("IsInCover", false);
+				tree.Tick(unCover);
+				tree.SendEvent("UnCover");
+			}
+			tree.SetVariableValue("IsPress", true);
+			tree.SetVariableValue("IsAim", true);
+			tree.SetVariableValue("IsAttack", true);
+			anim.SetBool("Aim", true);
+		});
+		tree.RegisterEvent("AttackRelease", () =>
+		{
+			tree.SetVariableValue("IsPress", false);
+			tree.SetVariableValue("IsAttack", false);
+		});
+		tree.RegisterEvent("Reload", () => tree.SetVariableValue("IsReload", tree.GetVariable("CanReload").GetValue()));
+		tree.RegisterEvent("SwapWeapon", () => tree.Tick(swap));
+		tree.RegisterEvent("Cover", () =>
+		{
+			tree.Tick(cover);
+			tree.SetVariableValue("IsInCover", true);
+			tree.SetVariableValue("IsAim", false);
+			tree.SetVariableValue("IsAttack", false);
+			anim.SetBool("Aim", false);
+		});
+		tree.RegisterEvent("EnableHeavy", () =>
+		{
+			tree.SetVariableValue("IsHeavyWeapon", true);
+			tree.SetVariableValue("ToId", 4);
+			tree.Tick(swap);
+			instance.StartCoroutine(After((float)GlobalVariables.Instance.GetVariable("FPWeaponTimer").GetValue(), () => tree.SendEvent("DisableHeavy")));
+		});
+		tree.RegisterEvent("DisableHeavy", () =>
+		{
+			if (!(bool)tree.GetVariable("IsHeavyWeapon").GetValue())
+			{
+				return;
+			}
+			tree.SetVariableValue("IsHeavyWeapon", false);
+			tree.SetVariableValue("ToId", tree.GetVariable("OldWeaponId").GetValue());
+			tree.Tick(swap);
+			tree.SetVariableValue("OldWeaponId", 0);
+		});
+	}
+
+	private static System.Collections.IEnumerator After(float seconds, System.Action action)
+	{
+		yield return new WaitForSeconds(seconds);
+		action();
 	}
 
 	/// <summary> Nine models of a kind: ids first..first+7, then the special id. </summary>

@@ -5,8 +5,8 @@ public class ResurgenceManger : MonoBehaviour
 	public static ResurgenceManger _instance;
 
 	/// <summary>
-	/// Revive count within this panel's session; the diamond price is diamonS × resurCi, e.g. 5,
-	/// then 10 on the second revive.
+	/// Revive count within this battle; the diamond price is diamonS × resurCi, e.g. 5, then 10 on
+	/// the second revive.
 	/// </summary>
 	private int resurCi = 1; // 第几次复活
 	private int diamonS = 5; // 每次钻石
@@ -61,7 +61,6 @@ public class ResurgenceManger : MonoBehaviour
 	}
 	private void OnEnable()
 	{
-		resurCi = 1; // 第几次复活
 		MainUI._instance.OnPauseTime(true);
 		// kai is set only by OnToFail; after a refusal the next enable skips the layout, timer
 		// reset and input lock.
@@ -219,8 +218,6 @@ public class ResurgenceManger : MonoBehaviour
 		countdown = false;
 		DCEventManger.Recsurenumber++;
 		base.gameObject.SetActive(false);
-		// Bumped after the panel is disabled; the next OnEnable resets it to 1, so the diamond
-		// price does not grow across panel shows.
 		resurCi++;
 		PlayerController.instance.playerProperties.xuebao = SaveLoad.Medikit;
 		MainUI._instance.OnResurScrollView();

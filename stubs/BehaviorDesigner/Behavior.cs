@@ -80,6 +80,30 @@ namespace BehaviorDesigner.Runtime
 			Bind(task);
 		}
 
+		// Not a Behavior Designer member: one tick of a task that a branch of the missing tree asset runs on an event.
+		public TaskStatus Tick(Task task)
+		{
+			if (task.Owner != this)
+			{
+				task.Owner = this;
+				Bind(task);
+				task.mAwoken = true;
+				task.OnAwake();
+			}
+			if (!task.mStarted)
+			{
+				task.mStarted = true;
+				task.OnStart();
+			}
+			TaskStatus status = task.OnUpdate();
+			if (status != TaskStatus.Running)
+			{
+				task.mStarted = false;
+				task.OnEnd();
+			}
+			return status;
+		}
+
 		public T FindTask<T>() where T : Task
 		{
 			List<Task> tasks = Data.Tasks;
