@@ -41,6 +41,9 @@ namespace Host
 			game.PlayerSpawnPoint = Obj(system, "PlayerSpawnPoint").transform;
 			game.WarningHalo = Obj(system, "WarningHalo");
 			game.WarningHalo.SetActive(false);
+			BuffParticles buff = system.AddComponent<BuffParticles>();
+			buff.RecoverHPParticle = Obj(prefabs, "RecoverHP");
+			buff.WarningHaloPaticle = Add<AudioSource>(prefabs, "WarningHaloParticle").gameObject;
 
 			// The wave director with its spawn points (each with idle cover spots) and the player's covers.
 			GameObject waves = Scenes.Root("WaveManager");
@@ -90,14 +93,28 @@ namespace Host
 			tree.SetVariable("SpawnPointsOther", new SharedTransformList());
 			tree.SetVariable("SpawnPointsPlane", new SharedTransformList());
 			tree.SetVariable("SpawnPointsBoss", new SharedTransformList { Value = new List<Transform>() });
-			// (The PvP match's fighters are not level enemies: its wave is not given here.)
-			List<GameObject> first = scene == "mapPVP" ? new List<GameObject>() : new List<GameObject> { truck, soldier, soldierNear, soldier };
+			// The PvP match's wave: four fighters on the player's side and five rivals (PvPWave below).
+			List<GameObject> first = scene == "mapPVP" ? PvPFighters(prefabs, tree) : new List<GameObject> { truck, soldier, soldierNear, soldier };
+			// The hunt waves (scan missions) hide their leader among six riflemen.
+			if (scene != "mapPVP" && GameConst.showWaveIndex == 6 && (GameConst.showMapIndex == 1 || GameConst.showMapIndex == 3))
+			{
+				first = new List<GameObject> { soldier, soldierNear, soldier, soldierNear, soldier, soldierNear };
+			}
 			tree.SetVariable("EnemiesPrefab", new SharedGameObjectList { Value = first });
 			tree.SetVariable("EnemyPrefab", new SharedGameObject());
 			tree.SetVariable("StoreCurrentEnemy", new SharedGameObject());
 			tree.SetVariable("SpawnPoolName", new SharedString { Value = "Avatars" });
 			tree.SetVariable("WaveGM", new SharedGameObject { Value = waves });
 			tree.AddTask(new SpawnEnemyAction());
+			// The scene's event object: an explosive barrel with a cover spot beside it, spawned by the wave tree.
+			GameObject barrel = Obj(prefabs, "Barrel");
+			Declare(barrel.AddComponent<BehaviorTree>(), new SharedBool(), "IsBombIdle");
+			barrel.AddComponent<ExplosionObj>().DamageRange = 5f;
+			barrel.AddComponent<EventBomb>().IdlePoints = new List<CubeController>();
+			Add<CubeController>(barrel, "IdlePoints/0").cubeType = CubeController.CUBE_TYPE.Cover;
+			tree.SetVariable("SpawnPointsEventObj", new SharedTransformList { Value = new List<Transform> { Obj(waves, "SpawnPoints/EventObj/0").transform } });
+			tree.SetVariable("EventObjs", new SharedGameObjectList { Value = scene == "mapPVP" ? new List<GameObject>() : new List<GameObject> { barrel } });
+			tree.AddTask(new SpawnEventObjAction());
 
 			// The battle UI: UIControl on the root, the HUD (MainUI) and the pages, hidden until opened.
 			GameObject root = Scenes.Root("UI Root");
@@ -114,9 +131,10 @@ namespace Host
 			control.OptionsUI = Page<OptionsUI>(root, "OptionsUI").gameObject;
 			control.ShopUI = Page<TopUpUI>(root, "TopUpUI").gameObject;
 			control.ResurgenceUI = Page<ResurgenceManger>(root, "ResurgenceUI").gameObject;
+			Obj(root, "Diamond").SetActive(false); // the diamond panel the revive countdown waits on (ResurgenceManger.ShowUP)
 			control.PvPResurgenceUI = Page<PvPResurgenManger>(root, "PvPResurgenceUI").gameObject;
 			control.TurnoverUI = Page<TurnoverManger>(root, "TurnoverUI").gameObject;
-			control.SuccessUI = Page<SuccessUI>(root, "SuccessUI").gameObject;
+			control.SuccessUI = SuccessPage(Page<SuccessUI>(root, "SuccessUI"));
 			control.FailedUI = Page<FailedUI>(root, "FailedUI").gameObject;
 			control.PvPEndUI = Page<PvPEndUiManger>(root, "PvPEndUI").gameObject;
 			GetTS ts = Page<GetTS>(root, "TS");
@@ -170,6 +188,7 @@ namespace Host
 			Add<UIButton>(hud, "MoveLeft");
 			Add<UIButton>(hud, "MoveRight");
 			Add<UIButton>(hud, "BottomRight/BtnCover");
+			Add<UISprite>(hud, "BottomRight/BtnCover");
 			Add<UIButton>(hud, "BottomRight/Reload");
 			Add<UIEventTrigger>(hud, "BottomRight/Attack");
 			foreach (string item in new string[] { "shoulei/ShouLeiLabel", "xuebao/XueBaoLabel", "kongxi/KongXiLabel" })
@@ -221,6 +240,8 @@ namespace Host
 			{
 				Obj(hud, hidden).SetActive(false);
 			}
+			// The in-battle item offer that MainUI.OnBilling opens: its labels and buttons are the page's own children.
+			Obj(hud, "Billing").AddComponent<BillingManger>();
 		}
 
 		/// <summary> Spawn points of a kind, in a row at a distance, each with an idle cover spot. </summary>
@@ -304,6 +325,166 @@ namespace Host
 			Add<BoxCollider>(go, "Body").gameObject.AddComponent<Hit_Body>().damageCtrl = damage;
 			Add<BoxCollider>(go, AvatarProperties.AVATAR_HEAD_PATH).gameObject.AddComponent<Hit_Head>().damageCtrl = damage;
 			return go;
+		}
+
+		/// <summary>
+		/// The PvP fighters (FriendController): Friend-tagged ones at the close points, Enemy-tagged rivals at the far
+		/// ones, with weapon models for every PKAIData weapon, and a tree whose GetPVPTarget picks its target from the
+		/// other side. The wave spawns 4 + 5 of them, and its PvPWave task joins each to its persondata slot.
+		/// </summary>
+		static List<GameObject> PvPFighters(GameObject prefabs, BehaviorTree wave)
+		{
+			List<GameObject> list = new List<GameObject>();
+			foreach (string side in new string[] { GameTagMask.Friend, GameTagMask.Enemy })
+			{
+				bool friend = side == GameTagMask.Friend;
+				GameObject go = Obj(prefabs, "PvP" + side);
+				go.tag = side;
+				go.AddComponent<Animator>();
+				go.AddComponent<NavMeshAgent>();
+				go.AddComponent<AvatarProperties>().IsEnemy = !friend;
+				AvatarWeapons weapons = go.AddComponent<AvatarWeapons>();
+				weapons.RiflePrefab = new List<GameObject>();
+				weapons.SniperPrefab = new List<GameObject>();
+				for (int i = 0; i < 8; i++)
+				{
+					weapons.RiflePrefab.Add(Add<WeaponObj>(prefabs, "PvPWeapons/Rifle" + i).gameObject);
+					weapons.SniperPrefab.Add(Add<WeaponObj>(prefabs, "PvPWeapons/Sniper" + i).gameObject);
+					// The guns shoot the enemies' tracer.
+					foreach (string kind in new string[] { "Rifle", "Sniper" })
+					{
+						WeaponObj gun = Add<WeaponObj>(prefabs, "PvPWeapons/" + kind + i);
+						gun.FireType = FireType.Type.Raycast;
+						gun.BulletPrefab = Add<SimpleBullet>(prefabs, "EnemyBullet").gameObject;
+					}
+				}
+				weapons.GrenadePrefab = new List<GameObject> { Add<WeaponObj>(prefabs, "PvPWeapons/Grenade").gameObject };
+				Obj(go, AvatarProperties.AVATAR_HEAD_PATH);
+				BehaviorTree tree = go.AddComponent<BehaviorTree>();
+				foreach (string v in new string[] { "IsFirst", "AIStart", "IsDead", "IsNoTarget" })
+				{
+					Declare(tree, new SharedBool(), v);
+				}
+				foreach (string v in new string[] { "CubPosGM", "OldCubPosGM", "SelfGameObject", "GrenadeGM", "LookAtGameObject" })
+				{
+					Declare(tree, new SharedGameObject(), v);
+				}
+				Declare(tree, new SharedInt(), "WeaponId");
+				Declare(tree, new SharedGameObjectList(), "Cubes");
+				tree.AddTask(new GetPVPTarget { Type = friend ? GetPVPTarget.FLAG_TYPE.Enemy : GetPVPTarget.FLAG_TYPE.Friend, sStoreTarget = new SharedGameObject { Name = "LookAtGameObject" } });
+				FriendController ctrl = go.AddComponent<FriendController>();
+				ctrl.Weapons = weapons;
+				ctrl.positionType = friend ? AvatarController.PositionType.Closed : AvatarController.PositionType.Far;
+				DamageController damage = go.AddComponent<DamageController>();
+				damage.DeathSpawnObjects = new GameObject[0];
+				damage.DeadWithItems = new List<DamageController>();
+				for (int i = friend ? 1 : 5; i <= (friend ? 4 : 9); i++)
+				{
+					list.Add(go);
+				}
+			}
+			Declare(wave, new SharedBool(), "CannotSpawnNew");
+			wave.AddTask(new PvPWave());
+			return list;
+		}
+
+		/// <summary>
+		/// The PvP wave tree's steps around its spawn task (the asset is missing): each fighter it spawns takes the next
+		/// slot of CharacterManger.persondata (ResetByID: 1-4 the player's side, 5-9 the rivals) and joins its side's
+		/// global list; a fighter whose revive box calls back ("ReviveMe") is given to the spawn task to move to a
+		/// spawn point and revive (CannotSpawnNew), once.
+		/// </summary>
+		class PvPWave : BehaviorDesigner.Runtime.Tasks.Action
+		{
+			public SharedGameObject sStoreCurrentEnemy;
+			public SharedGameObject sEnemyPrefab;
+			public SharedBool sCannotSpawnNew;
+			int id;
+
+			public override void OnAwake()
+			{
+				Owner.RegisterEvent<object, object, object>("ReviveMe", (target, flag, index) =>
+				{
+					sEnemyPrefab.Value = (GameObject)target;
+					sCannotSpawnNew.Value = true;
+				});
+			}
+
+			public override TaskStatus OnUpdate()
+			{
+				GameObject fighter = sStoreCurrentEnemy.Value;
+				sStoreCurrentEnemy.Value = null;
+				if (fighter == null)
+				{
+					return TaskStatus.Failure;
+				}
+				if (sCannotSpawnNew.Value)
+				{
+					sCannotSpawnNew.Value = false;
+					sEnemyPrefab.Value = null;
+					return TaskStatus.Success;
+				}
+				fighter.GetComponent<FriendController>().ResetByID(++id);
+				((List<GameObject>)GlobalVariables.Instance.GetVariable(id <= 4 ? "AllFriends" : "AllEnemies").GetValue()).Add(fighter);
+				return TaskStatus.Success;
+			}
+		}
+
+		/// <summary>
+		/// The victory page's inspector links: the big stars, the goal rows (star and label), the level label with its
+		/// exp bar and level-up mark, the award panels (gold and exp labels; the drop's icon and name), the chest (weap).
+		/// </summary>
+		static GameObject SuccessPage(SuccessUI page)
+		{
+			GameObject go = page.gameObject;
+			page.StartsBig = new GameObject[3];
+			page.StarsTarget = new GameObject[3];
+			for (int i = 0; i < 3; i++)
+			{
+				page.StartsBig[i] = Obj(go, "Stars/" + i);
+				page.StarsTarget[i] = Obj(go, "Goals/" + i + "/Xing");
+				Add<UILabel>(go, "Goals/" + i + "/Label");
+			}
+			page.LBLevel = Add<UILabel>(go, "Level");
+			Add<UISlider>(go, "Level/BarBg");
+			page.UP = Obj(go, "Level/UP");
+			page.UP.SetActive(false);
+			page.AdvAwards = new GameObject[] { Obj(go, "Awards/0"), Obj(go, "Awards/1") };
+			page.LabelsAdvAward2 = new UILabel[] { Add<UILabel>(go, "Awards/0/Gold"), Add<UILabel>(go, "Awards/0/Exp") };
+			page.AdvAward1 = new UISprite[] { Add<UISprite>(go, "Awards/1/Item/Icon") };
+			Add<UILabel>(go, "Awards/1/Item/Name");
+			page.AdvAward2 = new UISprite[0];
+			page.LabelsTarget = new UILabel[0];
+			foreach (string button in new string[] { "Reset", "BackToLogin", "FenXiang" })
+			{
+				Add<UIButton>(go, button).gameObject.AddComponent<UISprite>();
+			}
+			Add<UILabel>(go, "FenXiang/Label");
+			Add<WeapTXManger>(go, "weap").gameObject.SetActive(false);
+			go.AddComponent<SuccessAnimation>();
+			return go;
+		}
+
+		/// <summary> The victory page's animation (the clip is missing): its events light the stars earned, then start the exp bar. </summary>
+		class SuccessAnimation : MonoBehaviour
+		{
+			void Start()
+			{
+				Invoke("Play", 1f);
+			}
+
+			void Play()
+			{
+				SuccessUI page = GetComponent<SuccessUI>();
+				foreach (GameObject star in page.StartsBig)
+				{
+					if (star.activeSelf)
+					{
+						page.OnXingSound();
+					}
+				}
+				page.ExpShow();
+			}
 		}
 
 		static void Declare(BehaviorTree tree, SharedVariable v, string name)

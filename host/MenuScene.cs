@@ -380,8 +380,8 @@ namespace Host
 			smsSuccess.Paused.SetActive(false);
 			sms.SetActive(true);
 
-			// Paid offers and ads: the shop's buy buttons (UnitySMS with the product ids), the gift prompt's,
-			// the gift-pack icon, the CD-key page's opener, and the scripts of the prefabs these pages add.
+			// Paid offers and ads: the shop's buy buttons (UnitySMS with the product ids), the gift prompt's, the gift-pack
+			// icon, the CD-key page's opener, and the scripts of the prefabs these pages add (the reward popup saved hidden).
 			string[] offers = { "diamondScroll/Scroll View/Grid/", "6", "1", "12", "2", "30", "3", "50", "4", "99", "5", "199", "6", "288", "7",
 				"goldScroll/Scroll View/Grid/", "3", "8", "12", "9", "30", "10", "50", "11", "99", "12",
 				"giftScroll/Scroll View/Grid/", "1", "15", "6", "190", "10", "160", "20", "170", "30", "180", "120", "210" };

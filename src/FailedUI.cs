@@ -92,8 +92,8 @@ public class FailedUI : MonoBehaviour {
 
         if(!SaveLoad.isBoss)
         {
-            DCEventManger.OnFailDCEvent(ButtonClick. Level_G);
             DCEventManger.OnDCEvent(ButtonClick. Level_G);
+            DCEventManger.OnFailDCEvent(ButtonClick. Level_G);
         }
         else
         {

@@ -246,6 +246,7 @@ public class GameSystem : MonoBehaviour
 		UnCover unCover = new UnCover();
 		tree.RegisterEvent("AttackPress", () =>
 		{
+			tree.SetVariableValue("IsPress", true);
 			if ((bool)tree.GetVariable("IsHoldingGrenade").GetValue())
 			{
 				tree.SetVariableValue("IsHoldingGrenade", false);
@@ -257,7 +258,6 @@ public class GameSystem : MonoBehaviour
 				tree.Tick(unCover);
 				tree.SendEvent("UnCover");
 			}
-			tree.SetVariableValue("IsPress", true);
 			tree.SetVariableValue("IsAim", true);
 			tree.SetVariableValue("IsAttack", true);
 			anim.SetBool("Aim", true);

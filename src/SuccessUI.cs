@@ -730,8 +730,8 @@ public class SuccessUI : MonoBehaviour
         }
         else if (!SaveLoad.isBoss)
         {
-            DCEventManger.OnSuccessDCEvent(ButtonClick.Level_G);
             DCEventManger.OnDCEvent(ButtonClick.Level_G);
+            DCEventManger.OnSuccessDCEvent(ButtonClick.Level_G);
             ShowAdvAward1();
         }
         else

@@ -164,9 +164,18 @@ public class UIControl : MonoBehaviour
 		Show(PvPEndUI);
 	}
 
-	/// <summary> Retry: the same battle scene again. </summary>
+	/// <summary> Retry: the same battle scene again; a level from the menu costs its 6 energy again (WeaponUI's start), none left keeps the page. </summary>
 	public void ReloadScreen()
 	{
+		if (GameConst.FromUI && !SaveLoad.isBoss && !GameConst.IsPvP && ButtonClick.Level_G < 60)
+		{
+			if (SaveLoad.energy < 6)
+			{
+				return;
+			}
+			SaveLoad.energy -= 6;
+			SaveLoad.SaveEnergy();
+		}
 		OnPaused(false);
 		Loading.Next();
 		Application.LoadLevel(Application.loadedLevelName);

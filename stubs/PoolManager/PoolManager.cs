@@ -77,6 +77,10 @@ namespace PathologicalGames
 			if (inst == null)
 			{
 				inst = ((GameObject)Instantiate(prefab.gameObject, pos, rot)).transform;
+				// As the pool does, a new instance is numbered: "Soldier(Clone)001", "Soldier(Clone)002"...
+				int made = 1;
+				foreach (Transform p in prefabOf.Values) made += p == prefab ? 1 : 0;
+				inst.name += made.ToString("000");
 				prefabOf[inst] = prefab;
 			}
 			inst.parent = parent;

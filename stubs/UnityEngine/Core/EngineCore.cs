@@ -308,7 +308,9 @@ namespace UnityEngine
 
 		internal static void ResetAll()
 		{
-			foreach (GameObject go in objects.ToArray()) if (!go.destroyed && go.m_transform.m_parent == null) DestroyNow(go);
+			// Objects made by OnDisable/OnDestroy while destroying (a TimerUtil runner) are destroyed too, not left alive unrun.
+			for (int pass = 0; pass < 3 && objects.Count > 0; pass++)
+				foreach (GameObject go in objects.ToArray()) if (!go.destroyed && go.m_transform.m_parent == null) DestroyNow(go);
 			objects.Clear();
 			components.Clear();
 			coroutines.Clear();

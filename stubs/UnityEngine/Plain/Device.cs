@@ -28,13 +28,14 @@ namespace UnityEngine
 		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode) { return true; }
 	}
 
-	// Downloads nothing: done at once, with an error and no text.
+	// No network: done at once. The only download src makes is the CD-key server's code list; the stand-in
+	// server has no codes, so it answers an empty list and every code is refused.
 	public class WWW
 	{
 		public WWW(string url) { this.url = url; }
 		public string url { get; private set; }
 		public bool isDone { get { return true; } }
-		public string error { get { return "offline"; } }
-		public string text { get { return ""; } }
+		public string error { get { return null; } }
+		public string text { get { return "{}"; } }
 	}
 }

@@ -1,0 +1,218 @@
+// B3 enemies, B4 damage, B5 vehicles and scene events, B15 scan missions.
+using System;
+using System.Collections.Generic;
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class EnemyAndDamageTests
+	{
+		/// <summary> A saved player past the tutorial, the levels before this one cleared, in its battle with the story dialogue closed. </summary>
+		static void StartLevel(int level)
+		{
+			Play.Start();
+			PlayerPrefs.SetInt("Sex", 1);
+			PlayerPrefs.SetInt("guide", 26);
+			PlayerPrefs.SetInt("Levels_NowGKStart", level);
+			for (int i = 0; i < (level - 1) * 3; i++)
+			{
+				PlayerPrefs.SetInt("Xingxing" + i / 3 + "_" + i % 3, 1);
+			}
+			Play.Relaunch();
+			Program.Input("UI Root/UI/Logo/Panel/start");
+			Program.Input("UI Root/UI/MainInf/Btn/CG");
+			Program.Input("UI Root/UI/Levels/GK/QY/Bg1/" + level);
+			Program.Input("UI Root/UI/Levels/GK/Start");
+			Program.Tap("UI Root/UI/WeaponUI/Challenge");
+			Program.Run(5f);
+			for (int i = 0; i < 2; i++)
+			{
+				EngineHost.PressKey(KeyCode.Mouse0);
+				Program.Run(1f);
+			}
+		}
+
+		static EnemyController[] Enemies(int type)
+		{
+			return Array.FindAll(UnityEngine.Object.FindObjectsOfType<EnemyController>(), e => e.enemyType == type && !e.properties.isDead);
+		}
+
+		/// <summary> The player's shot landing on a hit zone, as WeaponCtrl.FireRay hands it over (the stand-in's rays hit nothing). </summary>
+		static void Shoot(AS_BulletHiter zone)
+		{
+			object hit = new RaycastHit();
+			typeof(RaycastHit).GetProperty("collider").SetValue(hit, zone.GetComponent<Collider>());
+			typeof(RaycastHit).GetProperty("point").SetValue(hit, zone.transform.position);
+			WeaponConfig weapon = PlayerController.instance.properties.CurrentSelectedWeapon;
+			GameObject shot = new GameObject("Bullet");
+			shot.tag = PlayerController.instance.tag;
+			AS_Bullet bullet = shot.AddComponent<AS_Bullet>();
+			bullet.Damage = weapon.Damage;
+			bullet.HitForce = weapon.Power;
+			bullet.pointShoot = PlayerController.instance.transform.position;
+			zone.OnHit((RaycastHit)hit, bullet);
+			UnityEngine.Object.Destroy(shot);
+		}
+
+		// B3: the wave's riflemen take a cover spot, aim at the player's head, fire, swap to a grenade and throw it
+		// (the warning ring shows until it lands), and a medic restores a wounded one, the tasks run as their tree would.
+		[Fact]
+		public void EnemiesTakeCoverShootThrowGrenadesAndHeal()
+		{
+			StartLevel(1);
+			EnemyController[] soldiers = Enemies(1);
+			Assert.Equal(4, GameUtils.GetEnemiesInScene());
+			Assert.All(soldiers, e => Assert.Equal(300f, e.properties.hp));
+			EnemyController s = soldiers[0];
+			BehaviorTree tree = s.m_tree;
+			GameObject cover = ((List<GameObject>)tree.GetVariable("Cubes").GetValue())[0];
+			tree.SetVariableValue("CubPos", cover.transform.position);
+			tree.AddTask(new CubeCtrlAction { sCube = cover });
+			tree.AddTask(new MoveTo());
+			Program.Run(2f);
+			Assert.Equal(cover.transform.position, s.transform.position);
+			Assert.Same(s.gameObject, cover.GetComponent<CubeController>().Owner);
+
+			Aim_Enemy aim = new Aim_Enemy();
+			tree.AddTask(aim);
+			tree.AddTask(new ShootTarget());
+			tree.SetVariableValue("IsAttack", true);
+			Program.Run(0.5f);
+			Assert.Same(PlayerController.instance.properties.Head.gameObject, aim.sAimTarget.Value);
+			Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<SimpleBullet>());
+
+			tree.SetVariableValue("IsAttack", false);
+			tree.AddTask(new SwapWeapon_Enemy { sToId = 3 });
+			Program.Run(0.2f);
+			Assert.Equal("手雷", s.properties.CurrentSelectedWeapon.Name);
+			tree.SetVariableValue("PlayerStaticPos", PlayerController.instance.transform.position);
+			tree.SetVariableValue("IsAttack", true);
+			EngineHost.Step(Program.FrameTime);
+			tree.SetVariableValue("IsAttack", false);
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<PhysicsFireObject>());
+			Assert.True(GameSystem.instance.WarningHalo.activeSelf);
+			Program.Run(2f);
+			Assert.Empty(UnityEngine.Object.FindObjectsOfType<PhysicsFireObject>());
+			Assert.False(GameSystem.instance.WarningHalo.activeSelf);
+
+			soldiers[1].properties.hp -= 100f;
+			((List<GameObject>)GlobalVariables.Instance.GetVariable("AllEnemies").GetValue()).AddRange(new[] { s.gameObject, soldiers[1].gameObject });
+			soldiers[2].m_tree.AddTask(new RecoverHP_Enemy());
+			Program.Run(0.1f);
+			Assert.Equal(300f, soldiers[1].properties.hp);
+		}
+
+		// B4: the player's rifle (60) on a rifleman's body and head (x1.5) until he dies; a shot at the corpse does
+		// nothing; the streak counter shows the kills, the dead leave a ragdoll; an enemy hit lowers the player's
+		// HP and lights the hurt direction.
+		[Fact]
+		public void BodyAndHeadHitsKillCountStreakRagdollAndHurtDirection()
+		{
+			StartLevel(1);
+			EnemyController[] soldiers = Enemies(1);
+			EnemyController a = soldiers[0];
+			Shoot(a.GetComponentInChildren<Hit_Body>());
+			Assert.Equal(240f, a.properties.hp);
+			Hit_Head head = a.GetComponentInChildren<Hit_Head>();
+			Shoot(head);
+			Shoot(head);
+			Assert.Equal(60f, a.properties.hp);
+			Shoot(head);
+			Shoot(head);
+			Assert.True(a.properties.isDead);
+			Assert.Equal(-30f, a.properties.hp);
+			Assert.Equal(1, GlobalVariables.Instance.GetVariable("DoubleHitCount").GetValue());
+			Assert.Equal(true, GlobalVariables.Instance.GetVariable("IsHeadShotShow").GetValue());
+			Assert.Equal(3, GameUtils.GetEnemiesInScene());
+
+			Program.Find("UI Root/MainUI/DoubleHitUI").GetComponent<BehaviorTree>().SendEvent("DoubleHitShow");
+			Assert.Contains("UI Root/MainUI/DoubleHitUI/Label: 1", Program.Input("wait 0.5"));
+			a.m_tree.DisableBehavior();
+			Program.Run(0.1f);
+			Assert.False(a.gameObject.activeSelf);
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<RagDollController>());
+			for (int i = 0; i < 4; i++)
+			{
+				Shoot(soldiers[1].GetComponentInChildren<Hit_Head>());
+			}
+			Assert.Contains("UI Root/MainUI/DoubleHitUI/Label: 2", Program.Input("wait 0.5"));
+			Assert.Equal(2, SaveLoad.LSSL);
+
+			DamageConfig hit = new DamageConfig(soldiers[2].gameObject, new GameObject("EnemyBullet"), null, -Vector3.forward, PlayerController.instance.transform.position, 50, 1);
+			PlayerController.instance.ReceiveDamage(hit);
+			string screen = Program.Input("wait 0.2");
+			Assert.Contains("UI Root/MainUI/TopLeft/BloodBarInfo/BloodLabel: 1050/1100", screen);
+			Assert.Contains(UnityEngine.Object.FindObjectOfType<HurtDirUI>().dirs, d => d.gameObject.activeSelf);
+		}
+
+		// B5: the troop truck's tree opens its door (StartSpawnEnemies): it holds the waves and drops a soldier
+		// once fewer than three enemies are up; a barrel blows up under the enemy at its cover; the camera quakes;
+		// the truck's weak point is sized for the rifle.
+		[Fact]
+		public void TruckDropsSoldiersBarrelExplodesCameraQuakes()
+		{
+			StartLevel(1);
+			EnemyController truck = Enemies(16)[0];
+			EnemyController[] soldiers = Enemies(1);
+			truck.m_tree.SendEvent("StartSpawnEnemies");
+			Program.Run(3f);
+			Assert.Equal(4, GameUtils.GetEnemiesInScene());
+			Assert.Equal(false, GlobalVariables.Instance.GetVariable("IsWaveCanSpawn").GetValue());
+			soldiers[0].GetComponent<DamageController>().DeadMe();
+			soldiers[1].GetComponent<DamageController>().DeadMe();
+			Program.Run(3f);
+			EnemyController dropped = Array.Find(Enemies(1), e => (bool)e.m_tree.GetVariable("IsFromSpawn").GetValue());
+			Assert.Equal("Soldier(Clone)003", dropped.name);
+			Assert.Equal(truck.transform.position, dropped.transform.position);
+			Assert.Equal(300f, dropped.properties.hp);
+			Assert.Equal(3, GameUtils.GetEnemiesInScene());
+
+			EventBomb barrel = UnityEngine.Object.FindObjectOfType<EventBomb>();
+			barrel.IdlePoints[0].Owner = soldiers[2].gameObject;
+			object told = null;
+			soldiers[2].m_tree.RegisterEvent<object, object>(EventObj.OnCompleteEvent, (type, id) => told = type);
+			barrel.GetComponent<BehaviorTree>().SendEvent(EventObj.OnCompleteEvent);
+			truck.m_tree.AddTask(new EarthquakeShake());
+			Program.Run(0.2f);
+			Assert.Equal(EventObj.EventType.Bomb, told);
+			Assert.Null(UnityEngine.Object.FindObjectOfType<EventBomb>());
+			Assert.True(GameSystem.instance.CurrentCamera.CameraBase.GetComponent<vp_FPCamera2>().Player.CameraEarthQuake.Active);
+			Assert.Equal(0.4f, truck.GetComponentInChildren<ParticleSystem>().startSize);
+		}
+
+		// B15: level 6 hunts a leader among six riflemen: scanning a rifleman reads "not a match", scanning the leader
+		// reads "match", and killing him wins the level.
+		[Fact]
+		public void ScanFindsTheLeaderAndKillingHimWins()
+		{
+			StartLevel(6);
+			Assert.Contains("UI Root/MainUI/Guide/Sprite/Text: 打开狙击镜瞄准敌人， 找出敌人头目击杀他！", Program.Screen());
+			EnemyController[] wave = Enemies(1);
+			Assert.Equal(6, wave.Length);
+			PlayerController player = PlayerController.instance;
+			player.GetComponent<Animator>().SetBool("Aim", true);
+			player.m_tree.SetVariableValue("AimGo", Array.Find(wave, e => !e.properties.IsKillTarget).gameObject);
+			player.playerProperties.cursorRed = true;
+			string scan = Program.Input("wait 0.5");
+			Assert.Contains("种类：[FFFF00FF]手雷兵", scan);
+			Assert.Contains("鉴定结果：[ff0000ff]不相符", scan);
+			player.playerProperties.cursorRed = false;
+			Assert.DoesNotContain("scanning", Program.Input("wait 0.5"));
+
+			EnemyController leader = Array.Find(wave, e => e.properties.IsKillTarget);
+			player.m_tree.SetVariableValue("AimGo", leader.gameObject);
+			player.playerProperties.cursorRed = true;
+			scan = Program.Input("wait 0.5");
+			Assert.Contains("种类：[ff0000ff]头目", scan);
+			Assert.Contains("鉴定结果：[27FB00FF]相符", scan);
+			leader.GetComponent<DamageController>().DeadMe();
+			Program.Run(1f);
+			Assert.True(WaveManager.instance.IsGameOver);
+			Assert.Equal(true, GlobalVariables.Instance.GetVariable("IsGameResult").GetValue());
+		}
+	}
+}

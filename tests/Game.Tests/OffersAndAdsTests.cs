@@ -1,0 +1,183 @@
+// M12 paid offers, M13 reward ads, M29 more-apps banner, M23 CD key, M20 top-up rebate, M21 card flip: through the
+// billing, ads and more-apps stand-ins (unpaid, nothing shown unless a test says so).
+using System;
+using GSM.MoreAppsPage;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class OffersAndAdsTests : IDisposable
+	{
+		public void Dispose()
+		{
+			BillingService.PayNext = false;
+			AdService.RewardNext = false;
+			MoreAppHandler.currentDesc = new MoreAppHandler.MoreAppsDescriptor();
+			MoreAppHandler.updatesChecked = false;
+			MoreAppMnager.AppNumber = 0;
+			SaveLoad.CDKey = "";
+		}
+
+		/// <summary> A saved player past the tutorial (plus what save sets), launched again and on the main page. </summary>
+		static void StartOnMain(Action save = null)
+		{
+			Play.Start();
+			PlayerPrefs.SetInt("Sex", 1);
+			PlayerPrefs.SetInt("guide", 26);
+			save?.Invoke();
+			Play.Relaunch();
+			Program.Input("UI Root/UI/Logo/Panel/start");
+			Assert.NotNull(Program.Find("UI Root/UI/MainInf"));
+		}
+
+		[Fact]
+		public void ShopPacksAnswerUnpaidAndAPaidPackIsGranted()
+		{
+			StartOnMain();
+			Program.Input("UI Root/UI/TopBar/Diamond/Add");
+			Assert.Contains("UI Root/UI/TopUpUI/ADTS(Clone)/Label: 观看视频即可免费获得钻石！", Program.Screen());
+			Program.Input("UI Root/UI/TopUpUI/bg/diamondScroll/Scroll View/Grid/30/buy");
+			Program.Input("UI Root/UI/TopUpUI/bg/gold");
+			Program.Input("UI Root/UI/TopUpUI/bg/goldScroll/Scroll View/Grid/50/buy");
+			Assert.NotNull(Program.Find("UI Root/UI/TopUpUI"));
+			Assert.Null(Program.Find("UI Root/UI/TS"));
+			// The gift icon's first top-up pack: its buy closes it, unpaid.
+			Program.Input("UI Root/UI/MainInf/Tubiao/TuBiao");
+			Program.Input("SMSsuccess/60(Clone)/Buy");
+			Assert.Null(Program.Find("SMSsuccess/60(Clone)"));
+			Assert.Equal(100, SaveLoad.diamond);
+			Assert.Equal(5000, SaveLoad.gold);
+			Assert.Equal(0, SaveLoad.weapon[16, 7]);
+
+			BillingService.PayNext = true;
+			Program.Input("UI Root/UI/TopUpUI/bg/diamond");
+			Program.Input("UI Root/UI/TopUpUI/bg/diamondScroll/Scroll View/Grid/30/buy");
+			Assert.Contains("UI Root/UI/TS/bg/name: 【钻石】 X540", Program.Screen());
+			Assert.Null(Program.Find("UI Root/UI/TopUpUI"));
+			Assert.Equal(640, SaveLoad.diamond);
+			Assert.Equal(540, PlayerPrefs.GetInt("AddDiamond"));
+		}
+
+		[Fact]
+		public void GiftIconHidesWhenAllThreePackWeaponsAreDone()
+		{
+			StartOnMain(() =>
+			{
+				foreach (int i in new[] { 7, 15, 16 })
+					PlayerPrefs.SetInt("weaponStar" + i, 9);
+			});
+			Assert.Null(Program.Find("UI Root/UI/MainInf/Tubiao"));
+		}
+
+		[Fact]
+		public void CardFlipAfterAWonLevel()
+		{
+			Play.Start();
+			Program.Input("UI Root/UI/Logo/Panel/start");
+			Program.Input("UI Root/UI/CreateRole/BG/Sure");
+			Program.Input("wait 5");
+			for (int i = 0; i < 5 && Program.Find("UI Root/DialguaUI(Clone)") != null; i++)
+			{
+				EngineHost.PressKey(KeyCode.Mouse0);
+				Program.Run(0.1f);
+			}
+			// The wave tree (not in the repository) would end the level won.
+			BehaviorDesigner.Runtime.GlobalVariables.Instance.SetVariableValue("IsGameResult", true);
+			WaveManager.instance.m_tree.SendEvent("GameOver");
+			string card = "UI Root/TurnoverUI/Panel/Grid/TurnoverSprite(Clone)";
+			Assert.Contains(card + "#5/Label: 金币X220", Program.Input("wait 1"));
+			Program.Input(card + "#2");
+			Program.Input("wait 2");
+			Assert.Contains("UI Root/TurnoverUI/Panel/TS(Clone)/bg/name: 【金币】 X220", Program.Screen());
+			Program.Input("UI Root/TurnoverUI/Panel/TS(Clone)/bg/sure");
+			// The other cards turn to the free pattern's fixed rewards; a turned card is not flipped again.
+			Assert.Contains("UI Root/TurnoverUI/Panel/Title: 点击【全部获取】，即可获得全部金币,本次免费。", Program.Input("wait 1"));
+			Assert.Contains(card + "#3/Label: 金币X370", Program.Input(card + "#2"));
+			Assert.Null(Program.Find("UI Root/TurnoverUI/Panel/TS(Clone)"));
+			Assert.Equal(5220, SaveLoad.gold);
+			// Get all: the row's 1780 gold, then the page gives way to the success page.
+			Assert.Contains("UI Root/TurnoverUI/Panel/TS(Clone)/bg/name: 【金币】 X1780", Program.Input("UI Root/TurnoverUI/Panel/Get"));
+			Assert.Equal(7000, SaveLoad.gold);
+			Program.Input("UI Root/TurnoverUI/Panel/TS(Clone)/bg/sure");
+			Assert.Null(Program.Find("UI Root/TurnoverUI"));
+			Assert.NotNull(Program.Find("UI Root/SuccessUI"));
+		}
+
+		[Fact]
+		public void ShopAdButtonsGrantOnlyAWatchedVideo()
+		{
+			StartOnMain();
+			Program.Input("UI Root/UI/TopBar/Gold/Add");
+			Program.Input("UI Root/UI/TopUpUI/bg/AD/Grid/AD1");
+			Assert.Null(Program.Find("UI Root/UI/TS"));
+			Assert.Equal(5000, SaveLoad.gold);
+
+			AdService.RewardNext = true;
+			Program.Input("UI Root/UI/TopUpUI/bg/AD/Grid/AD2");
+			Assert.Contains("UI Root/UI/TS/bg/name: 【钻石】 X2", Program.Screen());
+			Assert.Equal(102, PlayerPrefs.GetInt("diamond"));
+		}
+
+		[Fact]
+		public void MoreAppsBannerOnlyWhenAnAppIsListed()
+		{
+			Play.Start();
+			Assert.Null(Program.Find("UI Root/UI/MoreApp/MoerButton0"));
+
+			bool opened = false;
+			MoreAppHandler.AddApp("com.example.game", () => opened = true);
+			Play.Start();
+			Program.Input("UI Root/UI/MoreApp/MoerButton0");
+			Assert.NotNull(Program.Find("UI Root/UI/MoreApp/Panel/AppBG"));
+			Program.Input("UI Root/UI/MoreApp/Panel/AppBG/AppContent");
+			Assert.True(opened);
+			Assert.Null(Program.Find("UI Root/UI/MoreApp/Panel/AppBG"));
+			Assert.Contains(new System.Collections.Generic.KeyValuePair<string, string>("ShareGame_com.example.game", "1"), DCEvent.Recorded);
+		}
+
+		[Fact]
+		public void CDKeyEmptyReusedAndUnknownCodesAreRefused()
+		{
+			StartOnMain(() => PlayerPrefs.SetString("CDKey", "OLD123"));
+			Program.Input("UI Root/UI/MainInf/Btn/CDKey");
+			Program.Input("UI Root/UI/CDKeyUI/GetAward");
+			Assert.Contains("UI Root/ADTS(Clone)/Label: 兑换码无效！", Program.Screen());
+			// The code redeemed last time is refused before any download.
+			UILabel key = Program.Find("UI Root/UI/CDKeyUI/Show/Label").GetComponent<UILabel>();
+			Program.Input("wait 2");
+			key.text = "OLD123";
+			Program.Input("UI Root/UI/CDKeyUI/GetAward");
+			Assert.Contains("UI Root/ADTS(Clone)/Label: 兑换码无效！", Program.Screen());
+			// A new code goes to the server, which has no codes: refused, no reward.
+			Program.Input("wait 2");
+			key.text = "NEW456";
+			Program.Input("UI Root/UI/CDKeyUI/GetAward");
+			Assert.Contains("UI Root/ADTS(Clone)/Label: 兑换码无效！", Program.Screen());
+			Assert.Null(Program.Find("UI Root/UI/TS"));
+			Assert.Equal(100, SaveLoad.diamond);
+			Assert.Equal("OLD123", PlayerPrefs.GetString("CDKey"));
+		}
+
+		[Fact]
+		public void RebateClaimsOnceWhenReachedElseOpensTheShop()
+		{
+			StartOnMain(() => PlayerPrefs.SetInt("AddDiamond", 150));
+			Program.Input("UI Root/UI/MainInf/Btn/Welfare");
+			Program.Input("UI Root/UI/Welfare/Tabs/FL");
+			string card = "UI Root/UI/Welfare/FL/Scroll View/Grid/FLCard(Clone)";
+			Program.Input(card + "/BtnTopUp");
+			Assert.Contains("UI Root/UI/TS/bg/name: 【钻石】 X10", Program.Screen());
+			Program.Input("UI Root/UI/TS/bg/sure");
+			Program.Input(card + "/BtnTopUp");
+			Program.Input(card + "#2/BtnTopUp");
+			Assert.Equal(125, SaveLoad.diamond);
+			Assert.Equal(new[] { 1, 1, 0 }, new[] { PlayerPrefs.GetInt("buyLQ0"), PlayerPrefs.GetInt("buyLQ1"), PlayerPrefs.GetInt("buyLQ2") });
+			Assert.Contains(card + "#3/TopUpNum: 150 / 200", Program.Screen());
+			Assert.Null(Program.Find("UI Root/UI/TopUpUI"));
+			Program.Input(card + "#3/BtnTopUp");
+			Assert.NotNull(Program.Find("UI Root/UI/TopUpUI"));
+		}
+	}
+}
