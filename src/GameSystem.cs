@@ -215,7 +215,6 @@ public class GameSystem : MonoBehaviour
 		tree.AddTask(new BehaviorDesigner.Runtime.Tasks.PlayerCamera());
 		tree.AddTask(new WeaponCheck());
 		tree.AddTask(new ShootEnemy());
-		tree.AddTask(new PlayerReload());
 		tree.AddTask(new Aim { sActive = (SharedBool)tree.GetVariable("IsAim") });
 		PlayerTreeBranches(tree, go.GetComponent<Animator>());
 
@@ -236,14 +235,16 @@ public class GameSystem : MonoBehaviour
 
 	/// <summary>
 	/// The branches of the player's tree asset (missing) that its events start. Attack press throws a grenade in hand, or
-	/// leaves cover, aims and fires while held; reload when the magazine is not full; swap; cover; the airstrike's heavy
-	/// weapon for FPWeaponTimer seconds.
+	/// leaves cover, aims and fires while held; reload (until done) when the magazine is not full; swap; cover; the
+	/// airstrike's heavy weapon for FPWeaponTimer seconds.
 	/// </summary>
 	private static void PlayerTreeBranches(BehaviorTree tree, Animator anim)
 	{
 		SwapWeapon swap = new SwapWeapon();
 		Cover cover = new Cover();
 		UnCover unCover = new UnCover();
+		PlayerReload reload = new PlayerReload();
+		bool reloading = false;
 		tree.RegisterEvent("AttackPress", () =>
 		{
 			tree.SetVariableValue("IsPress", true);
@@ -267,7 +268,15 @@ public class GameSystem : MonoBehaviour
 			tree.SetVariableValue("IsPress", false);
 			tree.SetVariableValue("IsAttack", false);
 		});
-		tree.RegisterEvent("Reload", () => tree.SetVariableValue("IsReload", tree.GetVariable("CanReload").GetValue()));
+		tree.RegisterEvent("Reload", () =>
+		{
+			tree.SetVariableValue("IsReload", tree.GetVariable("CanReload").GetValue());
+			if (!reloading && (bool)tree.GetVariable("IsReload").GetValue())
+			{
+				reloading = true;
+				instance.StartCoroutine(Ticks(tree, reload, () => reloading = false));
+			}
+		});
 		tree.RegisterEvent("SwapWeapon", () => tree.Tick(swap));
 		tree.RegisterEvent("Cover", () =>
 		{
@@ -295,6 +304,16 @@ public class GameSystem : MonoBehaviour
 			tree.Tick(swap);
 			tree.SetVariableValue("OldWeaponId", 0);
 		});
+	}
+
+	/// <summary> Ticks the task each frame while it runs. </summary>
+	private static System.Collections.IEnumerator Ticks(BehaviorTree tree, Task task, System.Action done)
+	{
+		while (tree.Tick(task) == TaskStatus.Running)
+		{
+			yield return null;
+		}
+		done();
 	}
 
 	private static System.Collections.IEnumerator After(float seconds, System.Action action)

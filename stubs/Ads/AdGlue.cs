@@ -7,6 +7,14 @@ public class TestAdmobAds
 	static TestAdmobAds instance;
 	public List<EventDelegate> CallBacks = new List<EventDelegate>();
 
+	// Not the glue's: no callback lists and no ad panel type, as at process start (EngineHost.Reset).
+	internal static void ResetStatics()
+	{
+		instance = null;
+		TestIAP.instance = null;
+		panelads.type = 0;
+	}
+
 	public static TestAdmobAds getInstance()
 	{
 		if (instance == null)
@@ -17,7 +25,7 @@ public class TestAdmobAds
 
 public class TestIAP
 {
-	static TestIAP instance;
+	internal static TestIAP instance;
 	public List<EventDelegate> CallBacks = new List<EventDelegate>();
 	public List<EventDelegate> CancelHandler = new List<EventDelegate>();
 

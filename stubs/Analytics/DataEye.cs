@@ -6,6 +6,15 @@ public class DCAgent
 	static DCAgent instance;
 	public static string AppId, ChannelId;
 
+	// Not DataEye: nothing initialised or recorded, as at process start (EngineHost.Reset).
+	internal static void ResetStatics()
+	{
+		instance = null;
+		AppId = ChannelId = null;
+		DCEvent.Recorded.Clear();
+		DCLevels.Recorded.Clear();
+	}
+
 	public static DCAgent getInstance()
 	{
 		if (instance == null)

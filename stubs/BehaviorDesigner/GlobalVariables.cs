@@ -8,6 +8,9 @@ namespace BehaviorDesigner.Runtime
 		private static GlobalVariables instance;
 		private readonly List<SharedVariable> mVariables = new List<SharedVariable>();
 
+		// Not Behavior Designer: no variables, as at process start (EngineHost.Reset).
+		internal static void ResetStatics() { instance = null; }
+
 		public static GlobalVariables Instance
 		{
 			get

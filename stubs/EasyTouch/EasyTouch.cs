@@ -20,6 +20,9 @@ public class EasyTouch : MonoBehaviour
 	public static event SwipeEndHandler On_SwipeEnd;
 	public static event PinchHandler On_Pinch;
 
+	// Not EasyTouch: no handlers, as at process start (EngineHost.Reset).
+	internal static void ResetStatics() { On_SwipeStart = null; On_Swipe = null; On_SwipeEnd = null; On_Pinch = null; }
+
 	// Not EasyTouch members: the device's touches come from the host or tests through these.
 	public static void RaiseSwipeStart(Gesture gesture) { if (On_SwipeStart != null) On_SwipeStart(gesture); }
 	public static void RaiseSwipe(Gesture gesture) { if (On_Swipe != null) On_Swipe(gesture); }

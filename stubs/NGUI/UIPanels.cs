@@ -50,6 +50,15 @@ public class UICamera : MonoBehaviour
 {
 	static UICamera mLast;
 
+	// Not NGUI: with UIButton/UITweener/UIEventTrigger.current, nothing current, as at process start (EngineHost.Reset).
+	internal static void ResetStatics()
+	{
+		mLast = null;
+		UIButton.current = null;
+		UITweener.current = null;
+		UIEventTrigger.current = null;
+	}
+
 	// The camera of the UI camera last enabled; the main camera when there is none.
 	public static Camera currentCamera
 	{

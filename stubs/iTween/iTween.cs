@@ -12,6 +12,14 @@ public class iTween : MonoBehaviour
 	static Texture2D cameraFadeTexture;
 	static float cameraFadeAlpha;
 
+	// Not iTween: no camera fade, as at process start (EngineHost.Reset).
+	internal static void ResetStatics()
+	{
+		cameraFade = null;
+		cameraFadeTexture = null;
+		cameraFadeAlpha = 0f;
+	}
+
 	string type;
 	Hashtable args;
 	float time, delay, runTime;

@@ -128,7 +128,7 @@ namespace Game.Tests
 
 			bool opened = false;
 			MoreAppHandler.AddApp("com.example.game", () => opened = true);
-			Play.Start();
+			Play.Relaunch();
 			Program.Input("UI Root/UI/MoreApp/MoerButton0");
 			Assert.NotNull(Program.Find("UI Root/UI/MoreApp/Panel/AppBG"));
 			Program.Input("UI Root/UI/MoreApp/Panel/AppBG/AppContent");

@@ -1,5 +1,11 @@
 // Starts the game for a test as the host does: a fresh engine and save folder, then the menu scene.
+using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Threading;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -8,30 +14,126 @@ namespace Game.Tests
 {
 	public static class Play
 	{
+		/// <summary> Every static field of the game's code with the value a new process gives it (read before any test runs). </summary>
+		static readonly List<KeyValuePair<FieldInfo, object>> initial = new List<KeyValuePair<FieldInfo, object>>();
+
+		const BindingFlags Statics = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+		[ModuleInitializer]
+		internal static void ReadInitialStatics()
+		{
+			Type[] types = typeof(SaveLoad).Assembly.GetTypes();
+			foreach (Type t in types)
+			{
+				if (t.IsDefined(typeof(CompilerGeneratedAttribute), false))
+					continue;
+				if (!t.IsGenericTypeDefinition)
+					ReadInitialStatics(t);
+				else if (t.GetGenericArguments().Length == 1 && t.GetFields(Statics).Length > 0)
+				{
+					// A generic type has its statics per type argument (Hash<T>'s cache of tables): every game type that fits.
+					foreach (Type a in types)
+					{
+						Type closed = null;
+						if (!a.IsGenericTypeDefinition && !a.IsByRefLike)
+							try { closed = t.MakeGenericType(a); } catch (ArgumentException) { }
+						if (closed != null)
+							ReadInitialStatics(closed);
+					}
+				}
+			}
+		}
+
+		static void ReadInitialStatics(Type t)
+		{
+			foreach (FieldInfo f in t.GetFields(Statics))
+				if (!f.IsLiteral)
+					initial.Add(new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null))));
+		}
+
 		/// <summary> A new save: the title after one second of frames. </summary>
 		public static void Start()
 		{
+			EngineHost.Reset();	// the last game ends first: what its objects save as they go goes to its own save
+			// The game dates its day from the wall clock (DateTime.Now): no test (a few seconds) runs over midnight.
+			TimeSpan toMidnight = DateTime.Today.AddDays(1) - DateTime.Now;
+			if (toMidnight < TimeSpan.FromSeconds(10))
+				Thread.Sleep(toMidnight + TimeSpan.FromMilliseconds(100));
 			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "shooter-test-" + Path.GetRandomFileName());
 			Directory.CreateDirectory(Application.persistentDataPath);
 			PlayerPrefs.DeleteAll();
-			SaveLoad.OperatorID = -1;	// no carrier id from the device
+			// A new device: no carrier id, and the outside services answer as they do unless a test says otherwise.
+			SaveLoad.OperatorID = -1;
+			BillingService.PayNext = false;
+			AdService.RewardNext = false;
+			GSM.MoreAppsPage.MoreAppHandler.currentDesc = new GSM.MoreAppsPage.MoreAppHandler.MoreAppsDescriptor();
+			GSM.MoreAppsPage.MoreAppHandler.updatesChecked = false;
 			Relaunch();
 		}
 
-		/// <summary> The game launched again on the same save, as a new process: the title after one second. </summary>
+		/// <summary> The game launched again on the same save and device, as a new process: the title after one second. </summary>
 		public static void Relaunch()
 		{
 			EngineHost.Reset();
-			// Statics that live as long as the process.
-			LogoManger.KAI = false;
-			LogoManger.isMain = false;
-			SaveLoad.isSelectRole = false;
-			ButtonClick.Level_Z = 0;
-			MrqdManger.qian = false;
-			WeaponData.weaponList.Clear();
-			WeaponData.haveWeaponList.Clear();
+			// The game's statics as a new process has them; the carrier id is the device's, sent again at launch.
+			int carrier = SaveLoad.OperatorID;
+			RestoreInitialStatics();
+			SaveLoad.OperatorID = carrier;
 			Host.Scenes.Start();
 			Host.Program.Run(1f);
+		}
+
+		static void RestoreInitialStatics()
+		{
+			foreach (KeyValuePair<FieldInfo, object> f in initial)
+			{
+				object now = f.Key.GetValue(null);
+				if (!f.Key.IsInitOnly)
+					f.Key.SetValue(null, Copy(f.Value));
+				else if (now is Array)	// a readonly array, list or table gets its first content back
+					Array.Copy((Array)Copy(f.Value), (Array)now, ((Array)now).Length);
+				else if (now is IList)
+				{
+					((IList)now).Clear();
+					foreach (object o in (IList)f.Value)
+						((IList)now).Add(Copy(o));
+				}
+				else if (now is IDictionary)
+				{
+					((IDictionary)now).Clear();
+					foreach (DictionaryEntry e in (IDictionary)f.Value)
+						((IDictionary)now).Add(e.Key, Copy(e.Value));
+				}
+			}
+		}
+
+		/// <summary> A copy that shares no array or collection with the original. </summary>
+		static object Copy(object v)
+		{
+			if (v is Array)
+			{
+				Array a = (Array)((Array)v).Clone();
+				if (a.Rank == 1 && !a.GetType().GetElementType().IsValueType)
+					for (int i = 0; i < a.Length; i++)
+						a.SetValue(Copy(a.GetValue(i)), i);
+				return a;
+			}
+			if (v is IList)
+			{
+				IList l = (IList)Activator.CreateInstance(v.GetType());
+				foreach (object o in (IList)v)
+					l.Add(Copy(o));
+				return l;
+			}
+			if (v is IDictionary)
+			{
+				PropertyInfo comparer = v.GetType().GetProperty("Comparer");
+				IDictionary d = (IDictionary)(comparer != null ? Activator.CreateInstance(v.GetType(), comparer.GetValue(v)) : Activator.CreateInstance(v.GetType()));
+				foreach (DictionaryEntry e in (IDictionary)v)
+					d.Add(e.Key, Copy(e.Value));
+				return d;
+			}
+			return v;
 		}
 	}
 }

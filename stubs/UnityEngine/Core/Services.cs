@@ -184,6 +184,7 @@ namespace UnityEngine
 		public static event Action quitting;
 		public static void Quit() { PlayerPrefs.Flush(); if (quitting != null) quitting(); }
 		public static void LoadLevel(string name) { EngineCore.LoadScene(name); }
+		internal static void Reset() { targetFrameRate = -1; loadedLevelName = ""; quitting = null; }
 	}
 
 
@@ -199,7 +200,7 @@ namespace UnityEngine
 			down.UnionWith(pending);
 			pending.Clear();
 		}
-		internal static void Clear() { pending.Clear(); down.Clear(); up.Clear(); }
+		internal static void Clear() { pending.Clear(); down.Clear(); up.Clear(); mousePosition = Vector3.zero; }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
@@ -232,6 +233,7 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random rng = new System.Random();
+		internal static void Seed(int seed) { rng = new System.Random(seed); }
 		public static int Range(int min, int max) { return max > min ? rng.Next(min, max) : max < min ? max + 1 + rng.Next(min - max) : min; }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 		public static int RandomRange(int min, int max) { return Range(min, max); }

@@ -88,7 +88,8 @@ namespace UnityEngine
 			PlayerPrefs.Flush();
 		}
 
-		// Destroys every object (DontDestroyOnLoad ones too), clears timers and coroutines, resets Time and Input.
+		// Destroys every object (DontDestroyOnLoad ones too), clears timers and coroutines, resets Time, Input and the
+		// stand-in libraries' statics: the engine as at process start.
 		public static void Reset()
 		{
 			EngineCore.ResetAll();
@@ -96,8 +97,17 @@ namespace UnityEngine
 			Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0f;
 			Time.frameCount = 0;
 			Time.timeScale = 1f;
+			Time.fixedDeltaTime = 0.02f;
 			Input.Clear();
-			Application.loadedLevelName = "";
+			Application.Reset();
+			Random.Seed(1);	// each test starts from the same random sequence
+			// The stand-in libraries as at process start too.
+			BehaviorDesigner.Runtime.GlobalVariables.ResetStatics();
+			global::DCAgent.ResetStatics();
+			global::TestAdmobAds.ResetStatics();
+			global::iTween.ResetStatics();
+			global::EasyTouch.ResetStatics();
+			global::UICamera.ResetStatics();
 		}
 
 		// Makes Input.GetKeyDown/GetKey(key) true during the next frame (and GetKeyUp the frame after).

@@ -1,0 +1,180 @@
+// B2 player actions, B6 battle items, B7 ally soldier.
+using System;
+using System.Linq;
+using BehaviorDesigner.Runtime.Tasks;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class PlayerActionTests
+	{
+		const string HUD = "UI Root/MainUI/";
+		const string Bullets = HUD + "TopRight/SwapContainer/BtnChange/BulletLabel: ";
+
+		/// <summary> A saved player past the tutorial starts level 1 (map1) and clicks the story dialogue away. </summary>
+		static void StartLevel(params (string key, int value)[] prefs)
+		{
+			Play.Start();
+			PlayerPrefs.SetInt("Sex", 1);
+			PlayerPrefs.SetInt("guide", 26);
+			foreach (var p in prefs)
+			{
+				PlayerPrefs.SetInt(p.key, p.value);
+			}
+			Play.Relaunch();
+			Program.Input("UI Root/UI/Logo/Panel/start");
+			Program.Input("UI Root/UI/MainInf/Btn/CG");
+			Program.Input("UI Root/UI/Levels/GK/QY/Bg1/1");
+			Program.Input("UI Root/UI/Levels/GK/Start");
+			Program.Input("UI Root/UI/WeaponUI/Challenge");
+			Program.Input("wait 3");
+			for (int i = 0; i < 5 && Program.Find("UI Root/DialguaUI(Clone)") != null; i++)
+			{
+				EngineHost.PressKey(KeyCode.Mouse0);
+				Program.Input("wait 1");
+			}
+		}
+
+		static void Press(bool down)
+		{
+			Program.Find(HUD + "BottomRight/Attack").SendMessage("OnPress", down);
+		}
+
+		// B2: fire the rifle while the attack button is held, reload, swap to the sniper and empty it, take and leave
+		// cover, throw both grenades.
+		[Fact]
+		public void PlayerFiresReloadsSwapsTakesCoverAndThrowsGrenades()
+		{
+			StartLevel();
+			Assert.Contains(Bullets + "30/30", Program.Screen());
+			Press(true);
+			Program.Input("wait 1");
+			Press(false);
+			Assert.DoesNotContain(Bullets + "30/30", Program.Screen());
+			Program.Input(HUD + "BottomRight/Reload");
+			Assert.Contains(Bullets + "30/30", Program.Input("wait 3"));
+
+			// Held, the sniper fires its five rounds; pressing on with the magazine empty fires nothing while it reloads.
+			Assert.Contains(Bullets + "5/5", Program.Input(HUD + "TopRight/SwapContainer"));
+			Press(true);
+			Assert.Contains(Bullets + "0/5", Program.Input("wait 6"));
+			Assert.Contains(Bullets + "0/5", Program.Input("wait 1"));
+			Press(false);
+			Assert.Contains(Bullets + "5/5", Program.Input("wait 3"));
+
+			// Cover takes a third of a hit; the next press leaves it.
+			UISprite cover = Program.Find(HUD + "BottomRight/BtnCover").GetComponent<UISprite>();
+			Program.Input(HUD + "BottomRight/BtnCover");
+			Assert.Equal("btn_jump", cover.spriteName);
+			PlayerController.instance.ReceiveDamage(new DamageConfig(null, null, Vector3.zero, Vector3.zero, 1000, 0));
+			Assert.Contains(HUD + "TopLeft/BloodBarInfo/BloodLabel: 800/1100", Program.Input("wait 0.5"));
+			Press(true);
+			Program.Input("wait 0.5");
+			Press(false);
+			Assert.Equal("btn_jump2", cover.spriteName);
+			Assert.False(PlayerController.instance.IsInCover);
+
+			// Each grenade is taken in hand (from cover) and thrown with the next press.
+			for (int i = 0; i < 2; i++)
+			{
+				Program.Input(HUD + "BottomLeft/shoulei");
+				Press(true);
+				Program.Input("wait 0.5");
+				Press(false);
+			}
+			Assert.Contains(HUD + "BottomLeft/shoulei/ShouLeiLabel: 0", Program.Screen());
+			SaveLoad.Load();
+			Assert.Equal(0, SaveLoad.Grenades);
+			Assert.Equal(2, SaveLoad.SYSL);
+		}
+
+		// B6: medkit, airstrike, buying airstrikes with gold; the grenade pack without the diamonds.
+		[Fact]
+		public void MedkitAirstrikeAndBuyingMoreInBattle()
+		{
+			StartLevel(("diamond", 30));
+			// A medkit is kept at full health and heals fully when hurt.
+			Assert.Contains(HUD + "BottomLeft/xuebao/XueBaoLabel: 2", Program.Input(HUD + "BottomLeft/xuebao"));
+			PlayerController.instance.dealDamage(500);
+			Assert.Contains(HUD + "TopLeft/BloodBarInfo/BloodLabel: 600/1100", Program.Input("wait 0.5"));
+			string healed = Program.Input(HUD + "BottomLeft/xuebao");
+			Assert.Contains(HUD + "TopLeft/BloodBarInfo/BloodLabel: 1100/1100", healed);
+			Assert.Contains(HUD + "BottomLeft/xuebao/XueBaoLabel: 1", healed);
+
+			// The airstrike gives the heavy weapon for 15 s; with none left its offer sells three for 4500 gold.
+			Assert.Contains(HUD + "BottomLeft/kongxi/KongXiLabel: 0", Program.Input(HUD + "BottomLeft/kongxi"));
+			Assert.True(PlayerController.instance.IsHeavyWeapon);
+			Program.Input("wait 15");
+			Assert.False(PlayerController.instance.IsHeavyWeapon);
+			Program.Input(HUD + "BottomLeft/kongxi");
+			Assert.Contains(HUD + "BottomLeft/kongxi/KongXiLabel: 3", Program.Input(HUD + "Billing/PromptUI/BG/BG/Button/sure"));
+			Assert.Null(Program.Find(HUD + "Billing"));
+
+			// With the grenades thrown, the grenade pack wants 40 diamonds: with 30 the shop opens and nothing is paid.
+			for (int i = 0; i < 2; i++)
+			{
+				Program.Input(HUD + "BottomLeft/shoulei");
+				Press(true);
+				Program.Input("wait 0.5");
+				Press(false);
+			}
+			Assert.Contains(HUD + "Billing/PromptUI/prompt/top: 手雷不足", Program.Input(HUD + "BottomLeft/shoulei"));
+			Program.Input(HUD + "Billing/PromptUI/BG/BG/Button/sure");
+			Assert.True(UIControl.instance.ShopUI.activeSelf);
+			Assert.Contains(HUD + "BottomLeft/shoulei/ShouLeiLabel: 0", Program.Screen());
+			SaveLoad.Load();
+			Assert.Equal(new[] { 1, 3, 0 }, new[] { SaveLoad.Medikit, SaveLoad.Airstrike, SaveLoad.Grenades });
+			Assert.Equal(new[] { 1, 1, 2 }, new[] { SaveLoad.SYYL, SaveLoad.SYHL, SaveLoad.SYSL });
+			Assert.Equal(500, SaveLoad.gold);
+			Assert.Equal(30, SaveLoad.diamond);
+		}
+
+		// B7: a squad ally in the PvP match.
+		[Fact]
+		public void AllySoldierTargetsARivalAndFiresBesideThePlayer()
+		{
+			Play.Start();
+			foreach (var p in new[] { ("Sex", 1), ("guide", 26), ("Levels_NowGKStart", 13), ("isSD", 1), ("isOpenBoss", 2), ("SevenDaySign", 7), ("NowSign", 31), ("year", DateTime.Now.Year), ("month", DateTime.Now.Month), ("day", DateTime.Now.Day) })
+			{
+				PlayerPrefs.SetInt(p.Item1, p.Item2);
+			}
+			CharacterManger.IsPvPload = false;
+			PlayerPVPData.PlayerNumber = PlayerPVPData.EnemyNumber = 0;
+			Play.Relaunch();
+			Program.Input("UI Root/UI/Logo/Panel/start");
+			Program.Input("UI Root/UI/MainInf/Btn/PK");
+			Program.Input("UI Root/UI/PKUI/right/btnGO");
+			Program.Input("UI Root/UI/WeaponUI/Challenge");
+			Program.Input("wait 2");
+
+			// Ally 1 of the player's squad: its row's name and gun, 70-99% of the player's HP, a grenade of 200 + 200 a level.
+			FriendController ally = UnityEngine.Object.FindObjectsOfType<FriendController>().First(f => f.properties.ID == 1);
+			PlayerPVPData data = CharacterManger.persondata[1];
+			Assert.Equal((GameTagMask.Friend, data.Name), (ally.tag, ally.properties.name));
+			Assert.InRange(ally.properties.maxHp, 770f, 1089f);
+			Assert.Equal(ally.properties.maxHp, ally.properties.hp);
+			Assert.Equal(data.EnemyData.WeaponID < 9 ? 2 : 1, ally.properties.weapons[0].WeaponId);
+			Assert.Equal(400, ally.properties.weapons[1].Damage);
+
+			// Its tree aims at a rival and fires at its head (the weapon and shooting tasks run as the tree would).
+			GameObject rival = (GameObject)ally.m_tree.GetVariable("LookAtGameObject").GetValue();
+			Assert.Equal(GameTagMask.Enemy, rival.tag);
+			ally.m_tree.AddTask(new WeaponCtrl_Enemy());
+			ally.m_tree.AddTask(new ShootTarget());
+			ally.m_tree.SetVariableValue("IsAttack", true);
+			Program.Run(0.5f);
+			SimpleBullet[] bullets = UnityEngine.Object.FindObjectsOfType<SimpleBullet>();
+			Assert.NotEmpty(bullets);
+			// (It may switch between rivals as it goes.)
+			FriendController[] rivals = UnityEngine.Object.FindObjectsOfType<FriendController>().Where(f => f.tag == GameTagMask.Enemy).ToArray();
+			Assert.All(bullets, b => Assert.Contains(rivals, r => Vector3.Dot(b.transform.forward, (r.transform.position - ally.transform.position).normalized) > 0.99f));
+
+			// A rival's hit lowers its HP.
+			float hp = ally.properties.hp;
+			ally.GetComponent<DamageController>().ReceiveDamage(new DamageConfig(rival, rival, null, Vector3.forward, Vector3.zero, 100, 1));
+			Assert.Equal(hp - 100, ally.properties.hp);
+		}
+	}
+}
