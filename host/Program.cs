@@ -62,7 +62,8 @@ namespace Host
 			}
 		}
 
-		/// <summary> Taps the active object at the path as NGUI's camera does: it sends OnClick. </summary>
+		/// <summary> Taps the active object at the path: the touch is a press of the screen (Input's mouse button 0)
+		/// and NGUI's camera sends OnClick to the object under it. </summary>
 		public static bool Tap(string path)
 		{
 			GameObject go = Find(path);
@@ -70,6 +71,7 @@ namespace Host
 			{
 				return false;
 			}
+			EngineHost.PressKey(KeyCode.Mouse0);
 			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			return true;
 		}
