@@ -7,6 +7,7 @@ using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using PathologicalGames;
 using UnityEngine;
+using static Host.Scenes;
 
 namespace Host
 {
@@ -100,6 +101,27 @@ namespace Host
 			{
 				first = new List<GameObject> { soldier, soldierNear, soldier, soldierNear, soldier, soldierNear };
 			}
+			// The boss fights (BossUI sets SaveLoad.isBoss) meet the boss MainUI tracks: map2 wave 3 the shield king (302),
+			// map3 wave 4 the destroyer (301), map5 wave 6 the flame demon (304), map2 wave 7 two shield kings.
+			if (scene != "mapPVP" && SaveLoad.isBoss)
+			{
+				int w = GameConst.showWaveIndex;
+				GameObject boss = Boss(prefabs, w == 4 ? 301 : w == 6 ? 304 : 302);
+				// The tree spawns them once the HUD is up (MainUI's CreatEnemy names the boss bar).
+				tree.AddTask(new BossWave { Bosses = w == 7 ? new List<GameObject> { boss, boss } : new List<GameObject> { boss } });
+				first = new List<GameObject>();
+			}
+			// The demolition waves (map2 wave 6, map4 wave 3, MainUI's bomb countdown) bring an engineer with his drone;
+			// the tank level (map5 wave 5, goal "destroy the tank") brings the tank (101) whose cannon turns to the player.
+			int map = GameConst.showMapIndex, waveNo = GameConst.showWaveIndex;
+			if (scene != "mapPVP" && !SaveLoad.isBoss && ((map == 2 && waveNo == 6) || (map == 4 && waveNo == 3)))
+			{
+				first = new List<GameObject> { Engineer(prefabs), soldier, soldierNear, soldier };
+			}
+			if (scene != "mapPVP" && !SaveLoad.isBoss && map == 5 && waveNo == 5)
+			{
+				first = new List<GameObject> { Tank(prefabs, game), soldier, soldierNear, soldier };
+			}
 			tree.SetVariable("EnemiesPrefab", new SharedGameObjectList { Value = first });
 			tree.SetVariable("EnemyPrefab", new SharedGameObject());
 			tree.SetVariable("StoreCurrentEnemy", new SharedGameObject());
@@ -129,15 +151,16 @@ namespace Host
 			Add<UILabel>(root, "Textintroduce");
 			Page<TryOutManger>(root, "TyrOut");
 			control.OptionsUI = Page<OptionsUI>(root, "OptionsUI").gameObject;
-			control.ShopUI = Page<TopUpUI>(root, "TopUpUI").gameObject;
+			GameObject topUp = Page<TopUpUI>(root, "TopUpUI").gameObject;
 			control.ResurgenceUI = Page<ResurgenceManger>(root, "ResurgenceUI").gameObject;
-			Obj(root, "Diamond").SetActive(false); // the diamond panel the revive countdown waits on (ResurgenceManger.ShowUP)
+			// The not-enough-diamonds prompt that OnShopShow opens; the revive countdown waits on it (ResurgenceManger.ShowUP).
+			control.ShopUI = Page<DiamondManger>(root, "Diamond").gameObject;
 			control.PvPResurgenceUI = Page<PvPResurgenManger>(root, "PvPResurgenceUI").gameObject;
 			control.TurnoverUI = Page<TurnoverManger>(root, "TurnoverUI").gameObject;
 			control.SuccessUI = SuccessPage(Page<SuccessUI>(root, "SuccessUI"));
 			control.FailedUI = Page<FailedUI>(root, "FailedUI").gameObject;
 			control.PvPEndUI = Page<PvPEndUiManger>(root, "PvPEndUI").gameObject;
-			GetTS ts = Page<GetTS>(root, "TS");
+			Page<GetTS>(root, "TS"); // not SMSsuccess.TS: its purchase and ad callbacks take their battle branches when TS is unset
 			GameObject dialogue = Obj(prefabs, "DialguaUI");
 			dialogue.AddComponent<DialguaManger>();
 			dialogue.AddComponent<BoxCollider>();
@@ -155,8 +178,8 @@ namespace Host
 			GameObject sms = Scenes.Root("SMSsuccess");
 			sms.SetActive(false);
 			SMSsuccess smsSuccess = sms.AddComponent<SMSsuccess>();
-			smsSuccess.TS = ts.gameObject;
-			smsSuccess.topUpUI = control.ShopUI;
+			smsSuccess.topUpUI = topUp;
+			smsSuccess.diamondPopup = control.ShopUI;
 			smsSuccess._MainUI = main.gameObject;
 			smsSuccess.Paused = control.OptionsUI;
 
@@ -487,47 +510,135 @@ namespace Host
 			}
 		}
 
+		/// <summary> A boss: its sounds (BossSoundManger: shout, start, death, skills) and its tree's skill branch (BossSkill). </summary>
+		static GameObject Boss(GameObject prefabs, int type)
+		{
+			GameObject go = Enemy(prefabs, "Boss" + type, type, AvatarController.PositionType.Far);
+			go.AddComponent<BossSoundManger>().bossSound = new AudioClip[8];
+			Declare(go.GetComponent<BehaviorTree>(), new SharedBool(), "CanEscape");
+			go.GetComponent<BehaviorTree>().AddTask(new BossSkill());
+			return go;
+		}
+
+		/// <summary> The boss wave's step before its spawn task: the bosses join the spawn list once the HUD is up. </summary>
+		class BossWave : BehaviorDesigner.Runtime.Tasks.Action
+		{
+			public List<GameObject> Bosses;
+			public SharedGameObjectList sEnemiesPrefab;
+
+			public override TaskStatus OnUpdate()
+			{
+				if (Bosses == null || !MainUI._instance || !MainUI._instance.isInit)
+				{
+					return TaskStatus.Running;
+				}
+				sEnemiesPrefab.Value.AddRange(Bosses);
+				Bosses = null;
+				return TaskStatus.Success;
+			}
+		}
+
+		/// <summary> The boss tree's skill branch (the asset is missing): as the skill starts ("Boss1SkillStart") the camera shakes. </summary>
+		class BossSkill : BehaviorDesigner.Runtime.Tasks.Action
+		{
+			public override void OnAwake()
+			{
+				BossShake shake = new BossShake();
+				Owner.RegisterEvent("Boss1SkillStart", () => Owner.Tick(shake));
+			}
+
+			public override TaskStatus OnUpdate()
+			{
+				return TaskStatus.Running;
+			}
+		}
+
+		/// <summary>
+		/// The engineer (type 6): he beeps while he plants (EngineerSoundManger) and carries his drone (UAV, EnemyInfo row 7),
+		/// which his tree launches once (LaunchUAV). The drone's tree (enabled by UAVController) fires its gun at the player's head.
+		/// </summary>
+		static GameObject Engineer(GameObject prefabs)
+		{
+			GameObject go = Enemy(prefabs, "Engineer", 6, AvatarController.PositionType.Near);
+			go.AddComponent<EngineerSoundManger>();
+			GameObject uav = Obj(prefabs, "UAV");
+			uav.tag = "Enemy";
+			BehaviorTree tree = uav.AddComponent<BehaviorTree>();
+			tree.enabled = false;
+			foreach (string v in new string[] { "UAV", "UAV_WING", "vpShooter", "LookAtTarget" })
+			{
+				Declare(tree, new SharedGameObject(), v);
+			}
+			Declare(tree, new SharedInt(), "Damage");
+			Declare(tree, new SharedBool(), "IsDead");
+			tree.AddTask(new UAVAttack());
+			tree.AddTask(new vp_ShooterAction { sTargetGameObject = new SharedGameObject { Name = "vpShooter" }, sShootPoint = new SharedVector3 { Name = "ShootPoint" } });
+			uav.AddComponent<AvatarProperties>().IsEnemy = true;
+			UAVController ctrl = uav.AddComponent<UAVController>();
+			ctrl.UAV = Obj(uav, "UAV");
+			ctrl.UAV_WING = Obj(uav, "UAV/Wing");
+			Add<vp_Shooter>(uav, "UAV/Shooter");
+			DamageController damage = uav.AddComponent<DamageController>();
+			damage.DeathSpawnObjects = new GameObject[0];
+			damage.DeadWithItems = new List<DamageController>();
+			damage.DeadImmediately = true;
+			Add<BoxCollider>(uav, "UAV/Body").gameObject.AddComponent<Hit_Body>().damageCtrl = damage;
+			go.GetComponent<EnemyController>().UAV = uav;
+			go.GetComponent<BehaviorTree>().AddTask(new LaunchUAV());
+			return go;
+		}
+
+		/// <summary> The engineer's tree launches his drone once, above him, and sets its strength by the level (SetData). </summary>
+		class LaunchUAV : BehaviorDesigner.Runtime.Tasks.Action
+		{
+			public SharedGameObject sUAVGameObject;
+			public SharedFloat sCoefficient;
+			bool launched;
+
+			public override TaskStatus OnUpdate()
+			{
+				if (launched || sUAVGameObject.Value == null)
+				{
+					return TaskStatus.Failure;
+				}
+				launched = true;
+				GameObject uav = (GameObject)Object.Instantiate(sUAVGameObject.Value, Owner.transform.position + Vector3.up * 3f, Owner.transform.rotation);
+				uav.SendMessage("CreateFrom", Owner.gameObject);
+				uav.SendMessage("SetData", sCoefficient.Value);
+				return TaskStatus.Success;
+			}
+		}
+
+		/// <summary> The drone's tree aims at its target (the player's head) while it flies. </summary>
+		class UAVAttack : BehaviorDesigner.Runtime.Tasks.Action
+		{
+			public SharedGameObject sLookAtTarget;
+			public SharedVector3 sShootPoint = new SharedVector3 { Name = "ShootPoint" };
+
+			public override TaskStatus OnUpdate()
+			{
+				sShootPoint.Value = sLookAtTarget.Value.transform.position;
+				return TaskStatus.Success;
+			}
+		}
+
+		/// <summary> The tank (101, the "destroy the tank" goal) with its cannon, which turns to the player and rides its mount (CannonUpdate). </summary>
+		static GameObject Tank(GameObject prefabs, GameSystem game)
+		{
+			GameObject go = Enemy(prefabs, "Tank", 101, AvatarController.PositionType.Other);
+			CannonUpdate cannon = Add<CannonUpdate>(go, "Cannon");
+			cannon.Cannon = Obj(go, "Cannon/Barrel").transform;
+			cannon.Target = Obj(go, "Cannon/Target").transform;
+			cannon.WhereCannonPut = Obj(go, "CannonMount").transform;
+			cannon.WhereCannonPut.localPosition = new Vector3(0f, 2f, 0f);
+			cannon.Pa = Obj(go, "Cannon/Barrel/Pa").transform;
+			cannon.Player = game.PlayerSpawnPoint;
+			return go;
+		}
+
 		static void Declare(BehaviorTree tree, SharedVariable v, string name)
 		{
 			tree.SetVariable(name, v);
-		}
-
-		/// <summary> The object at a path under parent, made (plain, active) where missing. </summary>
-		static GameObject Obj(GameObject parent, string path)
-		{
-			Transform t = parent.transform;
-			foreach (string name in path.Split('/'))
-			{
-				Transform next = null;
-				for (int i = 0; i < t.childCount && next == null; i++)
-				{
-					if (t.GetChild(i).name == name)
-					{
-						next = t.GetChild(i);
-					}
-				}
-				if (next == null)
-				{
-					next = new GameObject(name).transform;
-					next.parent = t;
-				}
-				t = next;
-			}
-			return t.gameObject;
-		}
-
-		static T Add<T>(GameObject parent, string path) where T : Component
-		{
-			GameObject go = Obj(parent, path);
-			T c = go.GetComponent<T>();
-			return c != null ? c : go.AddComponent<T>();
-		}
-
-		static T Page<T>(GameObject parent, string path) where T : Component
-		{
-			T c = Add<T>(parent, path);
-			c.gameObject.SetActive(false);
-			return c;
 		}
 	}
 }

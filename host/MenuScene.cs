@@ -2,6 +2,7 @@
 // bindings that the unwritten scene would hold. Pages start inactive (Awake at their first showing);
 // the root is built inactive and shown at the end, so every link is set before any Awake runs.
 using UnityEngine;
+using static Host.Scenes;
 
 namespace Host
 {
@@ -420,45 +421,6 @@ namespace Host
 				PrefabScript<GiftManger>("Gift/" + packs[i]).BuyNumber = int.Parse(packs[i + 1]);
 			}
 			root.SetActive(true);
-		}
-
-		/// <summary> The object at a path under parent, made (plain, active) where missing. </summary>
-		static GameObject Obj(GameObject parent, string path)
-		{
-			Transform t = parent.transform;
-			foreach (string name in path.Split('/'))
-			{
-				Transform next = null;
-				for (int i = 0; i < t.childCount && next == null; i++)
-				{
-					if (t.GetChild(i).name == name)
-					{
-						next = t.GetChild(i);
-					}
-				}
-				if (next == null)
-				{
-					next = new GameObject(name).transform;
-					next.parent = t;
-				}
-				t = next;
-			}
-			return t.gameObject;
-		}
-
-		static T Add<T>(GameObject parent, string path) where T : Component
-		{
-			GameObject go = Obj(parent, path);
-			T c = go.GetComponent<T>();
-			return c != null ? c : go.AddComponent<T>();
-		}
-
-		/// <summary> A page: hidden until opened, so its Awake runs at its first showing. </summary>
-		static T Page<T>(GameObject parent, string path) where T : Component
-		{
-			T c = Add<T>(parent, path);
-			c.gameObject.SetActive(false);
-			return c;
 		}
 
 		/// <summary> A prefab the scene refers to: blank, answering GetComponent as loaded prefabs do. </summary>

@@ -42,5 +42,44 @@ namespace Host
 			roots.Add(go.transform);
 			return go;
 		}
+
+		/// <summary> The object at a path under parent, made (plain, active) where missing. </summary>
+		public static GameObject Obj(GameObject parent, string path)
+		{
+			Transform t = parent.transform;
+			foreach (string name in path.Split('/'))
+			{
+				Transform next = null;
+				for (int i = 0; i < t.childCount && next == null; i++)
+				{
+					if (t.GetChild(i).name == name)
+					{
+						next = t.GetChild(i);
+					}
+				}
+				if (next == null)
+				{
+					next = new GameObject(name).transform;
+					next.parent = t;
+				}
+				t = next;
+			}
+			return t.gameObject;
+		}
+
+		public static T Add<T>(GameObject parent, string path) where T : Component
+		{
+			GameObject go = Obj(parent, path);
+			T c = go.GetComponent<T>();
+			return c != null ? c : go.AddComponent<T>();
+		}
+
+		/// <summary> A page: hidden until opened, so its Awake runs at its first showing. </summary>
+		public static T Page<T>(GameObject parent, string path) where T : Component
+		{
+			T c = Add<T>(parent, path);
+			c.gameObject.SetActive(false);
+			return c;
+		}
 	}
 }

@@ -922,6 +922,7 @@ public class SMSsuccess : MonoBehaviour
 	
 	private void OnFailure(string _id)
 	{
+		IsWeaponGiftBuy = false;
 		int id = int.Parse(_id);
 		switch(id)
 		{

@@ -126,14 +126,14 @@ public class UIControl : MonoBehaviour
 		Time.timeScale = paused ? 0f : 1f;
 	}
 
-	/// <summary> The shop page on a tab: 0 diamonds, else gold. </summary>
+	/// <summary> The not-enough-diamonds page (DiamondManger) with its offer: 0 and 1 diamond packs, 3 the gold shop. </summary>
 	public void OnShopShow(int tab)
 	{
 		if (ShopUI == null)
 		{
 			return;
 		}
-		TopUpUI.type = tab == 0 ? 2 : 1;
+		DiamondManger.pattern = tab;
 		ShopUI.SetActive(true);
 	}
 

@@ -51,7 +51,7 @@ public class WaveManager : MonoBehaviour
 		m_tree.RegisterEvent("GameOver", OnGameOver);
 		if (WaveTime <= 0f)
 		{
-			Checkpoint row = GameConst.FromUI && !GameConst.IsPvP ? Hash<Checkpoint>.LoadFromCache("CheckPoint").GetDataByID(ButtonClick.Level_G) as Checkpoint : null;
+			Checkpoint row = GameConst.FromUI && !GameConst.IsPvP ? Hash<Checkpoint>.LoadFromCache("CheckPoint").GetDataByID(SaveLoad.isBoss ? 97 + GameConst.showWaveIndex - (GameConst.showWaveIndex > 4 ? 1 : 0) : ButtonClick.Level_G) as Checkpoint : null;
 			WaveTime = row != null && row.time > 0 ? row.time : 180f;
 		}
 		// The battle's globals start anew, as the tree asset's global list declares them.

@@ -184,6 +184,42 @@ namespace Game.Tests
 			Assert.Equal(0.4f, truck.GetComponentInChildren<ParticleSystem>().startSize);
 		}
 
+		// B5: boss 2 from the boss page (map3 wave 4) meets the destroyer once the HUD is up: its bar and 4:00; its skill
+		// shakes the camera, loops its skill sound and draws the weak-point lines until it stops; its death hides the bar.
+		[Fact]
+		public void BossSkillShakesTheCameraAndLoopsItsSound()
+		{
+			Play.Start();
+			DateTime now = DateTime.Now;
+			foreach (var p in new[] { ("Sex", 1), ("guide", 26), ("isSD", 1), ("isOpenBoss", 2), ("SevenDaySign", 7), ("NowSign", 31), ("year", now.Year), ("month", now.Month), ("day", now.Day), ("Levels_NowGKStart", 19) })
+				PlayerPrefs.SetInt(p.Item1, p.Item2);
+			Play.Relaunch();
+			Program.Input("UI Root/UI/Logo/Panel/start");
+			Program.Input("UI Root/UI/MainInf/Btn/BOSS");
+			Program.Input("UI Root/UI/BossUI/left/right");
+			Program.Input("UI Root/UI/BossUI/Panel/right/challenge/Sprite");
+			Program.Tap("UI Root/UI/WeaponUI/Challenge");
+			Program.Run(5f);
+			Program.Input("UI Root");
+			string screen = Program.Input("UI Root");
+			Assert.Contains("UI Root/MainUI/BossBar/Sprite/Label: 毁灭者", screen);
+			Assert.Contains("UI Root/MainUI/time/TimerLabel: 03:5", screen);
+			EnemyController boss = Enemies(301)[0];
+			Assert.Equal(20000f, boss.properties.maxHp);
+
+			vp_FPCamera2 cam = GameSystem.instance.CurrentCamera.CameraBase.GetComponent<vp_FPCamera2>();
+			boss.m_tree.SendEvent("Boss1SkillStart");
+			Program.Run(0.1f);
+			Assert.Equal(new Vector3(0f, -0.1f, 0f), typeof(vp_FPCamera2).GetField("m_PositionSpring2Force", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(cam));
+			Assert.Contains(boss.GetComponentsInChildren<AudioSource>(), a => a.loop);
+			Assert.True(Program.Find("UI Root/MainUI/Xian").activeSelf);
+			boss.m_tree.SendEvent("Boss1SkillStop");
+			Program.Run(0.1f);
+			Assert.DoesNotContain(boss.GetComponentsInChildren<AudioSource>(), a => a.loop);
+			boss.GetComponent<DamageController>().DeadMe();
+			Assert.DoesNotContain("BossBar", Program.Input("wait 0.2"));
+		}
+
 		// B15: level 6 hunts a leader among six riflemen: scanning a rifleman reads "not a match", scanning the leader
 		// reads "match", and killing him wins the level.
 		[Fact]

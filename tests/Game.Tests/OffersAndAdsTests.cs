@@ -61,6 +61,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void BattleNotEnoughDiamondsPromptBuysNothing()
+		{
+			StartOnMain(() => { PlayerPrefs.SetInt("Grenades", 0); PlayerPrefs.SetInt("diamond", 30); });
+			Program.Input("UI Root/UI/MainInf/Btn/CG");
+			Program.Input("UI Root/UI/Levels/GK/QY/Bg1/1");
+			Program.Input("UI Root/UI/Levels/GK/Start");
+			Program.Input("UI Root/UI/WeaponUI/Challenge");
+			Program.Input("wait 2");
+			// The grenade pack wants 40 diamonds: with 30 its sure opens the prompt's 15-yuan offer of 170 diamonds.
+			Program.Input("UI Root/MainUI/BottomLeft/shoulei");
+			string d = "UI Root/Diamond/PromptUI/Diamond/";
+			Assert.Contains(d + "Label: 钻石不足，是否花费15元立即购买170钻石。", Program.Input("UI Root/MainUI/Billing/PromptUI/BG/BG/Button/sure"));
+			// Its confirm grants nothing (the prompt stays); close hides it.
+			Assert.Contains(d + "Diamond/Label: 170", Program.Input(d + "Button/sure"));
+			Program.Input(d + "Button/close");
+			Assert.Null(Program.Find("UI Root/Diamond"));
+			SaveLoad.Load();
+			Assert.Equal((30, 0, 0), (SaveLoad.diamond, SaveLoad.Grenades, SaveLoad.AddDiamond));
+		}
+
+		[Fact]
 		public void GiftIconHidesWhenAllThreePackWeaponsAreDone()
 		{
 			StartOnMain(() =>

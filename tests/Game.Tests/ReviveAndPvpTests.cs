@@ -75,10 +75,10 @@ namespace Game.Tests
 			Assert.Equal(1100, Hp);
 			Assert.Equal((2, 4, 1), (SaveLoad.diamond, SaveLoad.Medikit, PlayerPrefs.GetInt("ADResurg")));
 
-			// The fourth costs 20 and 2 are left: the diamond shop opens and the player stays dead.
+			// The fourth costs 20 and 2 are left: the not-enough-diamonds prompt opens and the player stays dead.
 			Assert.Contains(RES + "Label: 20钻石立即复活再战,额外赠送战场急救医疗包。", Die());
 			Program.Input(RES + "Button/FuHuo");
-			Assert.NotNull(Program.Find("UI Root/TopUpUI"));
+			Assert.NotNull(Program.Find("UI Root/Diamond/PromptUI"));
 			Assert.Equal((0f, 2), (Hp, SaveLoad.diamond));
 			Assert.Contains("UI Root/FailedUI/FailReason/Label: 失败原因:玩家死亡。", Program.Input(RES + "Button/ToFailed"));
 		}
