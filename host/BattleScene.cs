@@ -395,6 +395,8 @@ namespace Host
 				Declare(tree, new SharedInt(), "WeaponId");
 				Declare(tree, new SharedGameObjectList(), "Cubes");
 				tree.AddTask(new GetPVPTarget { Type = friend ? GetPVPTarget.FLAG_TYPE.Enemy : GetPVPTarget.FLAG_TYPE.Friend, sStoreTarget = new SharedGameObject { Name = "LookAtGameObject" } });
+				tree.AddTask(new WeaponCtrl_Enemy());
+				tree.AddTask(new ShootTarget());
 				FriendController ctrl = go.AddComponent<FriendController>();
 				ctrl.Weapons = weapons;
 				ctrl.positionType = friend ? AvatarController.PositionType.Closed : AvatarController.PositionType.Far;

@@ -24,7 +24,7 @@ namespace Host
 			GameObject root = Scenes.Root("UI Root");
 			root.SetActive(false);
 			root.AddComponent<UIRoot>();
-			root.AddComponent<LoadScreen>();
+			LoadScreen loadScreen = root.AddComponent<LoadScreen>();
 			root.AddComponent<VersionMark>();
 			root.AddComponent<WeaponData>();
 			root.AddComponent<SoundUI>().btnAudio = new AudioClip[2];
@@ -34,6 +34,7 @@ namespace Host
 
 			// The pages under "UI", hidden until opened (TopBar.nowShow is a path under it).
 			GameObject ui = Obj(root, "UI");
+			loadScreen.loading = Page<LoadingUI>(ui, "Loading").gameObject;
 			LogoManger logo = Add<LogoManger>(ui, "Logo");
 			TopBar top = Add<TopBar>(ui, "TopBar");
 			MainButtonClick main = Page<MainButtonClick>(ui, "MainInf");

@@ -158,11 +158,9 @@ namespace Game.Tests
 			Assert.Equal(data.EnemyData.WeaponID < 9 ? 2 : 1, ally.properties.weapons[0].WeaponId);
 			Assert.Equal(400, ally.properties.weapons[1].Damage);
 
-			// Its tree aims at a rival and fires at its head (the weapon and shooting tasks run as the tree would).
+			// Its tree aims at a rival and, told to attack, fires at its head.
 			GameObject rival = (GameObject)ally.m_tree.GetVariable("LookAtGameObject").GetValue();
 			Assert.Equal(GameTagMask.Enemy, rival.tag);
-			ally.m_tree.AddTask(new WeaponCtrl_Enemy());
-			ally.m_tree.AddTask(new ShootTarget());
 			ally.m_tree.SetVariableValue("IsAttack", true);
 			Program.Run(0.5f);
 			SimpleBullet[] bullets = UnityEngine.Object.FindObjectsOfType<SimpleBullet>();

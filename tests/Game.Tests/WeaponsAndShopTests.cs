@@ -35,11 +35,11 @@ namespace Game.Tests
 			Program.Input("UI Root/UI/WeaponUI/ExchangeWeapon");
 			Assert.Contains("UI Root/UI/WeaponUI/MainWeapon/Name/Name: 【 AWM 】", Program.Screen());
 			Program.Tap("UI Root/UI/WeaponUI/Challenge");
+			Assert.Contains("UI Root/UI/Loading/TI: " + Loading.titx, Program.Screen());
 			Program.Run(0.1f);
 			Assert.Equal("map1", Application.loadedLevelName);
 			Assert.Equal(24, PlayerPrefs.GetInt("energy"));
 			Assert.Equal(9, PlayerPrefs.GetInt("useWeapon1"));
-			Assert.NotEqual("", Loading.titx);
 		}
 
 		[Fact]
