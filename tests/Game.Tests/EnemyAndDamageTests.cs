@@ -250,5 +250,23 @@ namespace Game.Tests
 			Assert.True(WaveManager.instance.IsGameOver);
 			Assert.Equal(true, GlobalVariables.Instance.GetVariable("IsGameResult").GetValue());
 		}
+
+		// B5: a camera move (PlayCamAnimation, run as a tree would) turns the camera to the truck and blocks the
+		// player's buttons (a grenade tap does nothing) until IsCamActionOver reports it over, 2 s later.
+		[Fact]
+		public void CameraMoveBlocksThePlayersButtonsUntilOver()
+		{
+			StartLevel(1);
+			EnemyController truck = Enemies(16)[0];
+			truck.transform.position = new Vector3(20f, 0f, 25f);
+			truck.m_tree.Tick(new PlayCamAnimation { sCameraAniName = new SharedString { Value = "TruckShow" } });
+			Assert.Contains("ShouLeiLabel: 2", Program.Input("UI Root/MainUI/BottomLeft/shoulei"));
+			Transform cam = GameSystem.instance.CurrentCamera.transform;
+			Assert.True(Vector3.Dot(cam.forward, (truck.transform.position - cam.position).normalized) > 0.999f);
+			Assert.Equal(TaskStatus.Failure, truck.m_tree.Tick(new IsCamActionOver()));
+			Program.Run(2f);
+			Assert.Equal(TaskStatus.Success, truck.m_tree.Tick(new IsCamActionOver()));
+			Assert.Contains("ShouLeiLabel: 1", Program.Input("UI Root/MainUI/BottomLeft/shoulei"));
+		}
 	}
 }
