@@ -131,6 +131,7 @@ namespace Host
 			// The scene's event object: an explosive barrel with a cover spot beside it, spawned by the wave tree.
 			GameObject barrel = Obj(prefabs, "Barrel");
 			Declare(barrel.AddComponent<BehaviorTree>(), new SharedBool(), "IsBombIdle");
+			barrel.AddComponent<AvatarProperties>();
 			barrel.AddComponent<ExplosionObj>().DamageRange = 5f;
 			barrel.AddComponent<EventBomb>().IdlePoints = new List<CubeController>();
 			Add<CubeController>(barrel, "IdlePoints/0").cubeType = CubeController.CUBE_TYPE.Cover;

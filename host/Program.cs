@@ -120,7 +120,7 @@ namespace Host
 			return sb.Append("--").ToString();
 		}
 
-		public static string PathOf(Transform t)
+		static string PathOf(Transform t)
 		{
 			if (t.parent == null)
 			{

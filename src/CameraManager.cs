@@ -17,8 +17,6 @@ public class CameraManager : MonoBehaviour
 	public float ActionTime = 2f;
 
 	[HideInInspector]
-	public string CurrentAnimation;
-	[HideInInspector]
 	public Transform Target;
 
 	private CamAniType aniType;
@@ -41,7 +39,6 @@ public class CameraManager : MonoBehaviour
 
 	public void PlayCamAnimation(string name, Transform target, CamAniType type)
 	{
-		CurrentAnimation = name;
 		Target = target;
 		aniType = type;
 		playing = true;

@@ -4,8 +4,8 @@ using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
 
 /// <summary>
-/// The battle's singleton, on the scene root "System". At start it makes the player from the save (the
-/// prefab for the saved sex, or a plain one built here), whose PlayerController then takes the equipped
+/// The battle's singleton, on the scene root "System". At start it makes the player from the save (a
+/// plain one built here), whose PlayerController then takes the equipped
 /// weapons, armour and HP from the save; it holds the cameras, the action camera and the grenade warning
 /// halo, and tells the other parts when the player is ready (playerInit, IsAllInitOK).
 /// </summary>
@@ -19,12 +19,9 @@ public class GameSystem : MonoBehaviour
 
 	public static GameSystem instance;
 
-	public GameObject PlayerMale;
-	public GameObject PlayerFemale;
 	public Transform PlayerSpawnPoint;
 
 	public GameCamera TPCamera;
-	public GameCamera AnimCamera;
 	[HideInInspector]
 	public GameCamera CurrentCamera;
 	[HideInInspector]
@@ -101,10 +98,10 @@ public class GameSystem : MonoBehaviour
 		BuildPlayer();
 	}
 
-	/// <summary> Only the camera of that type stays active and becomes CurrentCamera (TPCamera when the scene has no other). </summary>
+	/// <summary> TPCamera, the scene's only camera, stays active and becomes CurrentCamera; CamType keeps the type asked for. </summary>
 	public void ChangeCameraByType(CameraType type)
 	{
-		GameCamera next = type == CameraType.AnimCamera && AnimCamera != null ? AnimCamera : TPCamera;
+		GameCamera next = TPCamera;
 		if (CurrentCamera != null && CurrentCamera != next)
 		{
 			CurrentCamera.gameObject.SetActive(false);
@@ -117,14 +114,9 @@ public class GameSystem : MonoBehaviour
 	private void BuildPlayer()
 	{
 		FillWeaponsFromSave();
-		GameObject prefab = playerIsMale ? PlayerMale : PlayerFemale;
-		if (prefab == null)
-		{
-			prefab = playerIsMale ? PlayerFemale : PlayerMale;
-		}
 		Vector3 position = PlayerSpawnPoint != null ? PlayerSpawnPoint.position : Vector3.zero;
 		Quaternion rotation = PlayerSpawnPoint != null ? PlayerSpawnPoint.rotation : Quaternion.identity;
-		player = prefab != null ? (GameObject)Instantiate(prefab, position, rotation) : MakePlayer(position, rotation);
+		player = MakePlayer(position, rotation);
 		player.name = "Player";
 	}
 
@@ -178,7 +170,7 @@ public class GameSystem : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The plain player used when the scene gives no prefab: the components PlayerController needs, a
+	/// The plain player: the components PlayerController needs, a
 	/// tree with the variables the player's code reads and the WeaponCtrl task, and weapon models of
 	/// the right kinds (WeaponObj only).
 	/// </summary>

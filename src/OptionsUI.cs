@@ -136,8 +136,8 @@ public class OptionsUI : MonoBehaviour {
                 // tutorial, from role creation) reads its own checkpoint row.
                 g = new GkInv();
                 cp = SaveLoad.isBoss ? null : hash.GetDataByID(ButtonClick.Level_G) as Checkpoint;
-                // Boss waves map to checkpoint ids 100-103. Any other wave leaves cp null, and the
-                // goal copy below throws a NullReferenceException.
+                // Boss waves 3, 4, 6 and 7 map to checkpoint ids 100-103. Only a boss wave other than
+                // those leaves cp null, and the goal copy below then throws a NullReferenceException.
                 switch (SaveLoad.isBoss ? GameConst.showWaveIndex : 0)
                 {
                     case 3:

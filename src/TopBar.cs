@@ -115,7 +115,7 @@ public class TopBar : MonoBehaviour
 	}
 
 	/// <summary> 30 plus the VIP tier's energyAdd (VIPBonus). </summary>
-	public static int EnergyMax()
+	private static int EnergyMax()
 	{
 		if (vipEnergy == null)
 		{
@@ -156,7 +156,7 @@ public class TopBar : MonoBehaviour
 		}
 	}
 
-	public void ShowAll()
+	private void ShowAll()
 	{
 		gold.text = SaveLoad.gold.ToString();
 		diamond.text = SaveLoad.diamond.ToString();

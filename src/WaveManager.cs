@@ -17,8 +17,6 @@ public class WaveManager : MonoBehaviour
 	[HideInInspector]
 	public BehaviorTree m_tree;
 
-	/// <summary> Level time in seconds; 0 takes the level's CheckPoint row (else 180). </summary>
-	public float WaveTime;
 	public int GameWorldRotationY;
 	/// <summary> How far the aim may turn: left (x), down (y), right (z) and up (w), in degrees. </summary>
 	public Vector4 ViewRange = new Vector4(60f, 30f, 60f, 30f);
@@ -34,6 +32,8 @@ public class WaveManager : MonoBehaviour
 	public List<Transform> EnemySpawnPointsPlane = new List<Transform>();
 
 	private bool playerDeadSeen;
+	/// <summary> Level time in seconds, set at Awake from the level's CheckPoint row (else 180). </summary>
+	private float waveTime;
 
 	public bool IsGameOver
 	{
@@ -49,10 +49,10 @@ public class WaveManager : MonoBehaviour
 			m_tree = gameObject.AddComponent<BehaviorTree>();
 		}
 		m_tree.RegisterEvent("GameOver", OnGameOver);
-		if (WaveTime <= 0f)
+		if (waveTime <= 0f)
 		{
 			Checkpoint row = GameConst.FromUI && !GameConst.IsPvP ? Hash<Checkpoint>.LoadFromCache("CheckPoint").GetDataByID(SaveLoad.isBoss ? 97 + GameConst.showWaveIndex - (GameConst.showWaveIndex > 4 ? 1 : 0) : ButtonClick.Level_G) as Checkpoint : null;
-			WaveTime = row != null && row.time > 0 ? row.time : 180f;
+			waveTime = row != null && row.time > 0 ? row.time : 180f;
 		}
 		// The battle's globals start anew, as the tree asset's global list declares them.
 		GlobalVariables g = GlobalVariables.Instance;
@@ -61,7 +61,7 @@ public class WaveManager : MonoBehaviour
 			g.SetVariableValue(name, false);
 		}
 		g.SetVariableValue("IsWaveCanSpawn", true);
-		g.SetVariableValue("WaveRemainTime", WaveTime);
+		g.SetVariableValue("WaveRemainTime", waveTime);
 		g.SetVariableValue("FPWeaponTimer", 15f);
 		g.SetVariableValue("PlayerCoverIndex", 0);
 		g.SetVariableValue("DoubleHitCount", 0);
@@ -99,7 +99,7 @@ public class WaveManager : MonoBehaviour
 		if (GetGlobal<bool>("IsWaveTimeReset"))
 		{
 			g.SetVariableValue("IsWaveTimeReset", false);
-			g.SetVariableValue("WaveRemainTime", WaveTime);
+			g.SetVariableValue("WaveRemainTime", waveTime);
 		}
 		if (!GetGlobal<bool>("IsGameTimerPause"))
 		{

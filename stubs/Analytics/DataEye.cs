@@ -4,13 +4,11 @@ using System.Collections.Generic;
 public class DCAgent
 {
 	static DCAgent instance;
-	public static string AppId, ChannelId;
 
 	// Not DataEye: nothing initialised or recorded, as at process start (EngineHost.Reset).
 	internal static void ResetStatics()
 	{
 		instance = null;
-		AppId = ChannelId = null;
 		DCEvent.Recorded.Clear();
 		DCLevels.Recorded.Clear();
 	}
@@ -24,8 +22,6 @@ public class DCAgent
 
 	public void initWithAppIdAndChannelId(string appId, string channelId)
 	{
-		AppId = appId;
-		ChannelId = channelId;
 	}
 }
 

@@ -161,16 +161,6 @@ namespace BehaviorDesigner.Runtime
 		public void RegisterEvent<T, U>(string name, System.Action<T, U> handler) { AddEvent(name, handler); }
 		public void RegisterEvent<T, U, V>(string name, System.Action<T, U, V> handler) { AddEvent(name, handler); }
 
-		public void UnregisterEvent(string name, System.Action handler)
-		{
-			Dictionary<Type, Delegate> table;
-			Delegate d;
-			if (Data.Events.TryGetValue(name, out table) && table.TryGetValue(handler.GetType(), out d))
-			{
-				table[handler.GetType()] = Delegate.Remove(d, handler);
-			}
-		}
-
 		public void SendEvent(string name)
 		{
 			System.Action handler = GetEvent(name, typeof(System.Action)) as System.Action;

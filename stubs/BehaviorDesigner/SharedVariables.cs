@@ -157,24 +157,20 @@ namespace BehaviorDesigner.Runtime
 
 	public class SharedTransform : SharedVariable<Transform>
 	{
-		public static implicit operator SharedTransform(Transform value) { return new SharedTransform { mValue = value }; }
 	}
 
 	public class SharedObject : SharedVariable<UnityEngine.Object>
 	{
-		public static implicit operator SharedObject(UnityEngine.Object value) { return new SharedObject { mValue = value }; }
 	}
 
 	public class SharedGameObjectList : SharedVariable<List<GameObject>>
 	{
 		public SharedGameObjectList() { mValue = new List<GameObject>(); }
-		public static implicit operator SharedGameObjectList(List<GameObject> value) { return new SharedGameObjectList { mValue = value }; }
 	}
 
 	public class SharedTransformList : SharedVariable<List<Transform>>
 	{
 		public SharedTransformList() { mValue = new List<Transform>(); }
-		public static implicit operator SharedTransformList(List<Transform> value) { return new SharedTransformList { mValue = value }; }
 	}
 
 	// Holds a value of a type with no typed variable here (a Vector4 global, say).

@@ -6,8 +6,7 @@ namespace BehaviorDesigner.Runtime.Tasks
 {
 	public enum TaskStatus
 	{
-		Inactive,
-		Failure,
+		Failure = 1,
 		Success,
 		Running
 	}
@@ -41,11 +40,6 @@ namespace BehaviorDesigner.Runtime.Tasks
 		public virtual void OnPause(bool paused) { }
 		public virtual void OnReset() { }
 
-		protected T GetComponent<T>() where T : Component
-		{
-			return gameObject.GetComponent<T>();
-		}
-
 		protected GameObject GetDefaultGameObject(GameObject go)
 		{
 			return go == null ? gameObject : go;
@@ -67,22 +61,19 @@ namespace BehaviorDesigner.Runtime.Tasks
 	[AttributeUsage(AttributeTargets.Class)]
 	public class TaskCategoryAttribute : Attribute
 	{
-		public readonly string Category;
-		public TaskCategoryAttribute(string category) { Category = category; }
+		public TaskCategoryAttribute(string category) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public class TaskIconAttribute : Attribute
 	{
-		public readonly string IconPath;
-		public TaskIconAttribute(string iconPath) { IconPath = iconPath; }
+		public TaskIconAttribute(string iconPath) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public class TooltipAttribute : Attribute
 	{
-		public readonly string Tooltip;
-		public TooltipAttribute(string tooltip) { Tooltip = tooltip; }
+		public TooltipAttribute(string tooltip) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]

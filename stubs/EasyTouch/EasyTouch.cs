@@ -1,4 +1,4 @@
-// Stand-in for EasyTouch 3.x (outside library): the Gesture type and the swipe/pinch events, raised by the host or tests.
+// Stand-in for EasyTouch 3.x (outside library): the Gesture type and the swipe/pinch events the game subscribes to; nothing raises them.
 using UnityEngine;
 
 public class Gesture
@@ -22,10 +22,4 @@ public class EasyTouch : MonoBehaviour
 
 	// Not EasyTouch: no handlers, as at process start (EngineHost.Reset).
 	internal static void ResetStatics() { On_SwipeStart = null; On_Swipe = null; On_SwipeEnd = null; On_Pinch = null; }
-
-	// Not EasyTouch members: the device's touches come from the host or tests through these.
-	public static void RaiseSwipeStart(Gesture gesture) { if (On_SwipeStart != null) On_SwipeStart(gesture); }
-	public static void RaiseSwipe(Gesture gesture) { if (On_Swipe != null) On_Swipe(gesture); }
-	public static void RaiseSwipeEnd(Gesture gesture) { if (On_SwipeEnd != null) On_SwipeEnd(gesture); }
-	public static void RaisePinch(Gesture gesture) { if (On_Pinch != null) On_Pinch(gesture); }
 }

@@ -14,11 +14,9 @@ public class EventDelegate
 	{
 		public UnityEngine.Object obj;
 		public string field;
-		public Type expectedType = typeof(void);
 
 		public Parameter() { }
 		public Parameter(UnityEngine.Object obj) { this.obj = obj; }
-		public Parameter(UnityEngine.Object obj, string field) { this.obj = obj; this.field = field; }
 
 		public object value
 		{
@@ -42,14 +40,9 @@ public class EventDelegate
 	MethodInfo mMethod;
 	bool mCached;
 
-	public bool oneShot = false;
-
 	public EventDelegate() { }
 	public EventDelegate(Callback call) { Set(call); }
 	public EventDelegate(MonoBehaviour target, string methodName) { Set(target, methodName); }
-
-	public MonoBehaviour target { get { return mTarget; } set { Set(value, mMethodName); } }
-	public string methodName { get { return mMethodName; } set { Set(mTarget, value); } }
 
 	public Parameter[] parameters
 	{
@@ -58,11 +51,6 @@ public class EventDelegate
 			Cache();
 			return mParameters;
 		}
-	}
-
-	public bool isValid
-	{
-		get { return mCallback != null || (mTarget != null && !string.IsNullOrEmpty(mMethodName)); }
 	}
 
 	public void Set(Callback call)
@@ -106,7 +94,7 @@ public class EventDelegate
 		}
 		ParameterInfo[] pis = mMethod.GetParameters();
 		mParameters = new Parameter[pis.Length];
-		for (int i = 0; i < pis.Length; ++i) mParameters[i] = new Parameter { expectedType = pis[i].ParameterType };
+		for (int i = 0; i < pis.Length; ++i) mParameters[i] = new Parameter();
 	}
 
 	public bool Execute()
@@ -149,11 +137,6 @@ public class EventDelegate
 				}
 				if (i >= list.Count) break;
 				if (list[i] != del) continue;
-				if (del.oneShot)
-				{
-					list.RemoveAt(i);
-					continue;
-				}
 			}
 			++i;
 		}

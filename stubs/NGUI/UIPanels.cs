@@ -1,5 +1,4 @@
 // Stand-in for NGUI's UIPanel, UIScrollView, UIRoot, UICamera, UIGrid, UISlider (outside library, replacement written from their callers).
-using System.Collections.Generic;
 using UnityEngine;
 
 public class UIPanel : UIRect
@@ -7,16 +6,11 @@ public class UIPanel : UIRect
 	[SerializeField] float mAlpha = 1f;
 
 	public Vector2 clipOffset;
-	public Vector4 baseClipRegion;
 
 	public override float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
 
-	public void SetRect(float x, float y, float width, float height)
-	{
-		int w = Mathf.Max(2, (Mathf.FloorToInt(width + 0.5f) >> 1) << 1);
-		int h = Mathf.Max(2, (Mathf.FloorToInt(height + 0.5f) >> 1) << 1);
-		baseClipRegion = new Vector4(Mathf.Floor(x + 0.5f), Mathf.Floor(y + 0.5f), w, h);
-	}
+	// Nothing is drawn or clipped: the clip rect is not kept.
+	public void SetRect(float x, float y, float width, float height) { }
 }
 
 public class UIScrollView : MonoBehaviour
@@ -78,31 +72,7 @@ public class UICamera : MonoBehaviour
 
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement
-	{
-		Horizontal,
-		Vertical,
-	}
-
-	public Arrangement arrangement = Arrangement.Horizontal;
-	public int maxPerLine = 0;
-	public float cellWidth = 200f;
-	public float cellHeight = 200f;
-	public bool hideInactive = true;
-
 	void Start() { Reposition(); }
-
-	public List<Transform> GetChildList()
-	{
-		List<Transform> list = new List<Transform>();
-		Transform t = transform;
-		for (int i = 0; i < t.childCount; ++i)
-		{
-			Transform c = t.GetChild(i);
-			if (!hideInactive || c.gameObject.activeSelf) list.Add(c);
-		}
-		return list;
-	}
 
 	public void AddChild(Transform trans)
 	{
@@ -111,22 +81,17 @@ public class UIGrid : MonoBehaviour
 		Reposition();
 	}
 
-	// Lays the children out cell by cell, in child order, wrapping after maxPerLine.
+	// Lays the active children out in one row, in child order (NGUI's defaults: horizontal, no wrapping, 200-unit cells).
 	public void Reposition()
 	{
+		const float cellWidth = 200f;
 		int x = 0;
-		int y = 0;
-		foreach (Transform t in GetChildList())
+		Transform t = transform;
+		for (int i = 0; i < t.childCount; ++i)
 		{
-			float z = t.localPosition.z;
-			t.localPosition = arrangement == Arrangement.Horizontal
-				? new Vector3(cellWidth * x, -cellHeight * y, z)
-				: new Vector3(cellWidth * y, -cellHeight * x, z);
-			if (++x >= maxPerLine && maxPerLine > 0)
-			{
-				x = 0;
-				++y;
-			}
+			Transform c = t.GetChild(i);
+			if (!c.gameObject.activeSelf) continue;
+			c.localPosition = new Vector3(cellWidth * x++, 0f, c.localPosition.z);
 		}
 	}
 }

@@ -35,8 +35,6 @@ namespace PathologicalGames
 
 		public bool ContainsKey(string poolName) { return poolName != null && pools.ContainsKey(poolName); }
 
-		public int Count { get { return pools.Count; } }
-
 		public SpawnPool this[string poolName] { get { return pools[poolName]; } }
 	}
 
@@ -50,12 +48,9 @@ namespace PathologicalGames
 		public Transform group { get { return transform; } }
 
 		public Transform Spawn(Transform prefab) { return Spawn(prefab, prefab.position, prefab.rotation, group); }
-		public Transform Spawn(Transform prefab, Transform parent) { return Spawn(prefab, prefab.position, prefab.rotation, parent); }
 		public Transform Spawn(Transform prefab, Vector3 pos, Quaternion rot) { return Spawn(prefab, pos, rot, group); }
 		public Transform Spawn(GameObject prefab) { return Spawn(prefab.transform); }
-		public Transform Spawn(GameObject prefab, Transform parent) { return Spawn(prefab.transform, parent); }
 		public Transform Spawn(GameObject prefab, Vector3 pos, Quaternion rot) { return Spawn(prefab.transform, pos, rot); }
-		public Transform Spawn(GameObject prefab, Vector3 pos, Quaternion rot, Transform parent) { return Spawn(prefab.transform, pos, rot, parent); }
 
 		public Transform Spawn(Transform prefab, Vector3 pos, Quaternion rot, Transform parent)
 		{

@@ -27,10 +27,8 @@ namespace SimpleJSON
 	{
 		internal static readonly JsonSerializerOptions TextOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
-		public virtual JSONNode this[int aIndex] { get { return new JSONLazyCreator(); } }
 		public virtual JSONNode this[string aKey] { get { return new JSONLazyCreator(); } }
 		public virtual string Value { get { return ""; } }
-		public virtual int Count { get { return 0; } }
 
 		public virtual JSONArray AsArray { get { return this as JSONArray; } }
 
@@ -154,12 +152,12 @@ namespace SimpleJSON
 	{
 		internal readonly List<JSONNode> list = new List<JSONNode>();
 
-		public override JSONNode this[int aIndex]
+		public JSONNode this[int aIndex]
 		{
 			get { return aIndex >= 0 && aIndex < list.Count ? list[aIndex] : new JSONLazyCreator(); }
 		}
 
-		public override int Count { get { return list.Count; } }
+		public int Count { get { return list.Count; } }
 
 		public IEnumerator<JSONNode> GetEnumerator()
 		{
@@ -195,8 +193,6 @@ namespace SimpleJSON
 				return aKey != null && dict.TryGetValue(aKey, out node) ? node : new JSONLazyCreator();
 			}
 		}
-
-		public override int Count { get { return dict.Count; } }
 
 		internal override void Write(StringBuilder sb)
 		{

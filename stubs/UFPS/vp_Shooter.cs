@@ -38,11 +38,6 @@ public class vp_Shooter : vp_Component
 		m_NextAllowedFireTime = Time.time;
 	}
 
-	public void DisableFiring(float seconds = 10000000f)
-	{
-		m_NextAllowedFireTime = Time.time + seconds;
-	}
-
 	public bool TryFire()
 	{
 		if (Time.time < m_NextAllowedFireTime)

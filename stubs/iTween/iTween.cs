@@ -6,17 +6,15 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
 	public enum EaseType { linear, easeInBack, easeOutCirc, easeOutExpo }
-	public enum LoopType { none, loop, pingPong }
+	public enum LoopType { none, pingPong }
 
 	static GameObject cameraFade;
-	static Texture2D cameraFadeTexture;
 	static float cameraFadeAlpha;
 
 	// Not iTween: no camera fade, as at process start (EngineHost.Reset).
 	internal static void ResetStatics()
 	{
 		cameraFade = null;
-		cameraFadeTexture = null;
 		cameraFadeAlpha = 0f;
 	}
 
@@ -89,10 +87,9 @@ public class iTween : MonoBehaviour
 			Launch(cameraFade, args, "fade");
 	}
 
+	// Nothing is drawn: the fade's texture is not kept.
 	public static void CameraFadeSwap(Texture2D texture)
 	{
-		if (cameraFade != null)
-			cameraFadeTexture = texture;
 	}
 
 	public static void CameraFadeDepth(int depth)
@@ -106,7 +103,6 @@ public class iTween : MonoBehaviour
 		if (cameraFade != null)
 			Destroy(cameraFade);
 		cameraFade = null;
-		cameraFadeTexture = null;
 	}
 
 	static Hashtable Clean(Hashtable args)
@@ -254,8 +250,7 @@ public class iTween : MonoBehaviour
 		else
 		{
 			runTime = 0f;
-			if (loopType == LoopType.pingPong)
-				reverse = !reverse;
+			reverse = !reverse;
 		}
 		CallBack("oncomplete");
 	}

@@ -18,7 +18,7 @@ namespace UnityEngine
 		internal static bool endOfFrame;
 		internal static string pendingLoad;
 
-		class InvokeEntry { public MonoBehaviour owner; public string method; public float due, rate; public bool cancelled; }
+		class InvokeEntry { public MonoBehaviour owner; public string method; public float due; public bool cancelled; }
 
 		// ---- messages ----
 		internal static MethodInfo FindMethod(Type type, string name, bool withArg)
@@ -57,7 +57,7 @@ namespace UnityEngine
 				ParameterInfo[] ps = m.GetParameters();
 				if (ps.Length == 1) args = new object[] { arg != null && ps[0].ParameterType.IsInstanceOfType(arg) ? arg : ConvertArg(arg, ps[0].ParameterType) };
 				object r = m.Invoke(c, args);
-				if (routine && r is IEnumerator && c is MonoBehaviour) return StartCoroutine((MonoBehaviour)c, (IEnumerator)r, m.Name);
+				if (routine && r is IEnumerator && c is MonoBehaviour) return StartCoroutine((MonoBehaviour)c, (IEnumerator)r);
 				return r;
 			}
 			catch (Exception e)
@@ -162,7 +162,7 @@ namespace UnityEngine
 		}
 
 		// ---- coroutines ----
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null) return null;
 			if (!owner || !owner.m_gameObject.activeInHierarchy)
@@ -170,7 +170,7 @@ namespace UnityEngine
 				Console.Error.WriteLine("Coroutine couldn't be started because the the game object '" + (owner ? owner.name : "") + "' is inactive!");
 				return null;
 			}
-			Coroutine co = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+			Coroutine co = new Coroutine { owner = owner, routine = routine };
 			coroutines.Add(co);
 			Advance(co);
 			return co;
@@ -210,19 +210,14 @@ namespace UnityEngine
 		}
 
 		// ---- invokes ----
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float rate)
+		internal static void AddInvoke(MonoBehaviour owner, string method, float time)
 		{
-			invokes.Add(new InvokeEntry { owner = owner, method = method, due = Time.time + time, rate = rate });
+			invokes.Add(new InvokeEntry { owner = owner, method = method, due = Time.time + time });
 		}
 		internal static void CancelInvokes(MonoBehaviour owner, string method)
 		{
 			foreach (InvokeEntry e in invokes) if (e.owner == (object)owner && (method == null || e.method == method)) e.cancelled = true;
 			invokes.RemoveAll(e => e.cancelled);
-		}
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			foreach (InvokeEntry e in invokes) if (!e.cancelled && e.owner == (object)owner && (method == null || e.method == method)) return true;
-			return false;
 		}
 		static void RunInvokes()
 		{
@@ -231,7 +226,7 @@ namespace UnityEngine
 				if (e.cancelled) continue;
 				if (!e.owner) { e.cancelled = true; continue; }
 				if (Time.time < e.due) continue;
-				if (e.rate > 0f) e.due += e.rate; else e.cancelled = true;
+				e.cancelled = true;
 				Call(e.owner, e.method, null, false, false);
 			}
 			invokes.RemoveAll(e => e.cancelled);

@@ -62,9 +62,8 @@ namespace UnityEngine
 			components.Add(c);
 			foreach (object a in type.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				RequireComponent r = (RequireComponent)a;
-				foreach (Type need in new Type[] { r.m_Type0, r.m_Type1 })
-					if (need != null && !need.IsAbstract && Find(need) == null) AddComponent(need);
+				Type need = ((RequireComponent)a).m_Type0;
+				if (need != null && !need.IsAbstract && Find(need) == null) AddComponent(need);
 			}
 			if (!isAsset) EngineCore.Register(c);
 			return c;

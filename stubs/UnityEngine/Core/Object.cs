@@ -61,20 +61,14 @@ namespace UnityEngine
 		internal virtual bool IsEnabled { get { return true; } }
 
 		public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return m_gameObject.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
-		public Component[] GetComponentsInChildren(Type type) { return m_gameObject.GetComponentsInChildren(type); }
 		public bool CompareTag(string tag) { return m_gameObject.CompareTag(tag); }
 		public void SendMessage(string methodName) { m_gameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { m_gameObject.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, SendMessageOptions options) { m_gameObject.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_gameObject.SendMessage(methodName, value, options); }
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { m_gameObject.SendMessageUpwards(methodName, value, options); }
-		public void BroadcastMessage(string methodName, object value) { m_gameObject.BroadcastMessage(methodName, value); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { m_gameObject.BroadcastMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -91,25 +85,14 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-
-		public Coroutine StartCoroutine(IEnumerator routine) { return EngineCore.StartCoroutine(this, routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return EngineCore.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
 			IEnumerator e = EngineCore.Call(this, methodName, value, value != null, false) as IEnumerator;
-			return e == null ? null : EngineCore.StartCoroutine(this, e, methodName);
+			return e == null ? null : EngineCore.StartCoroutine(this, e);
 		}
-		public void StopCoroutine(IEnumerator routine) { EngineCore.StopCoroutines(this, c => c.routine == routine); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) EngineCore.StopCoroutines(this, c => c == routine); }
-		public void StopCoroutine(string methodName) { EngineCore.StopCoroutines(this, c => c.methodName == methodName); }
-		public void StopAllCoroutines() { EngineCore.StopCoroutines(this, c => true); }
 
-		public void Invoke(string methodName, float time) { EngineCore.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineCore.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { EngineCore.CancelInvokes(this, null); }
-		public void CancelInvoke(string methodName) { EngineCore.CancelInvokes(this, methodName); }
-		public bool IsInvoking() { return EngineCore.IsInvoking(this, null); }
-		public bool IsInvoking(string methodName) { return EngineCore.IsInvoking(this, methodName); }
+		public void Invoke(string methodName, float time) { EngineCore.AddInvoke(this, methodName, time); }
 
 		// The player's stdout is the host's screen: print goes nowhere.
 		public static void print(object message) { }

@@ -169,9 +169,7 @@ namespace UnityEngine
 		public static string GetString(string key) { return Get(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (Values.Remove(key)) dirty = true; }
 		public static void DeleteAll() { Values.Clear(); dirty = true; }
-		public static void Save() { Flush(); }
 	}
 
 	public static class Application
@@ -210,23 +208,17 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Menu = 319,
-		Mouse0 = 323, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5, Mouse6
+		Escape = 27,
+		Mouse0 = 323
 	}
 
 
-	public struct Touch
-	{
-		public int fingerId { get; set; }
-		public Vector2 position { get; set; }
-	}
+	public struct Touch { }
 
 	// The host's screen is stdout: logs go to stderr (Log itself is dropped, as the player's log file would hold it).
 	public static class Debug
 	{
 		public static void Log(object message) { }
-		public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
 	}
 
@@ -236,7 +228,6 @@ namespace UnityEngine
 		internal static void Seed(int seed) { rng = new System.Random(seed); }
 		public static int Range(int min, int max) { return max > min ? rng.Next(min, max) : max < min ? max + 1 + rng.Next(min - max) : min; }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-		public static int RandomRange(int min, int max) { return Range(min, max); }
 		public static float RandomRange(float min, float max) { return Range(min, max); }
 	}
 
@@ -259,8 +250,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		internal Type m_Type0, m_Type1;
+		internal Type m_Type0;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
 	}
 }

@@ -31,7 +31,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string methodName;
 		internal bool done, waitEndOfFrame;
 		internal int yieldFrame, eofFrame;
 		internal float until;
@@ -49,7 +48,7 @@ namespace UnityEngine
 			if (current is WaitForSeconds) until = Time.time + ((WaitForSeconds)current).seconds;
 			else if (current is WaitForEndOfFrame) { waitEndOfFrame = true; eofFrame = EngineCore.endOfFrame ? Time.frameCount + 1 : Time.frameCount; }
 			else if (current is Coroutine) inner = (Coroutine)current;
-			else if (current is IEnumerator) inner = EngineCore.StartCoroutine(owner, (IEnumerator)current, null);
+			else if (current is IEnumerator) inner = EngineCore.StartCoroutine(owner, (IEnumerator)current);
 			else if (current != null && current.GetType().GetProperty("isDone") != null) waitObject = current;
 		}
 

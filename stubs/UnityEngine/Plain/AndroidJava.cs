@@ -14,7 +14,6 @@ namespace UnityEngine
 		public AndroidJavaObject(string className, params object[] args) { }
 
 		public void Call(string methodName, params object[] args) { Dispatch(methodName, args); }
-		public void CallStatic(string methodName, params object[] args) { Dispatch(methodName, args); }
 
 		// Every static field that is an object (UnityPlayer.currentActivity) is an object whose calls go through the same registry.
 		public T GetStatic<T>(string fieldName)

@@ -19,7 +19,7 @@ namespace UnityEngine
 		public float minDistance = 1f;
 		public float maxDistance = 500f;
 		bool playing;
-		float startTime, oneShotEnd = -1f;
+		float startTime;
 
 		// A clip "plays" for its length in real time (a blank clip for the frame it started in), a looping one until stopped.
 		public bool isPlaying
@@ -27,7 +27,6 @@ namespace UnityEngine
 			get
 			{
 				if (!isActiveAndEnabled) return false;
-				if (Time.realtimeSinceStartup <= oneShotEnd) return true;
 				if (!playing || clip == null) return false;
 				return loop || Time.realtimeSinceStartup - startTime <= clip.length;
 			}
@@ -39,12 +38,6 @@ namespace UnityEngine
 			startTime = Time.realtimeSinceStartup;
 		}
 
-		public void Stop() { playing = false; oneShotEnd = -1f; }
-
-		// Plays beside the current clip, which stays as it is.
-		public void PlayOneShot(AudioClip clip, float volumeScale)
-		{
-			if (clip != null && isActiveAndEnabled) oneShotEnd = Mathf.Max(oneShotEnd, Time.realtimeSinceStartup + clip.length);
-		}
+		public void Stop() { playing = false; }
 	}
 }

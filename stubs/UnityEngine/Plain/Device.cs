@@ -32,10 +32,7 @@ namespace UnityEngine
 	// server has no codes, so it answers an empty list and every code is refused.
 	public class WWW
 	{
-		public WWW(string url) { this.url = url; }
-		public string url { get; private set; }
-		public bool isDone { get { return true; } }
-		public string error { get { return null; } }
+		public WWW(string url) { }
 		public string text { get { return "{}"; } }
 	}
 }

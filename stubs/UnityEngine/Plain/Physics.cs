@@ -3,10 +3,8 @@ namespace UnityEngine
 {
 	public enum ForceMode
 	{
-		Force = 0,
 		Impulse = 1,
-		VelocityChange = 2,
-		Acceleration = 5
+		VelocityChange = 2
 	}
 
 	public class Collider : Component
@@ -28,11 +26,10 @@ namespace UnityEngine
 		public bool isKinematic;
 		public float drag;
 
-		// Mass 1: a force changes the velocity and nothing else (no body moves).
+		// Mass 1: an impulse or velocity change adds to the velocity and does nothing else (no body moves).
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
-			if (isKinematic) return;
-			velocity += mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? force : force * Time.fixedDeltaTime;
+			if (!isKinematic) velocity += force;
 		}
 	}
 
@@ -44,9 +41,7 @@ namespace UnityEngine
 
 	public struct Ray
 	{
-		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 origin { get; private set; }
-		public Vector3 direction { get; private set; }
+		public Ray(Vector3 origin, Vector3 direction) { }
 	}
 
 	public struct RaycastHit
@@ -58,8 +53,6 @@ namespace UnityEngine
 	public struct LayerMask
 	{
 		public int value { get; set; }
-		public static implicit operator int(LayerMask mask) { return mask.value; }
-		public static implicit operator LayerMask(int intVal) { return new LayerMask { value = intVal }; }
 	}
 
 	public static class Physics
