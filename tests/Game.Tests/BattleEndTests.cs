@@ -14,26 +14,17 @@ namespace Game.Tests
 		/// <summary> A saved player past the tutorial starts a level of chapter 1 from the level select (6 energy). </summary>
 		static void StartLevel(int level, params (string key, int value)[] prefs)
 		{
-			Play.Start();
-			PlayerPrefs.SetInt("Sex", 1);
-			PlayerPrefs.SetString("roleName", "李强");
-			PlayerPrefs.SetInt("guide", 26);
-			PlayerPrefs.SetInt("Levels_NowGKStart", level);
-			foreach (var p in prefs)
-				PlayerPrefs.SetInt(p.key, p.value);
-			ButtonClick.Level_G = 1;
-			ButtonClick.IsOpen = false;
-			SaveLoad.TSGK = false;
-			SaveLoad.isBoss = false;
-			DCEvent.Recorded.Clear();
-			DCLevels.Recorded.Clear();
-			Play.Relaunch();
-			Program.Input("UI Root/UI/Logo/Panel/start");
-			Program.Input("UI Root/UI/MainInf/Btn/CG");
-			Program.Input("UI Root/UI/Levels/GK/QY/Bg1/" + level);
-			Program.Input("UI Root/UI/Levels/GK/Start");
-			Program.Input("UI Root/UI/WeaponUI/Challenge");
-			Program.Input("wait 3");
+			Play.Saved(() =>
+			{
+				PlayerPrefs.SetString("roleName", "李强");
+				ButtonClick.Level_G = 1;
+				ButtonClick.IsOpen = false;
+				SaveLoad.TSGK = false;
+				SaveLoad.isBoss = false;
+				DCEvent.Recorded.Clear();
+				DCLevels.Recorded.Clear();
+			}, [("Levels_NowGKStart", level), .. prefs]);
+			Play.Level(level);
 		}
 
 		/// <summary> Taps the screen (Mouse0) until the story dialogue is gone. </summary>

@@ -14,15 +14,13 @@ namespace Game.Tests
 		/// <summary> A saved player past the tutorial, the levels before this one cleared, in its battle with the story dialogue closed. </summary>
 		static void StartLevel(int level)
 		{
-			Play.Start();
-			PlayerPrefs.SetInt("Sex", 1);
-			PlayerPrefs.SetInt("guide", 26);
-			PlayerPrefs.SetInt("Levels_NowGKStart", level);
-			for (int i = 0; i < (level - 1) * 3; i++)
+			Play.Saved(() =>
 			{
-				PlayerPrefs.SetInt("Xingxing" + i / 3 + "_" + i % 3, 1);
-			}
-			Play.Relaunch();
+				for (int i = 0; i < (level - 1) * 3; i++)
+				{
+					PlayerPrefs.SetInt("Xingxing" + i / 3 + "_" + i % 3, 1);
+				}
+			}, ("Levels_NowGKStart", level));
 			Program.Input("UI Root/UI/Logo/Panel/start");
 			Program.Input("UI Root/UI/MainInf/Btn/CG");
 			Program.Input("UI Root/UI/Levels/GK/QY/Bg1/" + level);

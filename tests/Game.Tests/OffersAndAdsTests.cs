@@ -20,22 +20,10 @@ namespace Game.Tests
 			SaveLoad.CDKey = "";
 		}
 
-		/// <summary> A saved player past the tutorial (plus what save sets), launched again and on the main page. </summary>
-		static void StartOnMain(Action save = null)
-		{
-			Play.Start();
-			PlayerPrefs.SetInt("Sex", 1);
-			PlayerPrefs.SetInt("guide", 26);
-			save?.Invoke();
-			Play.Relaunch();
-			Program.Input("UI Root/UI/Logo/Panel/start");
-			Assert.NotNull(Program.Find("UI Root/UI/MainInf"));
-		}
-
 		[Fact]
 		public void ShopPacksAnswerUnpaidAndAPaidPackIsGranted()
 		{
-			StartOnMain();
+			Play.OnMain();
 			Program.Input("UI Root/UI/TopBar/Diamond/Add");
 			Assert.Contains("UI Root/UI/TopUpUI/ADTS(Clone)/Label: 观看视频即可免费获得钻石！", Program.Screen());
 			Program.Input("UI Root/UI/TopUpUI/bg/diamondScroll/Scroll View/Grid/30/buy");
@@ -63,7 +51,7 @@ namespace Game.Tests
 		[Fact]
 		public void BattleNotEnoughDiamondsPromptBuysNothing()
 		{
-			StartOnMain(() => { PlayerPrefs.SetInt("Grenades", 0); PlayerPrefs.SetInt("diamond", 30); });
+			Play.OnMain(() => { PlayerPrefs.SetInt("Grenades", 0); PlayerPrefs.SetInt("diamond", 30); });
 			Program.Input("UI Root/UI/MainInf/Btn/CG");
 			Program.Input("UI Root/UI/Levels/GK/QY/Bg1/1");
 			Program.Input("UI Root/UI/Levels/GK/Start");
@@ -84,7 +72,7 @@ namespace Game.Tests
 		[Fact]
 		public void GiftIconHidesWhenAllThreePackWeaponsAreDone()
 		{
-			StartOnMain(() =>
+			Play.OnMain(() =>
 			{
 				foreach (int i in new[] { 7, 15, 16 })
 					PlayerPrefs.SetInt("weaponStar" + i, 9);
@@ -129,7 +117,7 @@ namespace Game.Tests
 		[Fact]
 		public void ShopAdButtonsGrantOnlyAWatchedVideo()
 		{
-			StartOnMain();
+			Play.OnMain();
 			Program.Input("UI Root/UI/TopBar/Gold/Add");
 			Program.Input("UI Root/UI/TopUpUI/bg/AD/Grid/AD1");
 			Assert.Null(Program.Find("UI Root/UI/TS"));
@@ -161,7 +149,7 @@ namespace Game.Tests
 		[Fact]
 		public void CDKeyEmptyReusedAndUnknownCodesAreRefused()
 		{
-			StartOnMain(() => PlayerPrefs.SetString("CDKey", "OLD123"));
+			Play.OnMain(() => PlayerPrefs.SetString("CDKey", "OLD123"));
 			Program.Input("UI Root/UI/MainInf/Btn/CDKey");
 			Program.Input("UI Root/UI/CDKeyUI/GetAward");
 			Assert.Contains("UI Root/ADTS(Clone)/Label: 兑换码无效！", Program.Screen());
@@ -184,7 +172,7 @@ namespace Game.Tests
 		[Fact]
 		public void RebateClaimsOnceWhenReachedElseOpensTheShop()
 		{
-			StartOnMain(() => PlayerPrefs.SetInt("AddDiamond", 150));
+			Play.OnMain(() => PlayerPrefs.SetInt("AddDiamond", 150));
 			Program.Input("UI Root/UI/MainInf/Btn/Welfare");
 			Program.Input("UI Root/UI/Welfare/Tabs/FL");
 			string card = "UI Root/UI/Welfare/FL/Scroll View/Grid/FLCard(Clone)";

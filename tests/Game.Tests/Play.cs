@@ -83,6 +83,41 @@ namespace Game.Tests
 			Host.Program.Run(1f);
 		}
 
+		/// <summary> A saved player past the tutorial (Sex 1, guide 26, the given keys, then what save sets), launched again: the title. </summary>
+		public static void Saved(params (string key, int value)[] prefs) { Saved(null, prefs); }
+
+		public static void Saved(Action save, params (string key, int value)[] prefs)
+		{
+			Start();
+			PlayerPrefs.SetInt("Sex", 1);
+			PlayerPrefs.SetInt("guide", 26);
+			foreach (var p in prefs)
+				PlayerPrefs.SetInt(p.key, p.value);
+			save?.Invoke();
+			Relaunch();
+		}
+
+		/// <summary> As Saved, then the title's start: the main page. </summary>
+		public static void OnMain(params (string key, int value)[] prefs) { OnMain(null, prefs); }
+
+		public static void OnMain(Action save, params (string key, int value)[] prefs)
+		{
+			Saved(save, prefs);
+			Host.Program.Input("UI Root/UI/Logo/Panel/start");
+			Xunit.Assert.NotNull(Host.Program.Find("UI Root/UI/MainInf"));
+		}
+
+		/// <summary> From the title: the level select's level of chapter 1, its weapons page's challenge, 3 s of the battle. </summary>
+		public static void Level(int level)
+		{
+			Host.Program.Input("UI Root/UI/Logo/Panel/start");
+			Host.Program.Input("UI Root/UI/MainInf/Btn/CG");
+			Host.Program.Input("UI Root/UI/Levels/GK/QY/Bg1/" + level);
+			Host.Program.Input("UI Root/UI/Levels/GK/Start");
+			Host.Program.Input("UI Root/UI/WeaponUI/Challenge");
+			Host.Program.Input("wait 3");
+		}
+
 		static void RestoreInitialStatics()
 		{
 			foreach (KeyValuePair<FieldInfo, object> f in initial)

@@ -14,22 +14,10 @@ namespace Game.Tests
 		const string Bullets = HUD + "TopRight/SwapContainer/BtnChange/BulletLabel: ";
 
 		/// <summary> A saved player past the tutorial starts level 1 (map1) and clicks the story dialogue away. </summary>
-		static void StartLevel(params (string key, int value)[] prefs)
+		internal static void StartLevel(params (string key, int value)[] prefs)
 		{
-			Play.Start();
-			PlayerPrefs.SetInt("Sex", 1);
-			PlayerPrefs.SetInt("guide", 26);
-			foreach (var p in prefs)
-			{
-				PlayerPrefs.SetInt(p.key, p.value);
-			}
-			Play.Relaunch();
-			Program.Input("UI Root/UI/Logo/Panel/start");
-			Program.Input("UI Root/UI/MainInf/Btn/CG");
-			Program.Input("UI Root/UI/Levels/GK/QY/Bg1/1");
-			Program.Input("UI Root/UI/Levels/GK/Start");
-			Program.Input("UI Root/UI/WeaponUI/Challenge");
-			Program.Input("wait 3");
+			Play.Saved(prefs);
+			Play.Level(1);
 			for (int i = 0; i < 5 && Program.Find("UI Root/DialguaUI(Clone)") != null; i++)
 			{
 				EngineHost.PressKey(KeyCode.Mouse0);

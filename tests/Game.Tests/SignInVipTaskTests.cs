@@ -12,19 +12,6 @@ namespace Game.Tests
 		const string SignIn = "UI Root/UI/SignInUI/Panel/BG/";
 		const string Sure = "UI Root/UI/TS/bg/sure";
 
-		/// <summary> A saved player past the tutorial (with the given saved values), launched again, on the main page. </summary>
-		static void StartOnMain(params (string key, int value)[] saved)
-		{
-			Play.Start();
-			PlayerPrefs.SetInt("Sex", 1);
-			PlayerPrefs.SetInt("guide", 26);
-			foreach (var s in saved)
-			{
-				PlayerPrefs.SetInt(s.key, s.value);
-			}
-			Relaunch();
-		}
-
 		/// <summary> The game closed and started again on the same save, the same day. </summary>
 		static void Relaunch()
 		{
@@ -37,7 +24,7 @@ namespace Game.Tests
 		public void DailySignInPaysTheNextDayOnceEvenOverARestart()
 		{
 			// Signed in once this month; a catch-up would need 20 diamonds.
-			StartOnMain(("NowSign", 1), ("diamond", 10));
+			Play.OnMain(("NowSign", 1), ("diamond", 10));
 			int sweep = SaveLoad.SDJ;
 			Program.Input("UI Root/UI/MainInf/Btn/Welfare");
 			Program.Input(Welfare + "Tabs/MR");
@@ -60,7 +47,7 @@ namespace Game.Tests
 		[Fact]
 		public void StreakRewardAndCumulativeGiftAreClaimedOnce()
 		{
-			StartOnMain(("lxqd", 2), ("AddUpSign", 2), ("SevenDaySign", 7));
+			Play.OnMain(("lxqd", 2), ("AddUpSign", 2), ("SevenDaySign", 7));
 			Program.Input("UI Root/UI/MainInf/Btn/Welfare");
 			Program.Input(Welfare + "Tabs/LX");
 			string screen = Program.Input(Welfare + "LX/Scroll View/Grid/LXWP(Clone)/LQ");
@@ -89,7 +76,7 @@ namespace Game.Tests
 		[Fact]
 		public void SevenDayGiftOncePerDay()
 		{
-			StartOnMain();
+			Play.OnMain();
 			Program.Input(SignIn + "7day/get");
 			Assert.Contains("UI Root/UI/TS/bg/name: 【金币】 X2000", Program.Screen());
 			Program.Input(Sure);
@@ -107,7 +94,7 @@ namespace Game.Tests
 		[Fact]
 		public void VipPageGiftAndDailyTierReward()
 		{
-			StartOnMain(("vipNum", 2), ("AddDiamond", 500), ("SevenDaySign", 7));
+			Play.OnMain(("vipNum", 2), ("AddDiamond", 500), ("SevenDaySign", 7));
 			string screen = Program.Input("UI Root/UI/TopBar/VIP");
 			Assert.Contains("UI Root/UI/VipUI/Left/TopUpBG/TopUpNum: 400", screen);
 			Assert.Contains("UI Root/UI/TS/bg/name: 【夜鹰】X1", screen);
@@ -130,7 +117,7 @@ namespace Game.Tests
 		[Fact]
 		public void WeekCardAnswersUnpaidMonthCardPaysTodayOnce()
 		{
-			StartOnMain(("GetMonthCardNum", 0));
+			Play.OnMain(("GetMonthCardNum", 0));
 			Program.Input(SignIn + "btnVipWeek");
 			Program.Input(SignIn + "vipWeek/get");
 			Assert.Contains(SignIn + "vipWeek/get/Label: 立即抢购", Program.Screen());
@@ -148,7 +135,7 @@ namespace Game.Tests
 		[Fact]
 		public void DailyTaskPaysOnlyWhenBothGoalsAreMet()
 		{
-			StartOnMain(("SevenDaySign", 7));
+			Play.OnMain(("SevenDaySign", 7));
 			const string task = "UI Root/UI/TaskUI/Scroll View/RWK(Clone)/";
 			Program.Input("UI Root/UI/MainInf/Btn/Task");
 			Assert.Contains(task + "Trsl1: 0/20", Program.Screen());

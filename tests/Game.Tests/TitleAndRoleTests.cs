@@ -11,13 +11,12 @@ namespace Game.Tests
 		/// <summary> A saved player (role made, guide at the given step), the game launched again. </summary>
 		static void StartSaved(int guide)
 		{
-			Play.Start();
-			PlayerPrefs.SetInt("Sex", 1);
-			PlayerPrefs.SetString("roleName", "李强");
-			PlayerPrefs.SetInt("txNum", 5);
-			PlayerPrefs.SetInt("LV", 3);
-			PlayerPrefs.SetInt("guide", guide);
-			Play.Relaunch();
+			Play.Saved(() =>
+			{
+				PlayerPrefs.SetString("roleName", "李强");
+				PlayerPrefs.SetInt("txNum", 5);
+				PlayerPrefs.SetInt("LV", 3);
+			}, ("guide", guide));
 		}
 
 		[Fact]

@@ -11,21 +11,7 @@ namespace Game.Tests
 		[Fact]
 		public void TrialWeaponThenUnpaidPurchase()
 		{
-			Play.Start();
-			PlayerPrefs.SetInt("Sex", 1);
-			PlayerPrefs.SetInt("guide", 26);
-			Play.Relaunch();
-			Program.Input("UI Root/UI/Logo/Panel/start");
-			Program.Input("UI Root/UI/MainInf/Btn/CG");
-			Program.Input("UI Root/UI/Levels/GK/QY/Bg1/1");
-			Program.Input("UI Root/UI/Levels/GK/Start");
-			Program.Input("UI Root/UI/WeaponUI/Challenge");
-			Program.Input("wait 3");
-			for (int i = 0; i < 5 && Program.Find("UI Root/DialguaUI(Clone)") != null; i++)
-			{
-				EngineHost.PressKey(KeyCode.Mouse0);
-				Program.Input("wait 1");
-			}
+			PlayerActionTests.StartLevel();
 			GameObject page = GameObject.Find("UI Root").transform.Find("TyrOut").gameObject;
 			int diamonds = SaveLoad.diamond;
 

@@ -9,25 +9,10 @@ namespace Game.Tests
 	{
 		const string Card = "UI Root/UI/StoreUI/WeaponScroll/Scroll View/Grid/WeaponCard(Clone)";
 
-		/// <summary> A saved player past the tutorial (with the given save keys), launched again and on the main page. </summary>
-		static void StartOnMain(params object[] keys)
-		{
-			Play.Start();
-			PlayerPrefs.SetInt("Sex", 1);
-			PlayerPrefs.SetInt("guide", 26);
-			for (int i = 0; i < keys.Length; i += 2)
-			{
-				PlayerPrefs.SetInt((string)keys[i], (int)keys[i + 1]);
-			}
-			Play.Relaunch();
-			Program.Input("UI Root/UI/Logo/Panel/start");
-			Assert.NotNull(Program.Find("UI Root/UI/MainInf"));
-		}
-
 		[Fact]
 		public void ChallengeSpendsEnergyAndLoadsTheLevel()
 		{
-			StartOnMain();
+			Play.OnMain();
 			Program.Input("UI Root/UI/MainInf/Btn/CG");
 			Program.Input("UI Root/UI/Levels/GK/QY/Bg1/1");
 			Program.Input("UI Root/UI/Levels/GK/Start");
@@ -45,7 +30,7 @@ namespace Game.Tests
 		[Fact]
 		public void ArsenalBuysEquipsAndShowsAWeapon()
 		{
-			StartOnMain("useWeapon1", 2, "2Weapon7", 1, "1Weapon7", 0, "gold", 20000);
+			Play.OnMain(("useWeapon1", 2), ("2Weapon7", 1), ("1Weapon7", 0), ("gold", 20000));
 			Program.Input("UI Root/UI/MainInf/Btn/Shop");
 			Assert.Contains(Card + "/BtnRight/buy/Gold: 12000", Program.Screen());
 			Program.Input(Card + "/BtnRight");
@@ -62,7 +47,7 @@ namespace Game.Tests
 		[Fact]
 		public void UpgradePromoteAndResetAWeapon()
 		{
-			StartOnMain("weaponDebris0", 12);
+			Play.OnMain(("weaponDebris0", 12));
 			string s = "UI Root/UI/StrengthenUI/";
 			Program.Input("UI Root/UI/MainInf/Btn/Shop");
 			Program.Input(Card + "/BtnRight");
@@ -87,7 +72,7 @@ namespace Game.Tests
 		[Fact]
 		public void ArmourPiecesAreBoughtWithGold()
 		{
-			StartOnMain("gold", 1200);
+			Play.OnMain(("gold", 1200));
 			string w = "UI Root/UI/WeaponUI/";
 			Program.Input("UI Root/UI/MainInf/Btn/CG");
 			Program.Input("UI Root/UI/Levels/GK/QY/Bg1/1");
@@ -106,7 +91,7 @@ namespace Game.Tests
 		[Fact]
 		public void ItemShopBuysGrenadesAndAirstrikes()
 		{
-			StartOnMain("diamond", 50);
+			Play.OnMain(("diamond", 50));
 			string g = "UI Root/UI/StoreUI/KnapsackScroll/Scroll View/Grid/";
 			Program.Input("UI Root/UI/MainInf/Btn/Shop");
 			Program.Input("UI Root/UI/StoreUI/Knapsack");
@@ -129,7 +114,7 @@ namespace Game.Tests
 		[Fact]
 		public void GuideLuckyDrawGivesAnAwardAndAdDrawsGiveNothing()
 		{
-			StartOnMain("guide", 33);
+			Play.OnMain(("guide", 33));
 			Program.Input("UI Root/UI/MainInf/Btn/LuckyDraw");
 			Program.Input("UI Root/UI/LuckyDrawUI/One");
 			Program.Input("wait 3");
