@@ -80,12 +80,13 @@ namespace BehaviorDesigner.Runtime
 			Bind(task);
 		}
 
-		// Not a Behavior Designer member: one tick of a task that a branch of the missing tree asset runs on an event.
+		// Not a Behavior Designer member: one tick of a task (the tree's own each frame, or one that a branch of the
+		// missing tree asset runs on an event).
 		public TaskStatus Tick(Task task)
 		{
-			if (task.Owner != this)
+			task.Owner = this;
+			if (!task.mAwoken)
 			{
-				task.Owner = this;
 				Bind(task);
 				task.mAwoken = true;
 				task.OnAwake();
@@ -96,7 +97,7 @@ namespace BehaviorDesigner.Runtime
 				task.OnStart();
 			}
 			TaskStatus status = task.OnUpdate();
-			if (status != TaskStatus.Running)
+			if (status != TaskStatus.Running && task.mStarted)
 			{
 				task.mStarted = false;
 				task.OnEnd();
@@ -297,24 +298,7 @@ namespace BehaviorDesigner.Runtime
 			Task[] tasks = data.Tasks.ToArray();
 			for (int i = 0; i < tasks.Length && data.Running && data == mData; i++)
 			{
-				Task task = tasks[i];
-				if (!task.mAwoken)
-				{
-					Bind(task);
-					task.mAwoken = true;
-					task.OnAwake();
-				}
-				if (!task.mStarted)
-				{
-					task.mStarted = true;
-					task.OnStart();
-				}
-				TaskStatus status = task.OnUpdate();
-				if (status != TaskStatus.Running && task.mStarted)
-				{
-					task.mStarted = false;
-					task.OnEnd();
-				}
+				Tick(tasks[i]);
 			}
 		}
 
