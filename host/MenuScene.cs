@@ -248,11 +248,13 @@ namespace Host
 				card.promptUI2 = prompt2;
 			}
 			// The second buy prompt: confirm buys addType (TopBar.OnBuyGoods); both buttons close it.
+			// The first prompt (chips, sweep tickets, energy) has its close only: no price for them is in the game.
 			Bind(prompt2, "sure", top, "OnBuyGoods");
 			foreach (string b in new[] { "sure", "close" })
 			{
 				Add<UIButton>(prompt2, b).onClick.Add(new EventDelegate(() => prompt2.SetActive(false)));
 			}
+			Add<UIButton>(prompt, "close").onClick.Add(new EventDelegate(() => prompt.SetActive(false)));
 			strengthen.promptUI = prompt;
 			strengthen.star1 = Prefab(prefabs, "Star1");
 			strengthen.star2 = Prefab(prefabs, "Star2");

@@ -109,6 +109,15 @@ namespace Game.Tests
 			Assert.Contains(g + "fire/Sprite/num: 5", Program.Screen());
 			Assert.Equal(500, PlayerPrefs.GetInt("gold"));
 			Assert.Equal(new[] { 4, 2, 4 }, new[] { PlayerPrefs.GetInt("GMSL"), PlayerPrefs.GetInt("GMYL"), PlayerPrefs.GetInt("GMHL") });
+			// Chips and sweep tickets open the first buy prompt with their item.
+			foreach (var (card, item) in new[] { ("chip", "强化芯片"), ("sweep", "扫荡券") })
+			{
+				Program.Input(g + card + "/btn");
+				Assert.Equal(item, TopBar.addType);
+				Assert.NotNull(Program.Find("UI Root/UI/PromptUI"));
+				Program.Input("UI Root/UI/PromptUI/close");
+				Assert.Null(Program.Find("UI Root/UI/PromptUI"));
+			}
 		}
 
 		[Fact]
