@@ -31,10 +31,21 @@ namespace Host
 			}
 		}
 
-		/// <summary> One typed line: a path to tap, "back", "wait N". Returns the screen after it. </summary>
+		/// <summary> One typed line: a path to tap, "path = text", "back", "wait N". Returns the screen after it. </summary>
 		public static string Input(string line)
 		{
-			if (line.StartsWith("wait "))
+			int typed = line.IndexOf(" =");
+			if (typed > 0)
+			{
+				// Typing into a field (a name, a code): the keyboard's text goes to the field's label.
+				GameObject field = Find(line.Substring(0, typed));
+				if (field == null || field.GetComponent<UILabel>() == null)
+				{
+					return "no active field at " + line.Substring(0, typed);
+				}
+				field.GetComponent<UILabel>().text = line.Substring(typed + 2).Trim();
+			}
+			else if (line.StartsWith("wait "))
 			{
 				Run(float.Parse(line.Substring(5)));
 			}

@@ -154,14 +154,13 @@ namespace Game.Tests
 			Program.Input("UI Root/UI/CDKeyUI/GetAward");
 			Assert.Contains("UI Root/ADTS(Clone)/Label: 兑换码无效！", Program.Screen());
 			// The code redeemed last time is refused before any download.
-			UILabel key = Program.Find("UI Root/UI/CDKeyUI/Show/Label").GetComponent<UILabel>();
 			Program.Input("wait 2");
-			key.text = "OLD123";
+			Program.Input("UI Root/UI/CDKeyUI/Show/Label = OLD123");
 			Program.Input("UI Root/UI/CDKeyUI/GetAward");
 			Assert.Contains("UI Root/ADTS(Clone)/Label: 兑换码无效！", Program.Screen());
 			// A new code goes to the server, which has no codes: refused, no reward.
 			Program.Input("wait 2");
-			key.text = "NEW456";
+			Program.Input("UI Root/UI/CDKeyUI/Show/Label = NEW456");
 			Program.Input("UI Root/UI/CDKeyUI/GetAward");
 			Assert.Contains("UI Root/ADTS(Clone)/Label: 兑换码无效！", Program.Screen());
 			Assert.Null(Program.Find("UI Root/UI/TS"));

@@ -79,7 +79,7 @@ namespace Game.Tests
 			Play.Start();
 			Program.Input("UI Root/UI/Logo/Panel/start");
 			UILabel name = Program.Find("UI Root/UI/CreateRole/BG/Name/Name").GetComponent<UILabel>();
-			name.text = "GM小王"; // typed into the name field
+			Program.Input("UI Root/UI/CreateRole/BG/Name/Name = GM小王");
 			Program.Input("UI Root/UI/CreateRole/BG/Sure");
 			Assert.Contains("UI Root/UI/CreateRole/ts/Label: 存在非法字符！", Program.Screen());
 			Assert.False(PlayerPrefs.HasKey("Sex"));
