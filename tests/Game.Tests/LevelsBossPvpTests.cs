@@ -13,27 +13,7 @@ namespace Game.Tests
 		/// <summary> A saved player past the tutorial (today signed in, no guide waiting) with these values, on the main page. </summary>
 		static void StartSaved(params (string key, int value)[] prefs)
 		{
-			Play.Saved(() =>
-			{
-				DateTime now = DateTime.Now;
-				PlayerPrefs.SetString("roleName", "李强");
-				foreach (var p in new[] { ("isSD", 1), ("isOpenBoss", 2), ("SevenDaySign", 7), ("NowSign", 31), ("year", now.Year), ("month", now.Month), ("day", now.Day) })
-					PlayerPrefs.SetInt(p.Item1, p.Item2);
-				foreach (var p in prefs)
-					PlayerPrefs.SetInt(p.key, p.value);
-				// Statics of these pages as a fresh launch has them.
-				ButtonClick.Level_G = 1;
-				ButtonClick.GKL = 0;
-				ButtonClick.IsOpen = false;
-				ButtonClick.idw = new int[] { -1, -1, -1, -1, -1 };
-				GkManger.sK = GkManger.sK2 = GkManger.sK3 = false;
-				SaveLoad.isDifficulty = false;
-				SaveLoad.TSGK = false;
-				BossUI.bossNum = 1;
-				CharacterManger.IsPvPload = false;
-				GameConst.FromUI = false;
-				PKManager.timer = 0;
-			});
+			Play.Saved(Play.SignedInToday, prefs);
 			Program.Input("UI Root/UI/Logo/Panel/start");
 		}
 

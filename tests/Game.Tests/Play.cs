@@ -97,6 +97,15 @@ namespace Game.Tests
 			Relaunch();
 		}
 
+		/// <summary> A save action for Saved: a player named 李强 who signed in today and saw the sweep and boss notices. </summary>
+		public static void SignedInToday()
+		{
+			DateTime now = DateTime.Now;
+			PlayerPrefs.SetString("roleName", "李强");
+			foreach (var p in new[] { ("isSD", 1), ("isOpenBoss", 2), ("SevenDaySign", 7), ("NowSign", 31), ("year", now.Year), ("month", now.Month), ("day", now.Day) })
+				PlayerPrefs.SetInt(p.Item1, p.Item2);
+		}
+
 		/// <summary> As Saved, then the title's start: the main page. </summary>
 		public static void OnMain(params (string key, int value)[] prefs) { OnMain(null, prefs); }
 

@@ -16,24 +16,8 @@ namespace Game.Tests
 		/// <summary> A saved player past the tutorial on the main page; fromUI: back in the menu from a level started there. </summary>
 		static void StartSaved(bool fromUI, params (string key, int value)[] prefs)
 		{
-			Play.Start();
-			DateTime now = DateTime.Now;
-			PlayerPrefs.SetInt("Sex", 1);
-			PlayerPrefs.SetString("roleName", "李强");
-			foreach (var p in new[] { ("guide", 26), ("isSD", 1), ("isOpenBoss", 2), ("SevenDaySign", 7), ("NowSign", 31), ("year", now.Year), ("month", now.Month), ("day", now.Day) })
-				PlayerPrefs.SetInt(p.Item1, p.Item2);
-			foreach (var p in prefs)
-				PlayerPrefs.SetInt(p.key, p.value);
-			ButtonClick.Level_G = 1;
-			ButtonClick.GKL = 0;
-			ButtonClick.IsOpen = false;
-			CharacterManger.IsPvPload = false;
+			Play.Saved(Play.SignedInToday, prefs);
 			GameConst.FromUI = fromUI;
-			PlayerPVPData.PlayerNumber = PlayerPVPData.EnemyNumber = 0;
-			TimeUtil.Paused = false;
-			EngineHost.Reset();
-			Scenes.Start();
-			Program.Run(1f);
 			Program.Input("UI Root/UI/Logo/Panel/start");
 		}
 
