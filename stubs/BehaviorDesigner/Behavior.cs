@@ -367,6 +367,11 @@ namespace BehaviorDesigner.Runtime
 					field.SetValue(task, found);
 				}
 			}
+			ParentTask parent = task as ParentTask;
+			for (int i = 0; parent != null && i < parent.Children.Count; i++)
+			{
+				Bind(parent.Children[i]);
+			}
 		}
 
 		private SharedVariable FindShared(string name)
@@ -410,21 +415,32 @@ namespace BehaviorDesigner.Runtime
 			for (int i = 0; i < source.Tasks.Count; i++)
 			{
 				Task task = source.Tasks[i].CopyTask();
-				FieldInfo[] fields = SharedFields(task.GetType());
-				for (int j = 0; j < fields.Length; j++)
-				{
-					SharedVariable old = (SharedVariable)fields[j].GetValue(task);
-					SharedVariable mapped;
-					if (old == null || old.mIsGlobal)
-					{
-						continue;
-					}
-					fields[j].SetValue(task, map.TryGetValue(old, out mapped) ? mapped : old.CopyVariable());
-				}
-				task.Owner = this;
+				Remap(task, map);
 				copy.Tasks.Add(task);
 			}
 			return copy;
+		}
+
+		// Points a copied task (and the children of a copied parent) at the copy's variables.
+		private void Remap(Task task, Dictionary<SharedVariable, SharedVariable> map)
+		{
+			FieldInfo[] fields = SharedFields(task.GetType());
+			for (int j = 0; j < fields.Length; j++)
+			{
+				SharedVariable old = (SharedVariable)fields[j].GetValue(task);
+				SharedVariable mapped;
+				if (old == null || old.mIsGlobal)
+				{
+					continue;
+				}
+				fields[j].SetValue(task, map.TryGetValue(old, out mapped) ? mapped : old.CopyVariable());
+			}
+			task.Owner = this;
+			ParentTask parent = task as ParentTask;
+			for (int i = 0; parent != null && i < parent.Children.Count; i++)
+			{
+				Remap(parent.Children[i], map);
+			}
 		}
 	}
 

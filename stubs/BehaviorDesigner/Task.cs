@@ -45,7 +45,7 @@ namespace BehaviorDesigner.Runtime.Tasks
 			return go == null ? gameObject : go;
 		}
 
-		internal Task CopyTask()
+		internal virtual Task CopyTask()
 		{
 			Task copy = (Task)MemberwiseClone();
 			copy.mAwoken = false;
