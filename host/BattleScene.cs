@@ -1,7 +1,7 @@
 // The battle scenes "map0".."map7" and "mapPVP": their root objects from the game's classes, with the
 // inspector links that the unwritten scenes would hold. The roots are built inactive and shown at the
-// end, so every link is set before any Awake runs. The wave tree asset is missing: its first wave's
-// spawn task is given here as the tree would run it.
+// end, so every link is set before any Awake runs. The tree assets are missing: WaveTrees builds them as
+// they would hold them.
 using System.Collections.Generic;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
@@ -23,6 +23,7 @@ namespace Host
 				}
 				PoolManager.Pools.Create(pool);
 			}
+			WaveTrees.Globals();
 			GameObject prefabs = Scenes.Root("Prefabs");
 			prefabs.SetActive(false);
 
@@ -78,6 +79,7 @@ namespace Host
 			truckCtrl.SpawnPoint = Obj(truck, "SpawnPoint").transform;
 			truckCtrl.SpawnPoint.gameObject.SetActive(false);
 			Declare(truck.GetComponent<BehaviorTree>(), new SharedGameObject(), "Truck");
+			WaveTrees.Truck(truck.GetComponent<BehaviorTree>());
 			// The truck's weak point (its fuel tank), a particle sized by the player's weapon.
 			Add<ParticleSystem>(truck, "Truck/Weakness").gameObject.AddComponent<WeaknessManger>();
 			// The scan missions' result panel (MainUI loads the prefab "scanning") carries its manager.
@@ -103,12 +105,13 @@ namespace Host
 			}
 			// The boss fights (BossUI sets SaveLoad.isBoss) meet the boss MainUI tracks: map2 wave 3 the shield king (302),
 			// map3 wave 4 the destroyer (301), map5 wave 6 the flame demon (304), map2 wave 7 two shield kings.
+			Task bossWave = null;
 			if (scene != "mapPVP" && SaveLoad.isBoss)
 			{
 				int w = GameConst.showWaveIndex;
 				GameObject boss = Boss(prefabs, w == 4 ? 301 : w == 6 ? 304 : 302);
 				// The tree spawns them once the HUD is up (MainUI's CreatEnemy names the boss bar).
-				tree.AddTask(new BossWave { Bosses = w == 7 ? new List<GameObject> { boss, boss } : new List<GameObject> { boss } });
+				bossWave = new BossWave { Bosses = w == 7 ? new List<GameObject> { boss, boss } : new List<GameObject> { boss } };
 				first = new List<GameObject>();
 			}
 			// The demolition waves (map2 wave 6, map4 wave 3, MainUI's bomb countdown) bring an engineer with his drone;
@@ -127,10 +130,18 @@ namespace Host
 			tree.SetVariable("StoreCurrentEnemy", new SharedGameObject());
 			tree.SetVariable("SpawnPoolName", new SharedString { Value = "Avatars" });
 			tree.SetVariable("WaveGM", new SharedGameObject { Value = waves });
-			tree.AddTask(new SpawnEnemyAction());
+			if (scene == "mapPVP")
+			{
+				tree.AddTask(new SpawnEnemyAction());
+			}
+			else
+			{
+				WaveTrees.Waves(tree, bossWave, soldier, soldierNear);
+			}
 			// The scene's event object: an explosive barrel with a cover spot beside it, spawned by the wave tree.
 			GameObject barrel = Obj(prefabs, "Barrel");
-			Declare(barrel.AddComponent<BehaviorTree>(), new SharedBool(), "IsBombIdle");
+			Declare(barrel.AddComponent<BehaviorTree>(), new SharedBool { Value = true }, "IsBombIdle");
+			WaveTrees.Barrel(barrel.GetComponent<BehaviorTree>());
 			barrel.AddComponent<AvatarProperties>();
 			barrel.AddComponent<ExplosionObj>().DamageRange = 5f;
 			barrel.AddComponent<EventBomb>().IdlePoints = new List<CubeController>();
@@ -194,7 +205,7 @@ namespace Host
 		static void Hud(MainUI main, GameObject prefabs)
 		{
 			GameObject hud = main.gameObject;
-			main.GuideSound = new AudioClip[46];
+			main.GuideSound = new AudioClip[54];
 			main.SuccessSound = new AudioClip[4];
 			main.CountDownSound = new AudioClip[10];
 			main.moveAudio = new AudioClip[2];
@@ -234,9 +245,9 @@ namespace Host
 				dir.SetActive(false);
 				hurt.dirs.Add(dir.transform);
 			}
-			// The kill streak counter; its tree (asset missing) sends DoubleHitShow / DoubleHitHide.
+			// The kill streak counter; its tree sends DoubleHitShow / DoubleHitHide.
 			Add<UILabel>(hud, "DoubleHitUI/Label");
-			Add<BehaviorTree>(hud, "DoubleHitUI");
+			WaveTrees.DoubleHit(Add<BehaviorTree>(hud, "DoubleHitUI"));
 			Add<DoubleHitUI>(hud, "DoubleHitUI").HitCountSound = new AudioClip[6];
 			Add<CrossHairUI>(hud, "CrossHairUI");
 			foreach (string part in new string[] { "up", "down", "left", "right", "leftUp", "rightUp", "leftDown", "rightDown" })
@@ -333,6 +344,7 @@ namespace Host
 			}
 			Declare(tree, new SharedVector3(), "CubPos");
 			Declare(tree, new SharedGameObjectList(), "Cubes");
+			WaveTrees.Listed(tree);
 			tree.AddTask(new WeaponCtrl_Enemy());
 			EnemyController ctrl = go.AddComponent<EnemyController>();
 			ctrl.enemyType = type;
@@ -513,17 +525,17 @@ namespace Host
 			}
 		}
 
-		/// <summary> A boss: its sounds (BossSoundManger: shout, start, death, skills) and its tree's skill branch (BossSkill). </summary>
+		/// <summary> A boss: its sounds (BossSoundManger: shout, start, death, skills) and its tree's skill branch. </summary>
 		static GameObject Boss(GameObject prefabs, int type)
 		{
 			GameObject go = Enemy(prefabs, "Boss" + type, type, AvatarController.PositionType.Far);
 			go.AddComponent<BossSoundManger>().bossSound = new AudioClip[8];
 			Declare(go.GetComponent<BehaviorTree>(), new SharedBool(), "CanEscape");
-			go.GetComponent<BehaviorTree>().AddTask(new BossSkill());
+			WaveTrees.Boss(go.GetComponent<BehaviorTree>());
 			return go;
 		}
 
-		/// <summary> The boss wave's step before its spawn task: the bosses join the spawn list once the HUD is up. </summary>
+		/// <summary> The boss wave's first step: the bosses join the spawn list once the HUD is up. </summary>
 		class BossWave : BehaviorDesigner.Runtime.Tasks.Action
 		{
 			public List<GameObject> Bosses;
@@ -538,21 +550,6 @@ namespace Host
 				sEnemiesPrefab.Value.AddRange(Bosses);
 				Bosses = null;
 				return TaskStatus.Success;
-			}
-		}
-
-		/// <summary> The boss tree's skill branch (the asset is missing): as the skill starts ("Boss1SkillStart") the camera shakes. </summary>
-		class BossSkill : BehaviorDesigner.Runtime.Tasks.Action
-		{
-			public override void OnAwake()
-			{
-				BossShake shake = new BossShake();
-				Owner.RegisterEvent("Boss1SkillStart", () => Owner.Tick(shake));
-			}
-
-			public override TaskStatus OnUpdate()
-			{
-				return TaskStatus.Running;
 			}
 		}
 

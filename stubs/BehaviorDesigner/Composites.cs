@@ -159,6 +159,16 @@ namespace BehaviorDesigner.Runtime.Tasks
 		}
 	}
 
+	/// <summary> Succeeds when its child fails and fails when it succeeds. </summary>
+	public class Inverter : Decorator
+	{
+		public override TaskStatus OnUpdate()
+		{
+			TaskStatus status = Run(Children[0]);
+			return status == TaskStatus.Running ? status : status == TaskStatus.Success ? TaskStatus.Failure : TaskStatus.Success;
+		}
+	}
+
 	/// <summary> Runs for waitTime seconds of game time, then succeeds. </summary>
 	public class Wait : Action
 	{
@@ -211,6 +221,18 @@ namespace BehaviorDesigner.Runtime.Tasks
 	{
 		public SharedBool targetValue;
 		public SharedBool targetVariable;
+
+		public override TaskStatus OnUpdate()
+		{
+			targetVariable.Value = targetValue.Value;
+			return TaskStatus.Success;
+		}
+	}
+
+	public class SetSharedInt : Action
+	{
+		public SharedInt targetValue;
+		public SharedInt targetVariable;
 
 		public override TaskStatus OnUpdate()
 		{

@@ -37,11 +37,16 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary> The wave tree (not in the repository) ends the level as it would: won after the last wave, or lost. </summary>
+		/// <summary> The level ends: won by clearing its waves, or lost when its time runs out and the offer of more is closed. </summary>
 		static string EndBattle(bool won)
 		{
-			GlobalVariables.Instance.SetVariableValue("IsGameResult", won);
-			WaveManager.instance.m_tree.SendEvent("GameOver");
+			if (won)
+				Play.ClearWaves();
+			else
+			{
+				Program.Run(165f);
+				Program.Input("UI Root/MainUI/Billing/PromptUI/BG/BG/Button/close");
+			}
 			return Program.Input("wait 1");
 		}
 
@@ -109,7 +114,7 @@ namespace Game.Tests
 		[Fact]
 		public void DefeatRefundsEnergyRetryPaysAgainAndGoesBackToTheMenu()
 		{
-			StartLevel(1);
+			StartLevel(1, ("TimeBuyOne", 1));
 			CloseDialogue();
 			string page = EndBattle(false);
 			Assert.Contains("UI Root/FailedUI/ChapterName: 第1—1关", page);
@@ -127,7 +132,8 @@ namespace Game.Tests
 			EndBattle(false);
 			Assert.Equal(28, PlayerPrefs.GetInt("energy"));
 			Assert.Contains("UI Root/UI/WeaponUI/MainWeapon/Name/Name: 【 猎豹 】", Program.Input("UI Root/FailedUI/NeedSwap"));
-			Assert.Contains("UI Root/UI/TopBar/Energy/Label: 28/30", Program.Screen());
+			// The two timed-out levels took over 5 minutes: one point has come back.
+			Assert.Contains("UI Root/UI/TopBar/Energy/Label: 29/30", Program.Screen());
 		}
 
 		[Fact]

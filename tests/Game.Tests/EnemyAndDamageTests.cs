@@ -39,23 +39,6 @@ namespace Game.Tests
 			return Array.FindAll(UnityEngine.Object.FindObjectsOfType<EnemyController>(), e => e.enemyType == type && !e.properties.isDead);
 		}
 
-		/// <summary> The player's shot landing on a hit zone, as WeaponCtrl.FireRay hands it over (the stand-in's rays hit nothing). </summary>
-		static void Shoot(AS_BulletHiter zone)
-		{
-			object hit = new RaycastHit();
-			typeof(RaycastHit).GetProperty("collider").SetValue(hit, zone.GetComponent<Collider>());
-			typeof(RaycastHit).GetProperty("point").SetValue(hit, zone.transform.position);
-			WeaponConfig weapon = PlayerController.instance.properties.CurrentSelectedWeapon;
-			GameObject shot = new GameObject("Bullet");
-			shot.tag = PlayerController.instance.tag;
-			AS_Bullet bullet = shot.AddComponent<AS_Bullet>();
-			bullet.Damage = weapon.Damage;
-			bullet.HitForce = weapon.Power;
-			bullet.pointShoot = PlayerController.instance.transform.position;
-			zone.OnHit((RaycastHit)hit, bullet);
-			UnityEngine.Object.Destroy(shot);
-		}
-
 		// B3: the wave's riflemen take a cover spot, aim at the player's head, fire, swap to a grenade and throw it
 		// (the warning ring shows until it lands), and a medic restores a wounded one, the tasks run as their tree would.
 		[Fact]
@@ -105,7 +88,7 @@ namespace Game.Tests
 		}
 
 		// B4: the player's rifle (60) on a rifleman's body and head (x1.5) until he dies; a shot at the corpse does
-		// nothing; the streak counter shows the kills, the dead leave a ragdoll; an enemy hit lowers the player's
+		// nothing; the streak counter (its tree) shows the kills, the dead leave a ragdoll; an enemy hit lowers the player's
 		// HP and lights the hurt direction.
 		[Fact]
 		public void BodyAndHeadHitsKillCountStreakRagdollAndHurtDirection()
@@ -113,21 +96,20 @@ namespace Game.Tests
 			StartLevel(1);
 			EnemyController[] soldiers = Enemies(1);
 			EnemyController a = soldiers[0];
-			Shoot(a.GetComponentInChildren<Hit_Body>());
+			Play.Shoot(a.GetComponentInChildren<Hit_Body>());
 			Assert.Equal(240f, a.properties.hp);
 			Hit_Head head = a.GetComponentInChildren<Hit_Head>();
-			Shoot(head);
-			Shoot(head);
+			Play.Shoot(head);
+			Play.Shoot(head);
 			Assert.Equal(60f, a.properties.hp);
-			Shoot(head);
-			Shoot(head);
+			Play.Shoot(head);
+			Play.Shoot(head);
 			Assert.True(a.properties.isDead);
 			Assert.Equal(-30f, a.properties.hp);
 			Assert.Equal(1, GlobalVariables.Instance.GetVariable("DoubleHitCount").GetValue());
 			Assert.Equal(true, GlobalVariables.Instance.GetVariable("IsHeadShotShow").GetValue());
 			Assert.Equal(3, GameUtils.GetEnemiesInScene());
 
-			Program.Find("UI Root/MainUI/DoubleHitUI").GetComponent<BehaviorTree>().SendEvent("DoubleHitShow");
 			Assert.Contains("UI Root/MainUI/DoubleHitUI/Label: 1", Program.Input("wait 0.5"));
 			a.m_tree.DisableBehavior();
 			Program.Run(0.1f);
@@ -135,7 +117,7 @@ namespace Game.Tests
 			Assert.Single(UnityEngine.Object.FindObjectsOfType<RagDollController>());
 			for (int i = 0; i < 4; i++)
 			{
-				Shoot(soldiers[1].GetComponentInChildren<Hit_Head>());
+				Play.Shoot(soldiers[1].GetComponentInChildren<Hit_Head>());
 			}
 			Assert.Contains("UI Root/MainUI/DoubleHitUI/Label: 2", Program.Input("wait 0.5"));
 			Assert.Equal(2, SaveLoad.LSSL);
@@ -147,16 +129,15 @@ namespace Game.Tests
 			Assert.Contains(UnityEngine.Object.FindObjectOfType<HurtDirUI>().dirs, d => d.gameObject.activeSelf);
 		}
 
-		// B5: the troop truck's tree opens its door (StartSpawnEnemies): it holds the waves and drops a soldier
-		// once fewer than three enemies are up; a barrel blows up under the enemy at its cover; the camera quakes;
-		// the truck's weak point is sized for the rifle.
+		// B5: the troop truck's tree opens its door (StartSpawnEnemies) after its camera move: it holds the waves and
+		// drops a soldier once fewer than three enemies are up; the barrel's tree, once an enemy holds its cover,
+		// blows it up 20 s later under him and quakes the camera; the truck's weak point is sized for the rifle.
 		[Fact]
 		public void TruckDropsSoldiersBarrelExplodesCameraQuakes()
 		{
 			StartLevel(1);
 			EnemyController truck = Enemies(16)[0];
 			EnemyController[] soldiers = Enemies(1);
-			truck.m_tree.SendEvent("StartSpawnEnemies");
 			Program.Run(3f);
 			Assert.Equal(4, GameUtils.GetEnemiesInScene());
 			Assert.Equal(false, GlobalVariables.Instance.GetVariable("IsWaveCanSpawn").GetValue());
@@ -173,17 +154,17 @@ namespace Game.Tests
 			barrel.IdlePoints[0].Owner = soldiers[2].gameObject;
 			object told = null;
 			soldiers[2].m_tree.RegisterEvent<object, object>(EventObj.OnCompleteEvent, (type, id) => told = type);
-			barrel.GetComponent<BehaviorTree>().SendEvent(EventObj.OnCompleteEvent);
-			truck.m_tree.AddTask(new EarthquakeShake());
-			Program.Run(0.2f);
+			Program.Run(19f);
+			Assert.Null(told);
+			Program.Run(1.5f);
 			Assert.Equal(EventObj.EventType.Bomb, told);
 			Assert.Null(UnityEngine.Object.FindObjectOfType<EventBomb>());
 			Assert.True(GameSystem.instance.CurrentCamera.CameraBase.GetComponent<vp_FPCamera2>().Player.CameraEarthQuake.Active);
 			Assert.Equal(0.4f, truck.GetComponentInChildren<ParticleSystem>().startSize);
 		}
 
-		// B5: boss 2 from the boss page (map3 wave 4) meets the destroyer once the HUD is up: its bar and 4:00; its skill
-		// shakes the camera, loops its skill sound and draws the weak-point lines until it stops; its death hides the bar.
+		// B5: boss 2 from the boss page (map3 wave 4) meets the destroyer once the HUD is up: its bar and 4:00; its tree's
+		// skill shakes the camera, loops its skill sound and draws the weak-point lines until it stops; its death hides the bar.
 		[Fact]
 		public void BossSkillShakesTheCameraAndLoopsItsSound()
 		{
@@ -206,13 +187,12 @@ namespace Game.Tests
 			Assert.Equal(20000f, boss.properties.maxHp);
 
 			vp_FPCamera2 cam = GameSystem.instance.CurrentCamera.CameraBase.GetComponent<vp_FPCamera2>();
-			boss.m_tree.SendEvent("Boss1SkillStart");
-			Program.Run(0.1f);
+			for (int i = 0; i < 400 && !Array.Exists(boss.GetComponentsInChildren<AudioSource>(), a => a.loop); i++)
+				EngineHost.Step(Program.FrameTime);
 			Assert.Equal(new Vector3(0f, -0.1f, 0f), typeof(vp_FPCamera2).GetField("m_PositionSpring2Force", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(cam));
 			Assert.Contains(boss.GetComponentsInChildren<AudioSource>(), a => a.loop);
 			Assert.True(Program.Find("UI Root/MainUI/Xian").activeSelf);
-			boss.m_tree.SendEvent("Boss1SkillStop");
-			Program.Run(0.1f);
+			Program.Run(5f);
 			Assert.DoesNotContain(boss.GetComponentsInChildren<AudioSource>(), a => a.loop);
 			boss.GetComponent<DamageController>().DeadMe();
 			Assert.DoesNotContain("BossBar", Program.Input("wait 0.2"));
@@ -249,21 +229,18 @@ namespace Game.Tests
 			Assert.Equal(true, GlobalVariables.Instance.GetVariable("IsGameResult").GetValue());
 		}
 
-		// B5: a camera move (PlayCamAnimation, run as a tree would) turns the camera to the truck and blocks the
-		// player's buttons (a grenade tap does nothing) until IsCamActionOver reports it over, 2 s later.
+		// B5: the truck's entrance, a camera move, turns the camera to it and blocks the player's buttons (a grenade tap
+		// does nothing) until it is over, 2 s after the story dialogue closed.
 		[Fact]
 		public void CameraMoveBlocksThePlayersButtonsUntilOver()
 		{
 			StartLevel(1);
 			EnemyController truck = Enemies(16)[0];
 			truck.transform.position = new Vector3(20f, 0f, 25f);
-			truck.m_tree.Tick(new PlayCamAnimation { sCameraAniName = new SharedString { Value = "TruckShow" } });
 			Assert.Contains("ShouLeiLabel: 2", Program.Input("UI Root/MainUI/BottomLeft/shoulei"));
 			Transform cam = GameSystem.instance.CurrentCamera.transform;
 			Assert.True(Vector3.Dot(cam.forward, (truck.transform.position - cam.position).normalized) > 0.999f);
-			Assert.Equal(TaskStatus.Failure, truck.m_tree.Tick(new IsCamActionOver()));
-			Program.Run(2f);
-			Assert.Equal(TaskStatus.Success, truck.m_tree.Tick(new IsCamActionOver()));
+			Program.Run(1f);
 			Assert.Contains("ShouLeiLabel: 1", Program.Input("UI Root/MainUI/BottomLeft/shoulei"));
 		}
 	}

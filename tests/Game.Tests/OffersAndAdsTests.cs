@@ -92,9 +92,7 @@ namespace Game.Tests
 				EngineHost.PressKey(KeyCode.Mouse0);
 				Program.Run(0.1f);
 			}
-			// The wave tree (not in the repository) would end the level won.
-			BehaviorDesigner.Runtime.GlobalVariables.Instance.SetVariableValue("IsGameResult", true);
-			WaveManager.instance.m_tree.SendEvent("GameOver");
+			Play.ClearWaves();
 			string card = "UI Root/TurnoverUI/Panel/Grid/TurnoverSprite(Clone)";
 			Assert.Contains(card + "#5/Label: 金币X220", Program.Input("wait 1"));
 			Program.Input(card + "#2");

@@ -127,6 +127,35 @@ namespace Game.Tests
 			Host.Program.Input("wait 3");
 		}
 
+		/// <summary> The player's shot landing on a hit zone, as WeaponCtrl.FireRay hands it over (the stand-in's rays hit nothing). </summary>
+		internal static void Shoot(AS_BulletHiter zone)
+		{
+			object hit = new RaycastHit();
+			typeof(RaycastHit).GetProperty("collider").SetValue(hit, zone.GetComponent<Collider>());
+			typeof(RaycastHit).GetProperty("point").SetValue(hit, zone.transform.position);
+			WeaponConfig weapon = PlayerController.instance.properties.CurrentSelectedWeapon;
+			GameObject shot = new GameObject("Bullet");
+			shot.tag = PlayerController.instance.tag;
+			AS_Bullet bullet = shot.AddComponent<AS_Bullet>();
+			bullet.Damage = weapon.Damage;
+			bullet.HitForce = weapon.Power;
+			bullet.pointShoot = PlayerController.instance.transform.position;
+			zone.OnHit((RaycastHit)hit, bullet);
+			UnityEngine.Object.Destroy(shot);
+		}
+
+		/// <summary> The player's head shots at every live enemy until the level ends: the waves cleared. </summary>
+		internal static void ClearWaves()
+		{
+			for (int i = 0; i < 60 && !WaveManager.instance.IsGameOver; i++)
+			{
+				foreach (EnemyController e in UnityEngine.Object.FindObjectsOfType<EnemyController>())
+					while (e.gameObject.activeInHierarchy && !e.properties.isDead)
+						Shoot(e.GetComponentInChildren<AS_BulletHiter>());
+				Host.Program.Run(1f);
+			}
+		}
+
 		static void RestoreInitialStatics()
 		{
 			foreach (KeyValuePair<FieldInfo, object> f in initial)

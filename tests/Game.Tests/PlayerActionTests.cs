@@ -23,6 +23,7 @@ namespace Game.Tests
 				EngineHost.PressKey(KeyCode.Mouse0);
 				Program.Input("wait 1");
 			}
+			Program.Input("wait 1");	// the truck's entrance: the camera move holds the player's buttons
 		}
 
 		static void Press(bool down)
