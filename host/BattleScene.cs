@@ -132,10 +132,16 @@ namespace Host
 			GameObject barrel = Obj(prefabs, "Barrel");
 			Declare(barrel.AddComponent<BehaviorTree>(), new SharedBool(), "IsBombIdle");
 			barrel.AddComponent<AvatarProperties>();
-			barrel.AddComponent<ExplosionObj>().DamageRange = 5f;
+			ExplosionObj blast = barrel.AddComponent<ExplosionObj>();
+			blast.DamageRange = 5f;
+			blast.AffectRangeLayer = new LayerMask { value = ~0 };
+			blast.DamageInformation = new DamageConfig { Damage = 1000, Power = 1 };
 			barrel.AddComponent<EventBomb>().IdlePoints = new List<CubeController>();
 			Add<CubeController>(barrel, "IdlePoints/0").cubeType = CubeController.CUBE_TYPE.Cover;
-			tree.SetVariable("SpawnPointsEventObj", new SharedTransformList { Value = new List<Transform> { Obj(waves, "SpawnPoints/EventObj/0").transform } });
+			// It stands among the closer spawn points' riflemen.
+			Transform barrelPoint = Obj(waves, "SpawnPoints/EventObj/0").transform;
+			barrelPoint.position = new Vector3(2f, 0f, 10f);
+			tree.SetVariable("SpawnPointsEventObj", new SharedTransformList { Value = new List<Transform> { barrelPoint } });
 			tree.SetVariable("EventObjs", new SharedGameObjectList { Value = scene == "mapPVP" ? new List<GameObject>() : new List<GameObject> { barrel } });
 			tree.AddTask(new SpawnEventObjAction());
 
@@ -143,6 +149,8 @@ namespace Host
 			GameObject root = Scenes.Root("UI Root");
 			root.SetActive(false);
 			root.AddComponent<UIRoot>();
+			// The UI stands apart from the battlefield, so the sight's ray meets no widget's collider.
+			root.transform.position = new Vector3(0f, -1000f, 0f);
 			Add<UICamera>(root, "Camera").gameObject.AddComponent<Camera>();
 			UIControl control = root.AddComponent<UIControl>();
 			MainUI main = Add<MainUI>(root, "MainUI");
@@ -310,6 +318,7 @@ namespace Host
 				PhysicsFireObject shell = Add<PhysicsFireObject>(prefabs, "EnemyGrenade");
 				shell.AutoExplode = true;
 				shell.LifeCycle = 1.5f;
+				shell.AffectRangeLayer = new LayerMask { value = 1 << GameLayerMask.LocalPlayer };
 				Add<Rigidbody>(prefabs, "EnemyGrenade");
 				Add<BoxCollider>(prefabs, "EnemyGrenade");
 				model.PhysicsFireObject = shell.gameObject;
@@ -346,8 +355,15 @@ namespace Host
 			damage.RagDoll = Add<RagDollController>(prefabs, "RagDoll").gameObject;
 			Add<Rigidbody>(prefabs, "RagDoll/Bip001 Spine1");
 			Add<Rigidbody>(prefabs, "RagDoll/Body");
-			Add<BoxCollider>(go, "Body").gameObject.AddComponent<Hit_Body>().damageCtrl = damage;
-			Add<BoxCollider>(go, AvatarProperties.AVATAR_HEAD_PATH).gameObject.AddComponent<Hit_Head>().damageCtrl = damage;
+			// The hit zones where the model's body and head are: the trunk to 1.6 m, the head above it.
+			BoxCollider body = Add<BoxCollider>(go, "Body");
+			body.center = new Vector3(0f, 0.9f, 0f);
+			body.size = new Vector3(0.6f, 1.4f, 0.4f);
+			body.gameObject.AddComponent<Hit_Body>().damageCtrl = damage;
+			BoxCollider head = Add<BoxCollider>(go, AvatarProperties.AVATAR_HEAD_PATH);
+			head.transform.position = new Vector3(0f, 1.75f, 0f);
+			head.size = new Vector3(0.3f, 0.3f, 0.3f);
+			head.gameObject.AddComponent<Hit_Head>().damageCtrl = damage;
 			return go;
 		}
 

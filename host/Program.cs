@@ -9,6 +9,8 @@ namespace Host
 	public static class Program
 	{
 		public const float FrameTime = 1f / 30f;
+		/// <summary> How long a finger rests on the screen in a tap or a swipe. </summary>
+		public const float TapTime = 0.2f;
 
 		public static void Main(string[] args)
 		{
@@ -31,7 +33,7 @@ namespace Host
 			}
 		}
 
-		/// <summary> One typed line: a path to tap, "path = text", "back", "wait N". Returns the screen after it. </summary>
+		/// <summary> One typed line: a path to tap, "path = text", "swipe dx dy", "back", "wait N". Returns the screen after it. </summary>
 		public static string Input(string line)
 		{
 			int typed = line.IndexOf(" =");
@@ -48,6 +50,18 @@ namespace Host
 			else if (line.StartsWith("wait "))
 			{
 				Run(float.Parse(line.Substring(5)));
+			}
+			else if (line.StartsWith("swipe "))
+			{
+				// A drag of the screen: "swipe dx dy" in pixels (right and up are positive).
+				string[] d = line.Substring(6).Trim().Split(' ');
+				float dx, dy;
+				if (d.Length != 2 || !float.TryParse(d[0], out dx) || !float.TryParse(d[1], out dy))
+				{
+					return "a swipe is \"swipe dx dy\", in pixels";
+				}
+				Swipe(dx, dy);
+				Run(0.5f);
 			}
 			else if (line == "back")
 			{
@@ -73,8 +87,8 @@ namespace Host
 			}
 		}
 
-		/// <summary> Taps the active object at the path: the touch is a press of the screen (Input's mouse button 0)
-		/// and NGUI's camera sends OnClick to the object under it. </summary>
+		/// <summary> Taps the active object at the path: the touch is a press of the screen (Input's mouse button 0),
+		/// and NGUI's camera sends the object under it OnPress(true), the frames of the tap, OnPress(false), then OnClick. </summary>
 		public static bool Tap(string path)
 		{
 			GameObject go = Find(path);
@@ -83,8 +97,26 @@ namespace Host
 				return false;
 			}
 			EngineHost.PressKey(KeyCode.Mouse0);
+			go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			Run(TapTime);
+			go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			return true;
+		}
+
+		/// <summary> A swipe of the screen by (dx, dy) pixels over the frames of a tap, through EasyTouch's swipe events. </summary>
+		public static void Swipe(float dx, float dy)
+		{
+			Vector2 start = new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
+			int frames = Mathf.RoundToInt(TapTime / FrameTime);
+			EasyTouch.Raise(EasyTouch.SwipePhase.Start, new Gesture { position = start });
+			for (int i = 1; i <= frames; i++)
+			{
+				Vector2 delta = new Vector2(dx / frames, dy / frames);
+				EasyTouch.Raise(EasyTouch.SwipePhase.Move, new Gesture { position = start + delta * i, deltaPosition = delta });
+				EngineHost.Step(FrameTime);
+			}
+			EasyTouch.Raise(EasyTouch.SwipePhase.End, new Gesture { position = start + new Vector2(dx, dy) });
 		}
 
 		/// <summary> The active object at a path from a root, without making placeholders. "Name#2" is the second

@@ -20,7 +20,7 @@ public class DialguaManger : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Pausing and disabling touch here must be undone on close; only OnDestory unpauses.
+        // Pausing and disabling touch here are undone on close (OnDestory).
         UIControl.instance.OnPaused(true);
         EasyTouchManager.IsEnable = false;
         dialguatext = transform.Find("Text").GetComponent<UILabel>();
@@ -137,6 +137,7 @@ public class DialguaManger : MonoBehaviour
     private void OnDestory()
     {
         UIControl.instance.OnPaused(false);
+        EasyTouchManager.IsEnable = true;
         // On map 1 wave 2 one more tutorial line is shown and ci passes Fmax, so later clicks do
         // nothing here; the box stays open.
         if (GameConst.showMapIndex == 1 && GameConst.showWaveIndex == 2)

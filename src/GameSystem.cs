@@ -198,6 +198,14 @@ public class GameSystem : MonoBehaviour
 		{
 			tree.SetVariable(name, new SharedFloat());
 		}
+		// The player's hit zone, where the model's body is: enemies' shots and blasts reach the controller through it.
+		GameObject body = new GameObject("Body");
+		body.layer = GameLayerMask.LocalPlayer;
+		body.transform.parent = go.transform;
+		body.transform.localPosition = Vector3.zero;
+		BoxCollider bodyZone = body.AddComponent<BoxCollider>();
+		bodyZone.center = new Vector3(0f, 0.9f, 0f);
+		bodyZone.size = new Vector3(0.6f, 1.8f, 0.4f);
 		tree.SetVariable("SelfGameObject", new SharedGameObject());
 		tree.SetVariable("AimGo", new SharedGameObject());
 		tree.SetVariable("LookAt", new SharedTransform());

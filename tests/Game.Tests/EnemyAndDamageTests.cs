@@ -39,21 +39,14 @@ namespace Game.Tests
 			return Array.FindAll(UnityEngine.Object.FindObjectsOfType<EnemyController>(), e => e.enemyType == type && !e.properties.isDead);
 		}
 
-		/// <summary> The player's shot landing on a hit zone, as WeaponCtrl.FireRay hands it over (the stand-in's rays hit nothing). </summary>
-		static void Shoot(AS_BulletHiter zone)
+		/// <summary> The player swipes the sight onto the zone and taps Attack: the shots fired, as the magazine counts them. </summary>
+		static int Fire(AS_BulletHiter zone)
 		{
-			object hit = new RaycastHit();
-			typeof(RaycastHit).GetProperty("collider").SetValue(hit, zone.GetComponent<Collider>());
-			typeof(RaycastHit).GetProperty("point").SetValue(hit, zone.transform.position);
+			Play.AimAt(zone.GetComponent<Collider>());
 			WeaponConfig weapon = PlayerController.instance.properties.CurrentSelectedWeapon;
-			GameObject shot = new GameObject("Bullet");
-			shot.tag = PlayerController.instance.tag;
-			AS_Bullet bullet = shot.AddComponent<AS_Bullet>();
-			bullet.Damage = weapon.Damage;
-			bullet.HitForce = weapon.Power;
-			bullet.pointShoot = PlayerController.instance.transform.position;
-			zone.OnHit((RaycastHit)hit, bullet);
-			UnityEngine.Object.Destroy(shot);
+			int before = weapon.BulletsLeft;
+			Program.Input("UI Root/MainUI/BottomRight/Attack");
+			return before - weapon.BulletsLeft;
 		}
 
 		// B3: the wave's riflemen take a cover spot, aim at the player's head, fire, swap to a grenade and throw it
@@ -104,8 +97,8 @@ namespace Game.Tests
 			Assert.Equal(300f, soldiers[1].properties.hp);
 		}
 
-		// B4: the player's rifle (60) on a rifleman's body and head (x1.5) until he dies; a shot at the corpse does
-		// nothing; the streak counter shows the kills, the dead leave a ragdoll; an enemy hit lowers the player's
+		// B4: the player swipes the sight onto a rifleman and taps Attack: the rifle's 60 on his body, x1.5 on his head,
+		// until he dies, and the sight then passes through the corpse; the streak counter shows the kills, the dead leave a ragdoll; an enemy hit lowers the player's
 		// HP and lights the hurt direction.
 		[Fact]
 		public void BodyAndHeadHitsKillCountStreakRagdollAndHurtDirection()
@@ -113,16 +106,18 @@ namespace Game.Tests
 			StartLevel(1);
 			EnemyController[] soldiers = Enemies(1);
 			EnemyController a = soldiers[0];
-			Shoot(a.GetComponentInChildren<Hit_Body>());
-			Assert.Equal(240f, a.properties.hp);
+			Program.Input("UI Root/MainUI/BottomRight/Attack");	// the first shot takes the aiming stance
+			Program.Input("wait 1");
+			Assert.Equal(300f, a.properties.hp);
+			Assert.Equal(300f - 60f * Fire(a.GetComponentInChildren<Hit_Body>()), a.properties.hp);
 			Hit_Head head = a.GetComponentInChildren<Hit_Head>();
-			Shoot(head);
-			Shoot(head);
-			Assert.Equal(60f, a.properties.hp);
-			Shoot(head);
-			Shoot(head);
-			Assert.True(a.properties.isDead);
-			Assert.Equal(-30f, a.properties.hp);
+			float hp = a.properties.hp;
+			Assert.Equal(hp - 90f * Fire(head), a.properties.hp);
+			while (!a.properties.isDead)
+			{
+				Fire(head);
+			}
+			Assert.False(head.GetComponent<Collider>().enabled);	// the sight passes through a corpse
 			Assert.Equal(1, GlobalVariables.Instance.GetVariable("DoubleHitCount").GetValue());
 			Assert.Equal(true, GlobalVariables.Instance.GetVariable("IsHeadShotShow").GetValue());
 			Assert.Equal(3, GameUtils.GetEnemiesInScene());
@@ -133,9 +128,9 @@ namespace Game.Tests
 			Program.Run(0.1f);
 			Assert.False(a.gameObject.activeSelf);
 			Assert.Single(UnityEngine.Object.FindObjectsOfType<RagDollController>());
-			for (int i = 0; i < 4; i++)
+			while (!soldiers[1].properties.isDead)
 			{
-				Shoot(soldiers[1].GetComponentInChildren<Hit_Head>());
+				Fire(soldiers[1].GetComponentInChildren<Hit_Head>());
 			}
 			Assert.Contains("UI Root/MainUI/DoubleHitUI/Label: 2", Program.Input("wait 0.5"));
 			Assert.Equal(2, SaveLoad.LSSL);
@@ -148,7 +143,7 @@ namespace Game.Tests
 		}
 
 		// B5: the troop truck's tree opens its door (StartSpawnEnemies): it holds the waves and drops a soldier
-		// once fewer than three enemies are up; a barrel blows up under the enemy at its cover; the camera quakes;
+		// once fewer than three enemies are up; a barrel blows up beside the enemy at its cover and kills him; the camera quakes;
 		// the truck's weak point is sized for the rifle.
 		[Fact]
 		public void TruckDropsSoldiersBarrelExplodesCameraQuakes()
@@ -177,6 +172,8 @@ namespace Game.Tests
 			truck.m_tree.AddTask(new EarthquakeShake());
 			Program.Run(0.2f);
 			Assert.Equal(EventObj.EventType.Bomb, told);
+			Assert.Equal(300f - 1000f, soldiers[2].properties.hp);	// 2 m from the blast, hit once
+			Assert.Equal(300f, dropped.properties.hp);
 			Assert.Null(UnityEngine.Object.FindObjectOfType<EventBomb>());
 			Assert.True(GameSystem.instance.CurrentCamera.CameraBase.GetComponent<vp_FPCamera2>().Player.CameraEarthQuake.Active);
 			Assert.Equal(0.4f, truck.GetComponentInChildren<ParticleSystem>().startSize);

@@ -127,6 +127,22 @@ namespace Game.Tests
 			Host.Program.Input("wait 3");
 		}
 
+		/// <summary> Swipes the screen until the sight (the ray through the battle camera's centre) rests on the zone, as a player aims by eye. </summary>
+		public static void AimAt(Collider zone)
+		{
+			for (int i = 0; i < 10; i++)
+			{
+				Camera cam = GameSystem.instance.CurrentCamera.CameraBase;
+				RaycastHit hit;
+				if (Physics.Raycast(cam.ScreenPointToRay(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f)), out hit, 1000f) && hit.collider == zone)
+					return;
+				Vector3 to = Quaternion.Inverse(cam.transform.rotation) * (zone.transform.TransformPoint(((BoxCollider)zone).center) - cam.transform.position);
+				Host.Program.Swipe(Mathf.Atan(to.x / to.z) * Mathf.Rad2Deg * 10f, Mathf.Atan(to.y / to.z) * Mathf.Rad2Deg * 10f);
+				Host.Program.Run(0.5f);
+			}
+			Xunit.Assert.Fail("the sight never rested on " + zone.name);
+		}
+
 		static void RestoreInitialStatics()
 		{
 			foreach (KeyValuePair<FieldInfo, object> f in initial)

@@ -25,31 +25,24 @@ namespace Game.Tests
 			}
 		}
 
-		static void Press(bool down)
-		{
-			Program.Find(HUD + "BottomRight/Attack").SendMessage("OnPress", down);
-		}
-
-		// B2: fire the rifle while the attack button is held, reload, swap to the sniper and empty it, take and leave
+		// B2: fire the rifle with taps on the attack button, reload, swap to the sniper and empty it, take and leave
 		// cover, throw both grenades.
 		[Fact]
 		public void PlayerFiresReloadsSwapsTakesCoverAndThrowsGrenades()
 		{
 			StartLevel();
 			Assert.Contains(Bullets + "30/30", Program.Screen());
-			Press(true);
-			Program.Input("wait 1");
-			Press(false);
-			Assert.DoesNotContain(Bullets + "30/30", Program.Screen());
+			Assert.Contains(Bullets + "28/30", Program.Input(HUD + "BottomRight/Attack"));
 			Program.Input(HUD + "BottomRight/Reload");
 			Assert.Contains(Bullets + "30/30", Program.Input("wait 3"));
 
-			// Held, the sniper fires its five rounds; pressing on with the magazine empty fires nothing while it reloads.
+			// The sniper fires its five rounds; a tap with the magazine empty fires nothing while it reloads.
 			Assert.Contains(Bullets + "5/5", Program.Input(HUD + "TopRight/SwapContainer"));
-			Press(true);
-			Assert.Contains(Bullets + "0/5", Program.Input("wait 6"));
-			Assert.Contains(Bullets + "0/5", Program.Input("wait 1"));
-			Press(false);
+			for (int i = 0; i < 10 && !Program.Screen().Contains(Bullets + "0/5"); i++)
+			{
+				Program.Input(HUD + "BottomRight/Attack");
+			}
+			Assert.Contains(Bullets + "0/5", Program.Input(HUD + "BottomRight/Attack"));
 			Assert.Contains(Bullets + "5/5", Program.Input("wait 3"));
 
 			// Cover takes a third of a hit; the next press leaves it.
@@ -58,9 +51,7 @@ namespace Game.Tests
 			Assert.Equal("btn_jump", cover.spriteName);
 			PlayerController.instance.ReceiveDamage(new DamageConfig(null, null, Vector3.zero, Vector3.zero, 1000, 0));
 			Assert.Contains(HUD + "TopLeft/BloodBarInfo/BloodLabel: 800/1100", Program.Input("wait 0.5"));
-			Press(true);
-			Program.Input("wait 0.5");
-			Press(false);
+			Program.Input(HUD + "BottomRight/Attack");
 			Assert.Equal("btn_jump2", cover.spriteName);
 			Assert.False(PlayerController.instance.IsInCover);
 
@@ -68,9 +59,7 @@ namespace Game.Tests
 			for (int i = 0; i < 2; i++)
 			{
 				Program.Input(HUD + "BottomLeft/shoulei");
-				Press(true);
-				Program.Input("wait 0.5");
-				Press(false);
+				Program.Input(HUD + "BottomRight/Attack");
 			}
 			Assert.Contains(HUD + "BottomLeft/shoulei/ShouLeiLabel: 0", Program.Screen());
 			SaveLoad.Load();
@@ -104,9 +93,7 @@ namespace Game.Tests
 			for (int i = 0; i < 2; i++)
 			{
 				Program.Input(HUD + "BottomLeft/shoulei");
-				Press(true);
-				Program.Input("wait 0.5");
-				Press(false);
+				Program.Input(HUD + "BottomRight/Attack");
 			}
 			Assert.Contains(HUD + "Billing/PromptUI/prompt/top: 手雷不足", Program.Input(HUD + "BottomLeft/shoulei"));
 			Program.Input(HUD + "Billing/PromptUI/BG/BG/Button/sure");
