@@ -95,11 +95,18 @@ public class Hit_Head : AS_BulletHiter {
         {
             int damage = (int)(bullet.Damage * DamageMult);
             Vector3 dir = (hit.point - bullet.pointShoot).normalized;
+            bool alive = damageCtrl.properties && !damageCtrl.properties.isDead;
             damageCtrl.ReceiveDamage(new DamageConfig(bullet.gameObject, hit.collider, dir, hit.point, damage, bullet.HitForce));
             //是否爆头效果
             if(damageCtrl.properties && damageCtrl.properties.isDead)
             {
                 GlobalVariables.Instance.SetVariableValue("IsHeadShotShow", true);
+                // This hit killed: a head-shot kill of the day (daily tasks).
+                if (alive)
+                {
+                    SaveLoad.BTSL++;
+                    SaveLoad.SaveBTSL();
+                }
             }
         }
 

@@ -136,6 +136,7 @@ public class PKManager : MonoBehaviour
 
         if (SaveLoad.isPKwin){
             SaveLoad.isPKwin = false;
+            SaveLoad.SaveIsPKwin();
             // A win awards a crate only when a slot is empty. With both slots full the win grants
             // nothing.
             if (SaveLoad.CarePackage1 == 0 || SaveLoad.CarePackage2 == 0)

@@ -107,10 +107,17 @@ public class PvPEndUiManger : MonoBehaviour
 			{
 				// Level id is "72-" plus 900 + PKLevel, e.g. PKLevel 3 gives "72-903".
 				GameUtils.DCLevels_complete("72-" + (900 + SaveLoad.PKLevel));
+				// A win is counted, and the lobby awards its crate (PKManager.OnEnable).
+				SaveLoad.PvPSuccess++;
+				SaveLoad.SavePvPSuccess();
+				SaveLoad.isPKwin = true;
+				SaveLoad.SaveIsPKwin();
 			}
 			else
 			{
 				GameUtils.DCLevels_fail("72-" + (900 + SaveLoad.PKLevel));
+				SaveLoad.PvPFail++;
+				SaveLoad.SavePvPFail();
 				// On a loss the two halves swap places (row i with i+5) so the losing side still
 				// appears beneath the first header; assumes 10 entries.
 				for (int i = 0; i < CharacterManger.persondata.Length / 2; i++)
@@ -121,6 +128,9 @@ public class PvPEndUiManger : MonoBehaviour
 				//对换 玩家数和电脑数
 				OnEvchangeTween(playerNumber.gameObject, enemyNumber.gameObject);
 			}
+			// The player's row (0) holds the round's points; the total stays at 0 or above.
+			SaveLoad.CompetitivePoints = Mathf.Max(0, SaveLoad.CompetitivePoints + CharacterManger.persondata[0].PointNumber);
+			SaveLoad.SaveCompetitivePoints();
 
 		}
 	}

@@ -156,7 +156,7 @@ public class RoleInfoManager : MonoBehaviour {
 
 		// Guards the division when no matches have been played; the rate then reads "0%".
 		if (SaveLoad.PvPNumber != 0) {
-			float temp = GameUtils.GetRoundFloat2(SaveLoad.PvPSuccess / SaveLoad.PvPNumber,2);
+			float temp = GameUtils.GetRoundFloat2((float)SaveLoad.PvPSuccess / SaveLoad.PvPNumber,2);
 			PVPWin.text = temp*100 + "%";
 
 		}else{

@@ -103,6 +103,7 @@ public class SaveLoad : MonoBehaviour
 		GMSL = Get("GMSL", 0); GMYL = Get("GMYL", 0); GMHL = Get("GMHL", 0);
 		SYSL = Get("SYSL", 0); SYYL = Get("SYYL", 0); SYHL = Get("SYHL", 0);
 		XHJB = Get("XHJB", 0); XHZS = Get("XHZS", 0); TZGK = Get("TZGK", 0); SDGK = Get("SDGK", 0);
+		JSSL = Get("JSSL", 0); BTSL = Get("BTSL", 0);
 		EveryTimeOnline = Get("EveryTimeOnline", 0);
 		LoadInts("dayTask", dayTask, 0);
 
@@ -133,6 +134,8 @@ public class SaveLoad : MonoBehaviour
 		LoadInts("bossMode", bossMode, 0); LoadInts("BossOpenTime", BossOpenTime, 0);
 
 		PKLevel = Get("PKLevel", 0); PvPNumber = Get("PvPNumber", 0);
+		CompetitivePoints = Get("CompetitivePoints", 0); PvPSuccess = Get("PvPSuccess", 0); PvPFail = Get("PvPFail", 0);
+		isPKwin = Get("isPKwin", 0) == 1;
 		CarePackage1 = Get("CarePackage1", 0); CarePackage2 = Get("CarePackage2", 0); BoxDrop = Get("BoxDrop", 1);
 		BoxOpenTime = Get("BoxOpenTime", 0);
 
@@ -201,7 +204,7 @@ public class SaveLoad : MonoBehaviour
 	{
 		GMSL = GMYL = GMHL = SYSL = SYYL = SYHL = XHJB = XHZS = TZGK = SDGK = JSSL = BTSL = EveryTimeOnline = 0;
 		SaveGMSL(); SaveGMYL(); SaveGMHL(); SaveSYSL(); SaveSYYL(); SaveSYHL(); SaveXHJB(); SaveXHZS();
-		Put("TZGK", TZGK); Put("SDGK", SDGK); SaveEveryTimeOnline();
+		Put("TZGK", TZGK); Put("SDGK", SDGK); SaveJSSL(); SaveBTSL(); SaveEveryTimeOnline();
 	}
 
 	static void ResetClaimedTasks()
@@ -294,6 +297,8 @@ public class SaveLoad : MonoBehaviour
 	public static void SaveSYHL() { Put("SYHL", SYHL); }
 	public static void SaveXHJB() { Put("XHJB", XHJB); }
 	public static void SaveXHZS() { Put("XHZS", XHZS); }
+	public static void SaveJSSL() { Put("JSSL", JSSL); }
+	public static void SaveBTSL() { Put("BTSL", BTSL); }
 	public static void SaveEveryTimeOnline() { Put("EveryTimeOnline", EveryTimeOnline); }
 	public static void SaveWeapon(int id, int col, int value) { weapon[id - 1, col] = value; Put(id + "Weapon" + col, value); }
 	public static void SaveWeaponStar(int i) { Put("weaponStar" + i, weaponStar[i]); }
@@ -307,6 +312,10 @@ public class SaveLoad : MonoBehaviour
 	public static void SaveIsOneFail() { Put("IsOneFail", IsOneFail); }
 	public static void SavePKLevel() { Put("PKLevel", PKLevel); }
 	public static void SavePvPNumber() { Put("PvPNumber", PvPNumber); }
+	public static void SaveCompetitivePoints() { Put("CompetitivePoints", CompetitivePoints); }
+	public static void SavePvPSuccess() { Put("PvPSuccess", PvPSuccess); }
+	public static void SavePvPFail() { Put("PvPFail", PvPFail); }
+	public static void SaveIsPKwin() { Put("isPKwin", isPKwin ? 1 : 0); }
 	public static void SaveIsGetTodayWeekCard() { Put("IsGetTodayWeekCard", IsGetTodayWeekCard); }
 	public static void SaveIsGetTodayMonthCard() { Put("IsGetTodayMonthCard", IsGetTodayMonthCard); }
 	public static void SaveADResurg() { Put("ADResurg", ADResurg); }

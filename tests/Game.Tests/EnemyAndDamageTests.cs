@@ -1,4 +1,4 @@
-// B3 enemies, B4 damage, B5 vehicles and scene events, B15 scan missions.
+// B3 enemies, B4 damage, B5 vehicles and scene events, B15 scan missions; the daily kill tasks.
 using System;
 using System.Collections.Generic;
 using BehaviorDesigner.Runtime;
@@ -145,6 +145,25 @@ namespace Game.Tests
 			string screen = Program.Input("wait 0.2");
 			Assert.Contains("UI Root/MainUI/TopLeft/BloodBarInfo/BloodLabel: 1050/1100", screen);
 			Assert.Contains(UnityEngine.Object.FindObjectOfType<HurtDirUI>().dirs, d => d.gameObject.activeSelf);
+		}
+
+		// Daily kill tasks: a level's kills and head-shot kills (a shot at the corpse is none) are the day's, saved:
+		// after a relaunch the task page shows them.
+		[Fact]
+		public void KillsAndHeadShotKillsCountOnTheDailyKillTask()
+		{
+			StartLevel(1);
+			EnemyController[] soldiers = Enemies(1);
+			for (int i = 0; i < 5; i++)
+			{
+				Shoot(soldiers[0].GetComponentInChildren<Hit_Body>());
+				Shoot(soldiers[1].GetComponentInChildren<Hit_Head>());
+			}
+			Play.Relaunch();
+			Program.Input("UI Root/UI/Logo/Panel/start");
+			string screen = Program.Input("UI Root/UI/MainInf/Btn/Task");
+			Assert.Contains("UI Root/UI/TaskUI/Scroll View/RWK(Clone)/Trsl1: 2/20", screen);
+			Assert.Contains("UI Root/UI/TaskUI/Scroll View/RWK(Clone)/Trsl2: 1/10", screen);
 		}
 
 		// B5: the troop truck's tree opens its door (StartSpawnEnemies): it holds the waves and drops a soldier

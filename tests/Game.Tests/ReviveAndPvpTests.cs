@@ -1,4 +1,4 @@
-// B9 revive after death (free, for diamonds or an ad, refused without diamonds; PvP: countdown and revive box), B12 PvP battle and results table.
+// B9 revive after death (free, for diamonds or an ad, refused without diamonds; PvP: countdown and revive box), B12 PvP battle and results table, and what it writes to the save (points, wins, losses).
 using System;
 using System.Linq;
 using BehaviorDesigner.Runtime;
@@ -70,8 +70,8 @@ namespace Game.Tests
 		[Fact]
 		public void PvpMatchCountsKillsRevivesTheDeadAndEndsInTheResultsTable()
 		{
-			// Back in the menu after a level (FromUI): the lobby's matching gives the player row 0.
-			StartSaved(true, ("Levels_NowGKStart", 13));
+			// Back in the menu after a level (FromUI): the lobby's matching gives the player row 0. 90 points: tier E.
+			StartSaved(true, ("Levels_NowGKStart", 13), ("CompetitivePoints", 90));
 			Program.Input("UI Root/UI/MainInf/Btn/PK");
 			Program.Input("UI Root/UI/PKUI/right/btnGO");
 			Program.Input("UI Root/UI/WeaponUI/Challenge");
@@ -118,9 +118,30 @@ namespace Game.Tests
 			Assert.Contains(END + "Grid/PVPEndPerson(Clone)/PointNumber: +30", end);
 			Assert.Contains(END + "Grid/PVPEndPerson(Clone)#6/Name: " + f[4].properties.name, end);
 			Assert.Contains(END + "Grid/PVPEndPerson(Clone)#6/PointNumber: -10", end);
+			// The win in the lobby: 120 points (tier D from 100), a crate in the empty slot; role info counts it.
+			string lobby = Program.Input(END + "Sure");
+			Assert.Contains("UI Root/UI/PKUI/right/jifen: 积分:120", lobby);
+			Assert.Contains("UI Root/UI/PKUI/right/name1: D级战场", lobby);
+			Assert.Contains("UI Root/UI/PKUI/box1/box/notopen/time: 15分钟后开启", lobby);
+			Assert.Equal((1, 1, 120), (PlayerPrefs.GetInt("PvPNumber"), SaveLoad.PKLevel, PlayerPrefs.GetInt("CompetitivePoints")));
+			Assert.Contains("UI Root/UI/RoleInfoUI/Info/BG/Info/PVPSuccess: 1", Program.Input("UI Root/UI/TopBar/TX"));
+		}
+
+		[Fact]
+		public void PvpLostOnTimeLowersThePointsNotBelowZeroAndCountsTheLoss()
+		{
+			// One match played before, and won.
+			StartSaved(true, ("Levels_NowGKStart", 13), ("CompetitivePoints", 5), ("PvPNumber", 1), ("PvPSuccess", 1));
+			Program.Input("UI Root/UI/MainInf/Btn/PK");
+			Program.Input("UI Root/UI/PKUI/right/btnGO");
+			Program.Input("UI Root/UI/WeaponUI/Challenge");
+			// No kills when the time runs out: the round is lost, the player's row -10.
+			Assert.Contains(END + "Grid/PVPEndPerson(Clone)/PointNumber: -10", Program.Input("wait 182"));
 			Assert.Contains("UI Root/UI/PKUI/right/jifen: 积分:0", Program.Input(END + "Sure"));
-			Assert.Equal((1, 0, 0), (SaveLoad.PvPNumber, SaveLoad.PKLevel, SaveLoad.CompetitivePoints));
-			Assert.Equal(1, PlayerPrefs.GetInt("PvPNumber"));
+			Assert.Equal((0, 1, 0), (PlayerPrefs.GetInt("CompetitivePoints"), PlayerPrefs.GetInt("PvPFail"), SaveLoad.CarePackage1));
+			string info = Program.Input("UI Root/UI/TopBar/TX");
+			Assert.Contains("UI Root/UI/RoleInfoUI/Info/BG/Info/PVPFail: 1", info);
+			Assert.Contains("UI Root/UI/RoleInfoUI/Info/BG/Info/PVPWin: 50%", info);
 		}
 	}
 }
