@@ -110,7 +110,7 @@ namespace Game.Tests
 			Program.Input(Welfare + "VIP/Scroll View/Grid/VipWP(Clone)/LQ");
 			Program.Input(Sure);
 			Program.Input(Welfare + "VIP/Scroll View/Grid/VipWP(Clone)/LQ");
-			Assert.Equal(7000, SaveLoad.gold);
+			Assert.Equal(5500, SaveLoad.gold);
 			Assert.Equal(1, PlayerPrefs.GetInt("YLQVIP"));
 		}
 
@@ -124,10 +124,10 @@ namespace Game.Tests
 			Assert.Equal(-1, SaveLoad.GetWeekCardNum);
 			Program.Input(SignIn + "btnVipMonth");
 			string screen = Program.Input(SignIn + "vipMonth/get");
-			Assert.Contains("UI Root/UI/TS/bg/name: 【钻石】 X30", screen);
+			Assert.Contains("UI Root/UI/TS/bg/name: 【钻石】 X100", screen);
 			Program.Input(Sure);
 			Program.Input(SignIn + "vipMonth/get");
-			Assert.Equal(130, SaveLoad.diamond);
+			Assert.Equal(200, SaveLoad.diamond);
 			Assert.Equal(1, PlayerPrefs.GetInt("GetMonthCardNum"));
 			Assert.Equal(1, PlayerPrefs.GetInt("IsGetTodayMonthCard"));
 		}
