@@ -10,8 +10,9 @@ namespace Host
 	{
 		public static void Build()
 		{
-			// The save outlives scene loads: made once, before any menu code runs.
-			if (SaveLoad._instance == null)
+			// The save outlives scene loads: made once, before any menu code runs (the game's launch).
+			bool launch = SaveLoad._instance == null;
+			if (launch)
 			{
 				GameObject save = Scenes.Root("SaveLoad");
 				Object.DontDestroyOnLoad(save);
@@ -58,7 +59,6 @@ namespace Host
 			DiamondManger diamondPopup = Page<DiamondManger>(ui, "DiamondPopup");
 			GiftPrompt giftPrompt = Page<GiftPrompt>(ui, "GiftPrompt");
 			TurnoverManger turnover = Page<TurnoverManger>(ui, "TurnoverUI");
-			CDKeyManger cdKey = Page<CDKeyManger>(ui, "CDKeyUI");
 			TryOutManger tryOut = Page<TryOutManger>(ui, "TryOutUI");
 			PlayerUpEffects playerUp = Page<PlayerUpEffects>(ui, "PlayerUp");
 			DialogueUI dialogue = Page<DialogueUI>(ui, "DialogueUI");
@@ -247,14 +247,17 @@ namespace Host
 				card.promptUI = prompt;
 				card.promptUI2 = prompt2;
 			}
-			// The second buy prompt: confirm buys addType (TopBar.OnBuyGoods); both buttons close it.
-			// The first prompt (chips, sweep tickets, energy) has its close only: no price for them is in the game.
+			// The two buy prompts: confirm buys addType (TopBar.OnBuyGoods, TopBar.OnBuyPrompt); both buttons close them.
+			prompt.AddComponent<BuyPrompt>();
+			Bind(prompt, "sure", top, "OnBuyPrompt");
 			Bind(prompt2, "sure", top, "OnBuyGoods");
-			foreach (string b in new[] { "sure", "close" })
+			foreach (GameObject p in new[] { prompt, prompt2 })
 			{
-				Add<UIButton>(prompt2, b).onClick.Add(new EventDelegate(() => prompt2.SetActive(false)));
+				foreach (string b in new[] { "sure", "close" })
+				{
+					Add<UIButton>(p, b).onClick.Add(new EventDelegate(() => p.SetActive(false)));
+				}
 			}
-			Add<UIButton>(prompt, "close").onClick.Add(new EventDelegate(() => prompt.SetActive(false)));
 			strengthen.promptUI = prompt;
 			strengthen.star1 = Prefab(prefabs, "Star1");
 			strengthen.star2 = Prefab(prefabs, "Star2");
@@ -383,6 +386,11 @@ namespace Host
 			smsSuccess.Paused = Obj(ui, "Paused");
 			smsSuccess.Paused.SetActive(false);
 			sms.SetActive(true);
+			// At launch the phone sends its carrier id to that receiver, before the title shows.
+			if (launch)
+			{
+				Handset.Launch();
+			}
 
 			// Paid offers and ads: the shop's buy buttons (UnitySMS with the product ids), the gift prompt's, the gift-pack
 			// icon, the CD-key page's opener, and the scripts of the prefabs these pages add (the reward popup saved hidden).
@@ -406,7 +414,10 @@ namespace Host
 			Obj(ui, "MoreApp/Panel/AppBG").SetActive(false);
 			fl.gameObject.SetActive(false);
 			Bind(welfare.gameObject, "Tabs/FL", welfare, "OnFlClick");
-			Add<UIButton>(main.gameObject, "Btn/CDKey").onClick.Add(new EventDelegate(() => cdKey.gameObject.SetActive(true)));
+			// The CD-key page is a prefab, made anew at each opening (its close destroys it).
+			GameObject cdKey = Prefab(prefabs, "CDKeyUI");
+			cdKey.AddComponent<CDKeyManger>();
+			Add<UIButton>(main.gameObject, "Btn/CDKey").onClick.Add(new EventDelegate(() => NGUITools.AddChild(ui, cdKey)));
 			PrefabScript<ADTSManger>("ADTS");
 			GameObject tsPrefab = Resources.Load("TS") as GameObject;
 			if (tsPrefab.GetComponents<GetTS>().Length == 0)

@@ -4,7 +4,7 @@ using UnityEngine;
 /// The lucky-draw wheel page. Each draw is paid by watching an ad (luckyCS left today); the ad's
 /// success (SMSsuccess.ADSuccess) spends one and calls Ontimefalse, which spins the wheel; the prize
 /// is drawn from the awardInfo weights of box luckyGet and shown by the award popup. The guide's
-/// draw (step 33) is free.
+/// draw (step 33) is free and marks the draw done (isCJ), which opens level 6.
 /// </summary>
 public class LuckyDrawUI : MonoBehaviour
 {
@@ -82,6 +82,8 @@ public class LuckyDrawUI : MonoBehaviour
 		{
 			SaveLoad.guide++;
 			SaveLoad._instance.SaveGuide();
+			SaveLoad.isCJ = 1;
+			SaveLoad._instance.SaveIsCJ();
 			dialogueUI.SetActive(false);
 			free = true;
 			Ontimefalse();

@@ -122,11 +122,11 @@ public class SaveLoad : MonoBehaviour
 
 		guide = Get("guide", -2);
 		Levels_NowGKStart = Get("Levels_NowGKStart", 1); Levels_NowGKStart1 = Get("Levels_NowGKStart1", 1);
-		LoadInts("Xingxing", Xingxing); LoadInts("Xingxing1", Xingxing1);
+		LoadInts("Xingxing", Xingxing); LoadInts("Xingxing1_", Xingxing1);	// "Xingxing1" + 0 + "_0" is Xingxing's row 10
 		LoadInts("ZJaward", ZJaward, 0);
 		LoadInts("TSGKNumber", TSGKNumber, 3); LoadInts("TSXDNumber", TSXDNumber, 3);
 		LoadInts("GuideOpenPeople", GuideOpenPeople, 0);
-		IsOneFail = Get("IsOneFail", 0); isSD = Get("isSD", 0); isLimitStar = Get("isLimitStar", 0);
+		IsOneFail = Get("IsOneFail", 0); isCJ = Get("isCJ", 0); isSD = Get("isSD", 0); isLimitStar = Get("isLimitStar", 0);
 		isOpenEquip = Get("isOpenEquip", 0); isOpenOldPlayer = Get("isOpenOldPlayer", 0);
 
 		isOpenBoss = Get("isOpenBoss", 0);
@@ -333,8 +333,9 @@ public class SaveLoad : MonoBehaviour
 	public void SaveLevels_NowGKStart() { Put("Levels_NowGKStart", Levels_NowGKStart); }
 	public void SaveLevels_NowGKStart1() { Put("Levels_NowGKStart1", Levels_NowGKStart1); }
 	public void SaveXingxing(int row) { SaveRow("Xingxing", Xingxing, row); }
-	public void SaveXingxing1(int row) { SaveRow("Xingxing1", Xingxing1, row); }
+	public void SaveXingxing1(int row) { SaveRow("Xingxing1_", Xingxing1, row); }
 	public void SaveZJaward(int i) { Put("ZJaward" + i, ZJaward[i]); }
+	public void SaveIsCJ() { Put("isCJ", isCJ); }
 	public void SaveIsSD() { Put("isSD", isSD); }
 	public void SaveIsLimitStar() { Put("isLimitStar", isLimitStar); }
 	public void SaveIsOpenEquip() { Put("isOpenEquip", isOpenEquip); }

@@ -540,6 +540,26 @@ public class TopBar : MonoBehaviour
 		SaveLoad.SaveGMYL();
 	}
 
+	/// <summary> The first buy prompt's packs (BuyPrompt), bought with diamonds: item, count, price. No price
+	/// for them is in the game's data; each is one plain pack. </summary>
+	public static readonly string[] PromptGoods = { "强化芯片", "扫荡券", "体力" };
+	public static readonly int[] PromptCount = { 5, 5, 30 };
+	public static readonly int[] PromptPrice = { 20, 20, 20 };
+
+	/// <summary> The first buy prompt's confirm: the pack of addType for its diamonds; short of them, the top-up page opens. </summary>
+	public void OnBuyPrompt()
+	{
+		int i = Array.IndexOf(PromptGoods, addType);
+		if (SaveLoad.diamond < PromptPrice[i])
+		{
+			TopUpUI.type = 2;
+			topUpUI.SetActive(true);
+			return;
+		}
+		OnDiamond(-PromptPrice[i]);
+		OnWT(PromptCount[i], addType);
+	}
+
 	public void TXShow(int i)
 	{
 		tx.spriteName = "img_topbar_tx" + i;

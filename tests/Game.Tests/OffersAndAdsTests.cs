@@ -151,17 +151,19 @@ namespace Game.Tests
 		{
 			Play.OnMain(() => PlayerPrefs.SetString("CDKey", "OLD123"));
 			Program.Input("UI Root/UI/MainInf/Btn/CDKey");
-			Program.Input("UI Root/UI/CDKeyUI/GetAward");
+			Program.Input("UI Root/UI/CDKeyUI(Clone)/GetAward");
 			Assert.Contains("UI Root/ADTS(Clone)/Label: 兑换码无效！", Program.Screen());
-			// The code redeemed last time is refused before any download.
+			// The page closes and opens anew; the code redeemed last time is refused before any download.
 			Program.Input("wait 2");
-			Program.Input("UI Root/UI/CDKeyUI/Show/Label = OLD123");
-			Program.Input("UI Root/UI/CDKeyUI/GetAward");
+			Program.Input("UI Root/UI/CDKeyUI(Clone)/Close");
+			Program.Input("UI Root/UI/MainInf/Btn/CDKey");
+			Program.Input("UI Root/UI/CDKeyUI(Clone)/Show/Label = OLD123");
+			Program.Input("UI Root/UI/CDKeyUI(Clone)/GetAward");
 			Assert.Contains("UI Root/ADTS(Clone)/Label: 兑换码无效！", Program.Screen());
 			// A new code goes to the server, which has no codes: refused, no reward.
 			Program.Input("wait 2");
-			Program.Input("UI Root/UI/CDKeyUI/Show/Label = NEW456");
-			Program.Input("UI Root/UI/CDKeyUI/GetAward");
+			Program.Input("UI Root/UI/CDKeyUI(Clone)/Show/Label = NEW456");
+			Program.Input("UI Root/UI/CDKeyUI(Clone)/GetAward");
 			Assert.Contains("UI Root/ADTS(Clone)/Label: 兑换码无效！", Program.Screen());
 			Assert.Null(Program.Find("UI Root/UI/TS"));
 			Assert.Equal(100, SaveLoad.diamond);

@@ -63,7 +63,7 @@ namespace Game.Tests
 			Directory.CreateDirectory(Application.persistentDataPath);
 			PlayerPrefs.DeleteAll();
 			// A new device: no carrier id, and the outside services answer as they do unless a test says otherwise.
-			SaveLoad.OperatorID = -1;
+			Environment.SetEnvironmentVariable("SHOOTER_CARRIER", null);
 			BillingService.PayNext = false;
 			AdService.RewardNext = false;
 			GSM.MoreAppsPage.MoreAppHandler.currentDesc = new GSM.MoreAppsPage.MoreAppHandler.MoreAppsDescriptor();
@@ -75,10 +75,8 @@ namespace Game.Tests
 		public static void Relaunch()
 		{
 			EngineHost.Reset();
-			// The game's statics as a new process has them; the carrier id is the device's, sent again at launch.
-			int carrier = SaveLoad.OperatorID;
+			// The game's statics as a new process has them; the device sends its carrier id again at launch.
 			RestoreInitialStatics();
-			SaveLoad.OperatorID = carrier;
 			Host.Scenes.Start();
 			Host.Program.Run(1f);
 		}

@@ -14,13 +14,15 @@ namespace Game.Tests
 			SaveLoad.gold = 4321;
 			SaveLoad.SaveGold();
 			SaveLoad.SaveWeapon(3, 7, 1);
-			SaveLoad.Xingxing[4, 1] = 1;
-			SaveLoad._instance.SaveXingxing(4);
+			// Level 11's star and hard level 1's (none) are kept apart.
+			SaveLoad.Xingxing[10, 0] = 1;
+			SaveLoad._instance.SaveXingxing(10);
+			SaveLoad._instance.SaveXingxing1(0);
 			SaveLoad.LV = 7;
 			SaveLoad._instance.SaveLV();
 			SaveLoad.gold = 0;
 			SaveLoad.weapon[2, 7] = 0;
-			SaveLoad.Xingxing[4, 1] = 0;
+			SaveLoad.Xingxing[10, 0] = 0;
 			SaveLoad.LV = 1;
 
 			SaveLoad.Load();
@@ -28,7 +30,7 @@ namespace Game.Tests
 			Assert.Equal(4321, SaveLoad.gold);
 			Assert.Equal(1, SaveLoad.weapon[2, 7]);
 			Assert.Equal(1, PlayerPrefs.GetInt("3Weapon7"));
-			Assert.Equal(1, SaveLoad.Xingxing[4, 1]);
+			Assert.Equal(1, SaveLoad.Xingxing[10, 0]);
 			Assert.Equal(7, SaveLoad.LV);
 		}
 

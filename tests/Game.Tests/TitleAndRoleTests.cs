@@ -24,8 +24,8 @@ namespace Game.Tests
 		{
 			Play.Start();
 			Assert.Null(Program.Find("UI Root/UI/Logo/Panel/about"));
-			// The device sends the carrier id; on the next launch the title knows it before it shows.
-			GameObject.Find("SMSsuccess").SendMessage("GetOperatorID", "1");
+			// A device of carrier 1: it sends the id at launch, before the title shows.
+			Environment.SetEnvironmentVariable("SHOOTER_CARRIER", "1");
 			Play.Relaunch();
 			Program.Input("UI Root/UI/Logo/Panel/about");
 			Assert.Contains("UI Root/UI/Logo/about/Sprite/about1: 游戏名称：", Program.Screen());

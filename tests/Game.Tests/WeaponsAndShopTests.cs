@@ -91,14 +91,14 @@ namespace Game.Tests
 		[Fact]
 		public void ItemShopBuysGrenadesAndAirstrikes()
 		{
-			Play.OnMain(("diamond", 50));
+			Play.OnMain(("diamond", 70));
 			string g = "UI Root/UI/StoreUI/KnapsackScroll/Scroll View/Grid/";
 			Program.Input("UI Root/UI/MainInf/Btn/Shop");
 			Program.Input("UI Root/UI/StoreUI/Knapsack");
 			Program.Input(g + "grenades/btn");
 			Program.Input("UI Root/UI/PromptUI2/sure");
 			Assert.Contains(g + "grenades/Sprite/num: 6", Program.Screen());
-			Assert.Equal(10, SaveLoad.diamond);
+			Assert.Equal(30, SaveLoad.diamond);
 			// 40 diamonds again: not enough, the top-up page opens.
 			Program.Input(g + "medicalkit/btn");
 			Program.Input("UI Root/UI/PromptUI2/sure");
@@ -109,21 +109,24 @@ namespace Game.Tests
 			Assert.Contains(g + "fire/Sprite/num: 5", Program.Screen());
 			Assert.Equal(500, PlayerPrefs.GetInt("gold"));
 			Assert.Equal(new[] { 4, 2, 4 }, new[] { PlayerPrefs.GetInt("GMSL"), PlayerPrefs.GetInt("GMYL"), PlayerPrefs.GetInt("GMHL") });
-			// Chips and sweep tickets open the first buy prompt with their item.
-			foreach (var (card, item) in new[] { ("chip", "强化芯片"), ("sweep", "扫荡券") })
-			{
-				Program.Input(g + card + "/btn");
-				Assert.Equal(item, TopBar.addType);
-				Assert.NotNull(Program.Find("UI Root/UI/PromptUI"));
-				Program.Input("UI Root/UI/PromptUI/close");
-				Assert.Null(Program.Find("UI Root/UI/PromptUI"));
-			}
+			// Chips and sweep tickets open the first buy prompt with their pack: 5 chips for 20 diamonds are bought,
+			// then the sweep tickets, short of diamonds, are not.
+			Assert.Contains("UI Root/UI/PromptUI/diamond: 20钻石", Program.Input(g + "chip/btn"));
+			Assert.Contains("UI Root/UI/PromptUI/name: 强化芯片", Program.Screen());
+			Assert.Contains("UI Root/UI/PromptUI/num: X5", Program.Screen());
+			Assert.Contains(g + "chip/Sprite/num: 10", Program.Input("UI Root/UI/PromptUI/sure"));
+			Assert.Equal(10, SaveLoad.diamond);
+			Program.Input(g + "sweep/btn");
+			Program.Input("UI Root/UI/PromptUI/sure");
+			Assert.Null(Program.Find("UI Root/UI/PromptUI"));
+			Assert.Equal(5, SaveLoad.SDJ);
+			Assert.Equal(10, SaveLoad.diamond);
 		}
 
 		[Fact]
-		public void GuideLuckyDrawGivesAnAwardAndAdDrawsGiveNothing()
+		public void GuideLuckyDrawGivesAnAwardAndAdDrawsGiveNothingAndOpensLevelSix()
 		{
-			Play.OnMain(("guide", 33));
+			Play.OnMain(("guide", 33), ("Levels_NowGKStart", 6), ("isSD", 1));
 			Program.Input("UI Root/UI/MainInf/Btn/LuckyDraw");
 			Program.Input("UI Root/UI/LuckyDrawUI/One");
 			Program.Input("wait 3");
@@ -135,6 +138,11 @@ namespace Game.Tests
 			Program.Input("wait 3");
 			Assert.Null(Program.Find("UI Root/UI/AwardUI"));
 			Assert.Contains("UI Root/UI/LuckyDrawUI/Num: 剩余次数：5", Program.Screen());
+			// Level 6 waited for this draw: the level select now stays open.
+			Program.Input("UI Root/UI/TopBar/Return");
+			Program.Input("UI Root/UI/MainInf/Btn/CG");
+			Assert.NotNull(Program.Find("UI Root/UI/Levels"));
+			Assert.Equal(1, PlayerPrefs.GetInt("isCJ"));
 		}
 	}
 }
