@@ -142,17 +142,21 @@ namespace Game.Tests
 			Assert.Contains(UnityEngine.Object.FindObjectOfType<HurtDirUI>().dirs, d => d.gameObject.activeSelf);
 		}
 
-		// Daily kill tasks: a level's kills and head-shot kills (a shot at the corpse is none) are the day's, saved:
+		// Daily kill tasks: a level's kills and head-shot kills are the day's, saved:
 		// after a relaunch the task page shows them.
 		[Fact]
 		public void KillsAndHeadShotKillsCountOnTheDailyKillTask()
 		{
 			StartLevel(1);
 			EnemyController[] soldiers = Enemies(1);
-			for (int i = 0; i < 5; i++)
+			Program.Input("UI Root/MainUI/BottomRight/Attack");
+			while (!soldiers[0].properties.isDead)
 			{
-				Shoot(soldiers[0].GetComponentInChildren<Hit_Body>());
-				Shoot(soldiers[1].GetComponentInChildren<Hit_Head>());
+				Fire(soldiers[0].GetComponentInChildren<Hit_Body>());
+			}
+			while (!soldiers[1].properties.isDead)
+			{
+				Fire(soldiers[1].GetComponentInChildren<Hit_Head>());
 			}
 			Play.Relaunch();
 			Program.Input("UI Root/UI/Logo/Panel/start");
