@@ -63,7 +63,7 @@ namespace Game.Tests
 			Directory.CreateDirectory(Application.persistentDataPath);
 			PlayerPrefs.DeleteAll();
 			// A new device: no carrier id, and the outside services answer as they do unless a test says otherwise.
-			SaveLoad.OperatorID = -1;
+			Environment.SetEnvironmentVariable("SHOOTER_CARRIER", null);
 			BillingService.PayNext = false;
 			AdService.RewardNext = false;
 			GSM.MoreAppsPage.MoreAppHandler.currentDesc = new GSM.MoreAppsPage.MoreAppHandler.MoreAppsDescriptor();
@@ -75,10 +75,8 @@ namespace Game.Tests
 		public static void Relaunch()
 		{
 			EngineHost.Reset();
-			// The game's statics as a new process has them; the carrier id is the device's, sent again at launch.
-			int carrier = SaveLoad.OperatorID;
+			// The game's statics as a new process has them; the device sends its carrier id again at launch.
 			RestoreInitialStatics();
-			SaveLoad.OperatorID = carrier;
 			Host.Scenes.Start();
 			Host.Program.Run(1f);
 		}
@@ -125,6 +123,22 @@ namespace Game.Tests
 			Host.Program.Input("UI Root/UI/Levels/GK/Start");
 			Host.Program.Input("UI Root/UI/WeaponUI/Challenge");
 			Host.Program.Input("wait 3");
+		}
+
+		/// <summary> Swipes the screen until the sight (the ray through the battle camera's centre) rests on the zone, as a player aims by eye. </summary>
+		public static void AimAt(Collider zone)
+		{
+			for (int i = 0; i < 10; i++)
+			{
+				Camera cam = GameSystem.instance.CurrentCamera.CameraBase;
+				RaycastHit hit;
+				if (Physics.Raycast(cam.ScreenPointToRay(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f)), out hit, 1000f) && hit.collider == zone)
+					return;
+				Vector3 to = Quaternion.Inverse(cam.transform.rotation) * (zone.transform.TransformPoint(((BoxCollider)zone).center) - cam.transform.position);
+				Host.Program.Swipe(Mathf.Atan(to.x / to.z) * Mathf.Rad2Deg * 10f, Mathf.Atan(to.y / to.z) * Mathf.Rad2Deg * 10f);
+				Host.Program.Run(0.5f);
+			}
+			Xunit.Assert.Fail("the sight never rested on " + zone.name);
 		}
 
 		static void RestoreInitialStatics()
