@@ -68,9 +68,10 @@ namespace Host
 			wave.EnemySpawnPointsOther = SpawnPoints(waves, "Other", 2, 25f);
 			wave.EnemySpawnPointsPlane = SpawnPoints(waves, "Plane", 1, 40f);
 
-			// The enemies of the first wave: a troop truck, then riflemen at the close and near points.
+			// The enemies of the first wave: a troop truck, then riflemen at the close and near points and a medic.
 			GameObject soldier = Enemy(prefabs, "Soldier", 1, AvatarController.PositionType.Closed);
 			GameObject soldierNear = Enemy(prefabs, "SoldierNear", 1, AvatarController.PositionType.Near);
+			GameObject medic = Enemy(prefabs, "Medic", 3, AvatarController.PositionType.Closed);
 			GameObject truck = Enemy(prefabs, "Truck", 16, AvatarController.PositionType.Other);
 			TruckController2 truckCtrl = truck.AddComponent<TruckController2>();
 			truckCtrl.Truck = Obj(truck, "Truck");
@@ -95,7 +96,7 @@ namespace Host
 			tree.SetVariable("SpawnPointsPlane", new SharedTransformList());
 			tree.SetVariable("SpawnPointsBoss", new SharedTransformList { Value = new List<Transform>() });
 			// The PvP match's wave: four fighters on the player's side and five rivals (PvPWave below).
-			List<GameObject> first = scene == "mapPVP" ? PvPFighters(prefabs, tree) : new List<GameObject> { truck, soldier, soldierNear, soldier };
+			List<GameObject> first = scene == "mapPVP" ? PvPFighters(prefabs, tree) : new List<GameObject> { truck, soldier, soldierNear, medic };
 			// The hunt waves (scan missions) hide their leader among six riflemen.
 			if (scene != "mapPVP" && GameConst.showWaveIndex == 6 && (GameConst.showMapIndex == 1 || GameConst.showMapIndex == 3))
 			{
@@ -295,7 +296,7 @@ namespace Host
 
 		/// <summary>
 		/// An enemy prefab: its controller, properties with two weapon slots (models of WeaponObj), damage,
-		/// and its tree with the variables its code sets and the weapon task.
+		/// and its tree with the variables its code sets and the weapon task; a soldier's tree fights (SoldierTrees).
 		/// </summary>
 		static GameObject Enemy(GameObject prefabs, string name, int type, AvatarController.PositionType position)
 		{
@@ -343,6 +344,10 @@ namespace Host
 			Declare(tree, new SharedVector3(), "CubPos");
 			Declare(tree, new SharedGameObjectList(), "Cubes");
 			tree.AddTask(new WeaponCtrl_Enemy());
+			if (type < 10)
+			{
+				SoldierTrees.Soldier(tree, type == 3);
+			}
 			EnemyController ctrl = go.AddComponent<EnemyController>();
 			ctrl.enemyType = type;
 			ctrl.positionType = position;
@@ -355,7 +360,13 @@ namespace Host
 			damage.RagDoll = Add<RagDollController>(prefabs, "RagDoll").gameObject;
 			Add<Rigidbody>(prefabs, "RagDoll/Bip001 Spine1");
 			Add<Rigidbody>(prefabs, "RagDoll/Body");
-			// The hit zones where the model's body and head are: the trunk to 1.6 m, the head above it.
+			HitZones(go, damage);
+			return go;
+		}
+
+		/// <summary> The hit zones where the model's body and head are: the trunk to 1.6 m, the head above it. </summary>
+		static void HitZones(GameObject go, DamageController damage)
+		{
 			BoxCollider body = Add<BoxCollider>(go, "Body");
 			body.center = new Vector3(0f, 0.9f, 0f);
 			body.size = new Vector3(0.6f, 1.4f, 0.4f);
@@ -364,13 +375,12 @@ namespace Host
 			head.transform.position = new Vector3(0f, 1.75f, 0f);
 			head.size = new Vector3(0.3f, 0.3f, 0.3f);
 			head.gameObject.AddComponent<Hit_Head>().damageCtrl = damage;
-			return go;
 		}
 
 		/// <summary>
 		/// The PvP fighters (FriendController): Friend-tagged ones at the close points, Enemy-tagged rivals at the far
-		/// ones, with weapon models for every PKAIData weapon, and a tree whose GetPVPTarget picks its target from the
-		/// other side. The wave spawns 4 + 5 of them, and its PvPWave task joins each to its persondata slot.
+		/// ones, with weapon models for every PKAIData weapon, hit zones, and a tree that fights the other side (SoldierTrees).
+		/// The wave spawns 4 + 5 of them, and its PvPWave task joins each to its persondata slot.
 		/// </summary>
 		static List<GameObject> PvPFighters(GameObject prefabs, BehaviorTree wave)
 		{
@@ -411,15 +421,15 @@ namespace Host
 				}
 				Declare(tree, new SharedInt(), "WeaponId");
 				Declare(tree, new SharedGameObjectList(), "Cubes");
-				tree.AddTask(new GetPVPTarget { Type = friend ? GetPVPTarget.FLAG_TYPE.Enemy : GetPVPTarget.FLAG_TYPE.Friend, sStoreTarget = new SharedGameObject { Name = "LookAtGameObject" } });
 				tree.AddTask(new WeaponCtrl_Enemy());
-				tree.AddTask(new ShootTarget());
+				SoldierTrees.Fighter(tree, friend);
 				FriendController ctrl = go.AddComponent<FriendController>();
 				ctrl.Weapons = weapons;
 				ctrl.positionType = friend ? AvatarController.PositionType.Closed : AvatarController.PositionType.Far;
 				DamageController damage = go.AddComponent<DamageController>();
 				damage.DeathSpawnObjects = new GameObject[0];
 				damage.DeadWithItems = new List<DamageController>();
+				HitZones(go, damage);
 				for (int i = friend ? 1 : 5; i <= (friend ? 4 : 9); i++)
 				{
 					list.Add(go);
@@ -433,8 +443,8 @@ namespace Host
 		/// <summary>
 		/// The PvP wave tree's steps around its spawn task (the asset is missing): each fighter it spawns takes the next
 		/// slot of CharacterManger.persondata (ResetByID: 1-4 the player's side, 5-9 the rivals) and joins its side's
-		/// global list; a fighter whose revive box calls back ("ReviveMe") is given to the spawn task to move to a
-		/// spawn point and revive (CannotSpawnNew), once.
+		/// global list; the fighters whose revive boxes call back ("ReviveMe") are given to the spawn task one by one, to
+		/// move to a spawn point and revive (CannotSpawnNew).
 		/// </summary>
 		class PvPWave : BehaviorDesigner.Runtime.Tasks.Action
 		{
@@ -442,33 +452,34 @@ namespace Host
 			public SharedGameObject sEnemyPrefab;
 			public SharedBool sCannotSpawnNew;
 			int id;
+			readonly List<GameObject> dead = new List<GameObject>();
 
 			public override void OnAwake()
 			{
-				Owner.RegisterEvent<object, object, object>("ReviveMe", (target, flag, index) =>
-				{
-					sEnemyPrefab.Value = (GameObject)target;
-					sCannotSpawnNew.Value = true;
-				});
+				Owner.RegisterEvent<object, object, object>("ReviveMe", (target, flag, index) => dead.Add((GameObject)target));
 			}
 
 			public override TaskStatus OnUpdate()
 			{
 				GameObject fighter = sStoreCurrentEnemy.Value;
 				sStoreCurrentEnemy.Value = null;
-				if (fighter == null)
-				{
-					return TaskStatus.Failure;
-				}
-				if (sCannotSpawnNew.Value)
+				if (fighter != null && sCannotSpawnNew.Value)
 				{
 					sCannotSpawnNew.Value = false;
 					sEnemyPrefab.Value = null;
-					return TaskStatus.Success;
 				}
-				fighter.GetComponent<FriendController>().ResetByID(++id);
-				((List<GameObject>)GlobalVariables.Instance.GetVariable(id <= 4 ? "AllFriends" : "AllEnemies").GetValue()).Add(fighter);
-				return TaskStatus.Success;
+				else if (fighter != null)
+				{
+					fighter.GetComponent<FriendController>().ResetByID(++id);
+					((List<GameObject>)GlobalVariables.Instance.GetVariable(id <= 4 ? "AllFriends" : "AllEnemies").GetValue()).Add(fighter);
+				}
+				if (sEnemyPrefab.Value == null && dead.Count > 0)
+				{
+					sEnemyPrefab.Value = dead[0];
+					sCannotSpawnNew.Value = true;
+					dead.RemoveAt(0);
+				}
+				return fighter != null ? TaskStatus.Success : TaskStatus.Failure;
 			}
 		}
 

@@ -216,6 +216,12 @@ public class GameSystem : MonoBehaviour
 		tree.AddTask(new WeaponCheck());
 		tree.AddTask(new ShootEnemy());
 		tree.AddTask(new Aim { sActive = (SharedBool)tree.GetVariable("IsAim") });
+		tree.AddTask(new Sight());
+		// PvP: a revived player (IsReviveType 1) comes back at a spot of RevivePos.
+		if (GameConst.IsPvP)
+		{
+			tree.AddTask(new Sequence { Children = { new CompareSharedInt { variable = new SharedInt { Name = "IsReviveType" }, compareTo = 1 }, new GetRevivePos { sStorePos = new SharedVector3 { Name = "RevivePoint" } }, new ReviveAt() } });
+		}
 		PlayerTreeBranches(tree, go.GetComponent<Animator>());
 
 		GameObject models = new GameObject("WeaponModels");
@@ -225,6 +231,14 @@ public class GameSystem : MonoBehaviour
 		weapons.RiflePrefab = WeaponModels(models, 1, 17, BulletType.Type.M4A1);
 		weapons.SniperPrefab = WeaponModels(models, 9, 18, BulletType.Type.Sniper);
 		weapons.GrenadePrefab = new List<GameObject> { WeaponModel(models, "Grenade", BulletType.Type.Grenade) };
+		// The grenade's shell: it bursts 1.5 s after it leaves the hand, hurting what stands in its range.
+		GameObject shell = new GameObject("GrenadeShell");
+		shell.transform.parent = models.transform;
+		PhysicsFireObject blast = shell.AddComponent<PhysicsFireObject>();
+		blast.AutoExplode = true;
+		blast.LifeCycle = 1.5f;
+		blast.AffectRangeLayer = new LayerMask { value = ~0 };
+		weapons.GrenadePrefab[0].GetComponent<WeaponObj>().PhysicsFireObject = shell;
 		weapons.HeavyPrefab = new List<GameObject> { WeaponModel(models, "Heavy", BulletType.Type.Heavy) };
 		PlayerController ctrl = go.AddComponent<PlayerController>();
 		ctrl.Weapons = weapons;
@@ -234,7 +248,7 @@ public class GameSystem : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The branches of the player's tree asset (missing) that its events start. Attack press throws a grenade in hand, or
+	/// The branches of the player's tree asset (missing) that its events start. Attack press throws the grenade in hand, or
 	/// leaves cover, aims and fires while held; reload (until done) when the magazine is not full; swap; cover; the
 	/// airstrike's heavy weapon for FPWeaponTimer seconds.
 	/// </summary>
@@ -250,7 +264,13 @@ public class GameSystem : MonoBehaviour
 			tree.SetVariableValue("IsPress", true);
 			if ((bool)tree.GetVariable("IsHoldingGrenade").GetValue())
 			{
+				// The grenade in hand is thrown, then the gun held before is back in hand.
 				tree.SetVariableValue("IsHoldingGrenade", false);
+				WeaponCtrl hand = tree.FindTask<WeaponCtrl>();
+				int held = (int)tree.GetVariable("WeaponId").GetValue();
+				hand.SelectWeapon((int)WeaponCtrl.WEAPON_THROW.Granade);
+				hand.WhileShooting();
+				hand.SelectWeapon(held);
 				return;
 			}
 			if ((bool)tree.GetVariable("IsInCover").GetValue())
@@ -304,6 +324,48 @@ public class GameSystem : MonoBehaviour
 			tree.Tick(swap);
 			tree.SetVariableValue("OldWeaponId", 0);
 		});
+	}
+
+	/// <summary>
+	/// The player's tree step that reads what the sight rests on, the ray from the camera through the screen's centre:
+	/// an enemy there is AimGo and turns the cursor red.
+	/// </summary>
+	private class Sight : Action
+	{
+		public SharedGameObject sAimGo;
+
+		public override TaskStatus OnUpdate()
+		{
+			GameObject aim = null;
+			RaycastHit hit;
+			if (Physics.Raycast(instance.CurrentCamera.CameraBase.ScreenPointToRay(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f)), out hit, 1000f))
+			{
+				for (Transform t = hit.collider.transform; t != null && aim == null; t = t.parent)
+				{
+					if (t.tag == GameTagMask.Enemy && t.GetComponent<AvatarController>() != null)
+					{
+						aim = t.gameObject;
+					}
+				}
+			}
+			sAimGo.Value = aim;
+			gameObject.GetComponent<PlayerProperties>().cursorRed = aim != null;
+			return TaskStatus.Running;
+		}
+	}
+
+	/// <summary> A PvP revive's last step: the player stands at the spot GetRevivePos picked, and the revive is done. </summary>
+	private class ReviveAt : Action
+	{
+		public SharedVector3 sRevivePoint;
+		public SharedInt sIsReviveType;
+
+		public override TaskStatus OnUpdate()
+		{
+			transform.position = sRevivePoint.Value;
+			sIsReviveType.Value = 0;
+			return TaskStatus.Success;
+		}
 	}
 
 	/// <summary> Ticks the task each frame while it runs. </summary>

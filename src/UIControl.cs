@@ -81,7 +81,13 @@ public class UIControl : MonoBehaviour
 	/// <summary> Opens the level's story dialogue, when the level has lines ("sniper_plot" row Level_G) and none is open. </summary>
 	public void OnShow()
 	{
-		if (DialguaUI == null || GameConst.IsPvP || FindObjectOfType<DialguaManger>() != null)
+		if (GameConst.IsPvP)
+		{
+			// PvP has no story lines: touch aims at once (in a level, their close gives it).
+			EasyTouchManager.IsEnable = true;
+			return;
+		}
+		if (DialguaUI == null || FindObjectOfType<DialguaManger>() != null)
 		{
 			return;
 		}

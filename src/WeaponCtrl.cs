@@ -75,7 +75,7 @@ public class WeaponCtrl : Action
 
 	/// <summary>
 	/// One shot: spends BulletPerShot from the magazine (grenade and heavy spend none), kicks the cursor and
-	/// sends the bullet to what the camera aims at. An empty magazine only clicks.
+	/// sends the bullet to what the camera aims at, or throws the grenade's shell. An empty magazine only clicks.
 	/// </summary>
 	public void WhileShooting()
 	{
@@ -120,6 +120,24 @@ public class WeaponCtrl : Action
 		{
 			FireRay(weapon, muzzle);
 		}
+		else if (obj.FireType == FireType.Type.Trajectory && obj.PhysicsFireObject != null)
+		{
+			Throw(weapon, obj);
+		}
+	}
+
+	/// <summary> The grenade's shell leaves the hand on the player's side, carrying the weapon's damage to its blast. </summary>
+	private void Throw(WeaponConfig weapon, WeaponObj obj)
+	{
+		Transform hand = obj.PhysicsFireObjectPosition != null ? obj.PhysicsFireObjectPosition : obj.transform;
+		GameObject shell = (GameObject)Object.Instantiate(obj.PhysicsFireObject, hand.position, hand.rotation);
+		shell.tag = gameObject.tag;
+		shell.layer = gameObject.layer;
+		DamageConfig dc = new DamageConfig();
+		dc.Damage = weapon.Damage;
+		dc.Power = weapon.Power;
+		dc.Sender = gameObject;
+		shell.GetComponent<PhysicsFireObject>().DamageInformation = dc;
 	}
 
 	private void FireRay(WeaponConfig weapon, Transform muzzle)

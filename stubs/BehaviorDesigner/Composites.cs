@@ -89,6 +89,30 @@ namespace BehaviorDesigner.Runtime.Tasks
 		}
 	}
 
+	/// <summary> Runs its children in order: succeeds at the first that succeeds, fails when all have failed. </summary>
+	public class Selector : Composite
+	{
+		private int current;
+
+		public override void OnStart()
+		{
+			current = 0;
+		}
+
+		public override TaskStatus OnUpdate()
+		{
+			for (; current < Children.Count; current++)
+			{
+				TaskStatus status = Run(Children[current]);
+				if (status != TaskStatus.Failure)
+				{
+					return status;
+				}
+			}
+			return TaskStatus.Failure;
+		}
+	}
+
 	/// <summary> Runs its children together: succeeds as soon as one succeeds (the others end), fails when all have failed. </summary>
 	public class ParallelSelector : Composite
 	{
@@ -256,6 +280,19 @@ namespace BehaviorDesigner.Runtime.Tasks
 		public override void OnEnd()
 		{
 			received = false;
+		}
+	}
+
+	/// <summary> Stops the tree on behaviorGameObject (or its own): it pauses, or ends (its end handlers run). </summary>
+	public class StopBehaviorTree : Action
+	{
+		public SharedGameObject behaviorGameObject;
+		public SharedBool pauseBehavior = false;
+
+		public override TaskStatus OnUpdate()
+		{
+			GetDefaultGameObject(behaviorGameObject.Value).GetComponent<Behavior>().DisableBehavior(pauseBehavior.Value);
+			return TaskStatus.Success;
 		}
 	}
 }

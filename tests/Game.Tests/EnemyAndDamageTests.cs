@@ -49,57 +49,36 @@ namespace Game.Tests
 			return before - weapon.BulletsLeft;
 		}
 
-		// B3: the wave's riflemen take a cover spot, aim at the player's head, fire, swap to a grenade and throw it
-		// (the warning ring shows until it lands), and a medic restores a wounded one, the tasks run as their tree would.
+		// B3: the wave's soldiers take the cover spots of their spawn points and fire bursts at the player (his HP falls),
+		// throw grenades (the warning ring shows until the blast hurts him), and the medic restores a comrade he wounds.
 		[Fact]
 		public void EnemiesTakeCoverShootThrowGrenadesAndHeal()
 		{
 			StartLevel(1);
-			EnemyController[] soldiers = Enemies(1);
-			Assert.Equal(4, GameUtils.GetEnemiesInScene());
-			Assert.All(soldiers, e => Assert.Equal(300f, e.properties.hp));
-			EnemyController s = soldiers[0];
-			BehaviorTree tree = s.m_tree;
-			GameObject cover = ((List<GameObject>)tree.GetVariable("Cubes").GetValue())[0];
-			tree.SetVariableValue("CubPos", cover.transform.position);
-			tree.AddTask(new CubeCtrlAction { sCube = cover });
-			tree.AddTask(new MoveTo());
+			EnemyController s = Enemies(1)[0];
+			GameObject cover = ((List<GameObject>)s.m_tree.GetVariable("Cubes").GetValue())[0];
+			Assert.Equal((cover.transform.position, s.gameObject), (s.transform.position, cover.GetComponent<CubeController>().Owner));
+			AvatarProperties player = PlayerController.instance.properties;
+			GameObject halo = GameSystem.instance.WarningHalo;
+			for (int i = 0; i < 900 && !halo.activeSelf; i++)
+			{
+				Program.Run(Program.FrameTime);
+			}
+			float hp = player.hp;
+			Assert.InRange(hp, 1f, 1099f);
 			Program.Run(2f);
-			Assert.Equal(cover.transform.position, s.transform.position);
-			Assert.Same(s.gameObject, cover.GetComponent<CubeController>().Owner);
+			Assert.False(halo.activeSelf);
+			Assert.True(hp - player.hp >= 350f);	// 30% of his HP and more
 
-			Aim_Enemy aim = new Aim_Enemy();
-			tree.AddTask(aim);
-			tree.AddTask(new ShootTarget());
-			tree.SetVariableValue("IsAttack", true);
-			Program.Run(0.5f);
-			Assert.Same(PlayerController.instance.properties.Head.gameObject, aim.sAimTarget.Value);
-			Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<SimpleBullet>());
-
-			tree.SetVariableValue("IsAttack", false);
-			tree.AddTask(new SwapWeapon_Enemy { sToId = 3 });
-			Program.Run(0.2f);
-			Assert.Equal("手雷", s.properties.CurrentSelectedWeapon.Name);
-			tree.SetVariableValue("PlayerStaticPos", PlayerController.instance.transform.position);
-			tree.SetVariableValue("IsAttack", true);
-			EngineHost.Step(Program.FrameTime);
-			tree.SetVariableValue("IsAttack", false);
-			Assert.Single(UnityEngine.Object.FindObjectsOfType<PhysicsFireObject>());
-			Assert.True(GameSystem.instance.WarningHalo.activeSelf);
-			Program.Run(2f);
-			Assert.Empty(UnityEngine.Object.FindObjectsOfType<PhysicsFireObject>());
-			Assert.False(GameSystem.instance.WarningHalo.activeSelf);
-
-			soldiers[1].properties.hp -= 100f;
-			((List<GameObject>)GlobalVariables.Instance.GetVariable("AllEnemies").GetValue()).AddRange(new[] { s.gameObject, soldiers[1].gameObject });
-			soldiers[2].m_tree.AddTask(new RecoverHP_Enemy());
-			Program.Run(0.1f);
-			Assert.Equal(300f, soldiers[1].properties.hp);
+			Program.Input("UI Root/MainUI/BottomRight/Attack");
+			Fire(s.GetComponentInChildren<Hit_Body>());
+			Assert.InRange(s.properties.hp, 1f, 299f);
+			Program.Run(5f);
+			Assert.Equal(300f, s.properties.hp);
 		}
 
 		// B4: the player swipes the sight onto a rifleman and taps Attack: the rifle's 60 on his body, x1.5 on his head,
-		// until he dies, and the sight then passes through the corpse; the streak counter shows the kills, the dead leave a ragdoll; an enemy hit lowers the player's
-		// HP and lights the hurt direction.
+		// until he dies: his tree ends and a ragdoll takes his place; the streak counter shows the kills; an enemy's hit lowers the player's HP and lights the hurt direction.
 		[Fact]
 		public void BodyAndHeadHitsKillCountStreakRagdollAndHurtDirection()
 		{
@@ -111,22 +90,20 @@ namespace Game.Tests
 			Assert.Equal(300f, a.properties.hp);
 			Assert.Equal(300f - 60f * Fire(a.GetComponentInChildren<Hit_Body>()), a.properties.hp);
 			Hit_Head head = a.GetComponentInChildren<Hit_Head>();
-			float hp = a.properties.hp;
+			Play.AimAt(head.GetComponent<Collider>());
+			float hp = a.properties.hp;	// (the medic may have healed him meanwhile)
 			Assert.Equal(hp - 90f * Fire(head), a.properties.hp);
 			while (!a.properties.isDead)
 			{
 				Fire(head);
 			}
-			Assert.False(head.GetComponent<Collider>().enabled);	// the sight passes through a corpse
+			Assert.False(a.gameObject.activeSelf);	// his tree ended: a ragdoll lies in his place, the sight passes
 			Assert.Equal(1, GlobalVariables.Instance.GetVariable("DoubleHitCount").GetValue());
 			Assert.Equal(true, GlobalVariables.Instance.GetVariable("IsHeadShotShow").GetValue());
 			Assert.Equal(3, GameUtils.GetEnemiesInScene());
 
 			Program.Find("UI Root/MainUI/DoubleHitUI").GetComponent<BehaviorTree>().SendEvent("DoubleHitShow");
 			Assert.Contains("UI Root/MainUI/DoubleHitUI/Label: 1", Program.Input("wait 0.5"));
-			a.m_tree.DisableBehavior();
-			Program.Run(0.1f);
-			Assert.False(a.gameObject.activeSelf);
 			Assert.Single(UnityEngine.Object.FindObjectsOfType<RagDollController>());
 			while (!soldiers[1].properties.isDead)
 			{
@@ -135,10 +112,13 @@ namespace Game.Tests
 			Assert.Contains("UI Root/MainUI/DoubleHitUI/Label: 2", Program.Input("wait 0.5"));
 			Assert.Equal(2, SaveLoad.LSSL);
 
-			DamageConfig hit = new DamageConfig(soldiers[2].gameObject, new GameObject("EnemyBullet"), null, -Vector3.forward, PlayerController.instance.transform.position, 50, 1);
-			PlayerController.instance.ReceiveDamage(hit);
-			string screen = Program.Input("wait 0.2");
-			Assert.Contains("UI Root/MainUI/TopLeft/BloodBarInfo/BloodLabel: 1050/1100", screen);
+			// The medic's next hit lowers the player's HP and lights the side it came from.
+			hp = PlayerController.instance.properties.hp;
+			for (int i = 0; i < 150 && PlayerController.instance.properties.hp == hp; i++)
+			{
+				Program.Run(Program.FrameTime);
+			}
+			Assert.DoesNotContain("BloodLabel: " + hp + "/1100", Program.Input("wait 0.1"));
 			Assert.Contains(UnityEngine.Object.FindObjectOfType<HurtDirUI>().dirs, d => d.gameObject.activeSelf);
 		}
 
@@ -174,6 +154,7 @@ namespace Game.Tests
 			StartLevel(1);
 			EnemyController truck = Enemies(16)[0];
 			EnemyController[] soldiers = Enemies(1);
+			EnemyController medic = Enemies(3)[0];
 			truck.m_tree.SendEvent("StartSpawnEnemies");
 			Program.Run(3f);
 			Assert.Equal(4, GameUtils.GetEnemiesInScene());
@@ -182,20 +163,19 @@ namespace Game.Tests
 			soldiers[1].GetComponent<DamageController>().DeadMe();
 			Program.Run(3f);
 			EnemyController dropped = Array.Find(Enemies(1), e => (bool)e.m_tree.GetVariable("IsFromSpawn").GetValue());
-			Assert.Equal("Soldier(Clone)003", dropped.name);
-			Assert.Equal(truck.transform.position, dropped.transform.position);
+			Assert.Equal("Soldier(Clone)002", dropped.name);
 			Assert.Equal(300f, dropped.properties.hp);
 			Assert.Equal(3, GameUtils.GetEnemiesInScene());
 
 			EventBomb barrel = UnityEngine.Object.FindObjectOfType<EventBomb>();
-			barrel.IdlePoints[0].Owner = soldiers[2].gameObject;
+			barrel.IdlePoints[0].Owner = medic.gameObject;
 			object told = null;
-			soldiers[2].m_tree.RegisterEvent<object, object>(EventObj.OnCompleteEvent, (type, id) => told = type);
+			medic.m_tree.RegisterEvent<object, object>(EventObj.OnCompleteEvent, (type, id) => told = type);
 			barrel.GetComponent<BehaviorTree>().SendEvent(EventObj.OnCompleteEvent);
 			truck.m_tree.AddTask(new EarthquakeShake());
 			Program.Run(0.2f);
 			Assert.Equal(EventObj.EventType.Bomb, told);
-			Assert.Equal(300f - 1000f, soldiers[2].properties.hp);	// 2 m from the blast, hit once
+			Assert.Equal(400f - 1000f, medic.properties.hp);	// 3.6 m from the blast, hit once
 			Assert.Equal(300f, dropped.properties.hp);
 			Assert.Null(UnityEngine.Object.FindObjectOfType<EventBomb>());
 			Assert.True(GameSystem.instance.CurrentCamera.CameraBase.GetComponent<vp_FPCamera2>().Player.CameraEarthQuake.Active);
@@ -238,8 +218,8 @@ namespace Game.Tests
 			Assert.DoesNotContain("BossBar", Program.Input("wait 0.2"));
 		}
 
-		// B15: level 6 hunts a leader among six riflemen: scanning a rifleman reads "not a match", scanning the leader
-		// reads "match", and killing him wins the level.
+		// B15: level 6 hunts a leader among six riflemen: the sight on a rifleman scans "not a match", off him the scan
+		// closes, on the leader it reads "match", and shooting him dead wins the level.
 		[Fact]
 		public void ScanFindsTheLeaderAndKillingHimWins()
 		{
@@ -247,23 +227,22 @@ namespace Game.Tests
 			Assert.Contains("UI Root/MainUI/Guide/Sprite/Text: 打开狙击镜瞄准敌人， 找出敌人头目击杀他！", Program.Screen());
 			EnemyController[] wave = Enemies(1);
 			Assert.Equal(6, wave.Length);
-			PlayerController player = PlayerController.instance;
-			player.GetComponent<Animator>().SetBool("Aim", true);
-			player.m_tree.SetVariableValue("AimGo", Array.Find(wave, e => !e.properties.IsKillTarget).gameObject);
-			player.playerProperties.cursorRed = true;
+			Program.Input("UI Root/MainUI/BottomRight/Attack");	// the aiming stance
+			Play.AimAt(Array.Find(wave, e => !e.properties.IsKillTarget).GetComponentInChildren<Hit_Body>().GetComponent<Collider>());
 			string scan = Program.Input("wait 0.5");
 			Assert.Contains("种类：[FFFF00FF]手雷兵", scan);
 			Assert.Contains("鉴定结果：[ff0000ff]不相符", scan);
-			player.playerProperties.cursorRed = false;
-			Assert.DoesNotContain("scanning", Program.Input("wait 0.5"));
+			Assert.DoesNotContain("scanning", Program.Input("swipe 0 300"));
 
 			EnemyController leader = Array.Find(wave, e => e.properties.IsKillTarget);
-			player.m_tree.SetVariableValue("AimGo", leader.gameObject);
-			player.playerProperties.cursorRed = true;
+			Play.AimAt(leader.GetComponentInChildren<Hit_Body>().GetComponent<Collider>());
 			scan = Program.Input("wait 0.5");
 			Assert.Contains("种类：[ff0000ff]头目", scan);
 			Assert.Contains("鉴定结果：[27FB00FF]相符", scan);
-			leader.GetComponent<DamageController>().DeadMe();
+			while (!leader.properties.isDead)
+			{
+				Fire(leader.GetComponentInChildren<Hit_Body>());
+			}
 			Program.Run(1f);
 			Assert.True(WaveManager.instance.IsGameOver);
 			Assert.Equal(true, GlobalVariables.Instance.GetVariable("IsGameResult").GetValue());

@@ -125,10 +125,10 @@ namespace Game.Tests
 			Host.Program.Input("wait 3");
 		}
 
-		/// <summary> Swipes the screen until the sight (the ray through the battle camera's centre) rests on the zone, as a player aims by eye. </summary>
+		/// <summary> Swipes the screen until the sight (the ray through the battle camera's centre) rests on the zone, as a player aims by eye (in a scope, in smaller steps). </summary>
 		public static void AimAt(Collider zone)
 		{
-			for (int i = 0; i < 10; i++)
+			for (int i = 0; i < 30; i++)
 			{
 				Camera cam = GameSystem.instance.CurrentCamera.CameraBase;
 				RaycastHit hit;

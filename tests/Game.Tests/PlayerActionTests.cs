@@ -49,19 +49,22 @@ namespace Game.Tests
 			UISprite cover = Program.Find(HUD + "BottomRight/BtnCover").GetComponent<UISprite>();
 			Program.Input(HUD + "BottomRight/BtnCover");
 			Assert.Equal("btn_jump", cover.spriteName);
-			PlayerController.instance.ReceiveDamage(new DamageConfig(null, null, Vector3.zero, Vector3.zero, 1000, 0));
-			Assert.Contains(HUD + "TopLeft/BloodBarInfo/BloodLabel: 800/1100", Program.Input("wait 0.5"));
+			float hp = PlayerController.instance.properties.hp;
+			PlayerController.instance.ReceiveDamage(new DamageConfig(new GameObject("Bullet"), null, Vector3.zero, Vector3.zero, 1000, 0));
+			Assert.Equal(hp - 300f, PlayerController.instance.properties.hp);
 			Program.Input(HUD + "BottomRight/Attack");
 			Assert.Equal("btn_jump2", cover.spriteName);
 			Assert.False(PlayerController.instance.IsInCover);
 
-			// Each grenade is taken in hand (from cover) and thrown with the next press.
+			// Each grenade is taken in hand (from cover) and thrown with the next press; its blast hurts the enemies around.
 			for (int i = 0; i < 2; i++)
 			{
 				Program.Input(HUD + "BottomLeft/shoulei");
 				Program.Input(HUD + "BottomRight/Attack");
 			}
-			Assert.Contains(HUD + "BottomLeft/shoulei/ShouLeiLabel: 0", Program.Screen());
+			Assert.Contains(HUD + "BottomLeft/shoulei/ShouLeiLabel: 0", Program.Input("wait 2"));
+			AvatarProperties truck = UnityEngine.Object.FindObjectsOfType<EnemyController>().First(e => e.enemyType == 16).properties;
+			Assert.Equal(truck.maxHp - 2 * 300f, truck.hp);
 			SaveLoad.Load();
 			Assert.Equal(0, SaveLoad.Grenades);
 			Assert.Equal(2, SaveLoad.SYSL);
@@ -122,7 +125,7 @@ namespace Game.Tests
 			Program.Input("UI Root/UI/MainInf/Btn/PK");
 			Program.Input("UI Root/UI/PKUI/right/btnGO");
 			Program.Input("UI Root/UI/WeaponUI/Challenge");
-			Program.Input("wait 2");
+			Program.Input("wait 1");
 
 			// Ally 1 of the player's squad: its row's name and gun, 70-99% of the player's HP, a grenade of 200 + 200 a level.
 			FriendController ally = UnityEngine.Object.FindObjectsOfType<FriendController>().First(f => f.properties.ID == 1);
@@ -133,21 +136,26 @@ namespace Game.Tests
 			Assert.Equal(data.EnemyData.WeaponID < 9 ? 2 : 1, ally.properties.weapons[0].WeaponId);
 			Assert.Equal(400, ally.properties.weapons[1].Damage);
 
-			// Its tree aims at a rival and, told to attack, fires at its head.
-			GameObject rival = (GameObject)ally.m_tree.GetVariable("LookAtGameObject").GetValue();
+			// Its tree picks a rival and fires a burst at him: tracers fly, and the burst's hit takes the gun's damage off him.
+			GameObject rival = null;
+			for (int i = 0; i < 150 && rival == null; i++)
+			{
+				Program.Run(Program.FrameTime);
+				rival = (GameObject)ally.m_tree.GetVariable("LookAtGameObject").GetValue();
+			}
 			Assert.Equal(GameTagMask.Enemy, rival.tag);
-			ally.m_tree.SetVariableValue("IsAttack", true);
+			float hp = rival.GetComponent<AvatarProperties>().hp;
 			Program.Run(0.5f);
-			SimpleBullet[] bullets = UnityEngine.Object.FindObjectsOfType<SimpleBullet>();
-			Assert.NotEmpty(bullets);
-			// (It may switch between rivals as it goes.)
-			FriendController[] rivals = UnityEngine.Object.FindObjectsOfType<FriendController>().Where(f => f.tag == GameTagMask.Enemy).ToArray();
-			Assert.All(bullets, b => Assert.Contains(rivals, r => Vector3.Dot(b.transform.forward, (r.transform.position - ally.transform.position).normalized) > 0.99f));
+			Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<SimpleBullet>());
+			Program.Run(0.7f);
+			Assert.True(rival.GetComponent<AvatarProperties>().hp <= hp - ally.properties.weapons[0].Damage);
 
-			// A rival's hit lowers its HP.
-			float hp = ally.properties.hp;
-			ally.GetComponent<DamageController>().ReceiveDamage(new DamageConfig(rival, rival, null, Vector3.forward, Vector3.zero, 100, 1));
-			Assert.Equal(hp - 100, ally.properties.hp);
+			// The rivals' hits lower its HP.
+			for (int i = 0; i < 900 && ally.properties.hp == ally.properties.maxHp; i++)
+			{
+				Program.Run(Program.FrameTime);
+			}
+			Assert.True(ally.properties.hp < ally.properties.maxHp);
 		}
 	}
 }

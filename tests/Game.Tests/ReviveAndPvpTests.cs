@@ -1,7 +1,6 @@
-// B9 revive after death (free, for diamonds or an ad, refused without diamonds; PvP: countdown and revive box), B12 PvP battle and results table, and what it writes to the save (points, wins, losses).
+// B9 revive after death (free, for diamonds or an ad, refused without diamonds; PvP: countdown, the revive spot and the fighters' revive boxes), B12 PvP battle and results table, and what it writes to the save (points, wins, losses).
 using System;
 using System.Linq;
-using BehaviorDesigner.Runtime;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -75,45 +74,59 @@ namespace Game.Tests
 			Program.Input("UI Root/UI/MainInf/Btn/PK");
 			Program.Input("UI Root/UI/PKUI/right/btnGO");
 			Program.Input("UI Root/UI/WeaponUI/Challenge");
-			Program.Input("wait 2");
+			Program.Input("wait 1");
 			FriendController[] f = UnityEngine.Object.FindObjectsOfType<FriendController>().OrderBy(x => x.properties.ID).ToArray();
 			Assert.Equal(Enumerable.Range(1, 9), f.Select(x => x.properties.ID));
 			Assert.Equal(CharacterManger.persondata.Skip(1).Select(p => p.Name), f.Select(x => x.properties.name));
 			Assert.Equal("Friend", f[3].tag);
 			Assert.Equal("Enemy", f[4].tag);
 
-			// The player shoots rival 5, friend 1 shoots rival 6, rival 7's grenade kills the player.
-			GameObject player = PlayerController.instance.gameObject;
-			f[4].GetComponent<DamageController>().ReceiveDamage(new DamageConfig(player, player, null, Vector3.forward, Vector3.zero, 100000, 1));
-			f[5].GetComponent<DamageController>().ReceiveDamage(new DamageConfig(f[0].gameObject, f[0].gameObject, null, Vector3.forward, Vector3.zero, 100000, 1));
-			PlayerController.instance.DamageFromGrenade(new DamageConfig(f[6].gameObject, f[6].gameObject, null, Vector3.forward, Vector3.zero, 100000, 1));
-			string hud = Program.Input("wait 1");
-			Assert.Contains("UI Root/MainUI/PvPTime/MyNumber: 2", hud);
-			Assert.Contains("UI Root/MainUI/PvPTime/EnemyNumber: 1", hud);
-			Assert.Contains("UI Root/PvPResurgenceUI/number: 4", hud);
-			// Rival 5's tree on its death: a revive box that calls the wave tree back after 3 s.
-			CreateReviveBox box = new CreateReviveBox { sTarget = new SharedGameObject(), sId = new SharedInt { Value = 5 }, sTimer = new SharedFloat { Value = 3f }, sFlag = new SharedInt { Value = 1 } };
-			box.Owner = f[4].m_tree;
-			box.OnStart();
-			box.OnUpdate();
-			Program.Input("wait 5");
-			Assert.Equal(PlayerController.instance.properties.maxHp, Hp);
-			Assert.False(f[4].properties.isDead);
-			Assert.Equal(f[4].properties.maxHp, f[4].properties.hp);
-			Assert.True(f[5].properties.isDead);
-
+			// The fighters' bursts kill on both sides, and the HUD counts each side's kills.
+			string hud = Program.Screen();
+			for (int i = 0; i < 60 && (PlayerPVPData.PlayerNumber == 0 || PlayerPVPData.EnemyNumber == 0); i++)
+			{
+				hud = Program.Input("wait 1");
+			}
+			Assert.Contains("UI Root/MainUI/PvPTime/MyNumber: " + PlayerPVPData.PlayerNumber, hud);
+			Assert.Contains("UI Root/MainUI/PvPTime/EnemyNumber: " + PlayerPVPData.EnemyNumber, hud);
+			// A dead fighter's revive box brings him back, at full HP; the table, opened mid-round, lists the kills.
+			FriendController dead = f.First(x => x.properties.isDead);
+			Assert.NotNull(UnityEngine.Object.FindObjectOfType<ReviveBox>());
+			for (int i = 0; i < 200 && dead.properties.isDead; i++)
+			{
+				Program.Run(Program.FrameTime);
+			}
+			Assert.Equal(dead.properties.maxHp, dead.properties.hp);
 			string table = Program.Input("UI Root/MainUI/PvPTime");
 			Assert.Contains(END + "Grid/PVPEndPerson(Clone)/Name: 李强", table);
-			Assert.Contains(END + "KillNumber/Label: 1", table);
-			Assert.Contains(END + "DieNumber/Label: 1", table);
-			Assert.Contains(END + "Grid/PVPEndPerson(Clone)#2/Name: " + f[0].properties.name, table);
-			Assert.Contains(END + "Grid/PVPEndPerson(Clone)#2/KillNumber: 1", table);
-			Assert.Contains(END + "Grid/PVPEndPerson(Clone)#8/KillNumber: 1", table);
+			Assert.Contains(END + "Grid/PVPEndPerson(Clone)#2/KillNumber: " + CharacterManger.persondata[1].KillNumber, table);
 			Program.Input(END + "LabelButton");
 			Assert.Null(Program.Find("UI Root/PvPEndUI"));
+			// The rivals' hits kill the player: after the countdown he comes back at a spot of RevivePos.
+			for (int i = 0; i < 3600 && Hp > 0; i++)
+			{
+				Program.Run(Program.FrameTime);
+			}
+			Assert.Contains("UI Root/PvPResurgenceUI/number: 4", Program.Input("wait 1"));
+			Program.Input("wait 4.5");
+			Assert.Contains(WaveManager.instance.PlayerSpawnPointsNear, t => t.position == PlayerController.instance.transform.position);
 
-			// The round's time runs out: 2 kills to 1 win it; the winners' rows get +30, the rivals' -10.
-			string end = Program.Input("wait 180");
+			// The player's grenades hurt every rival in their range.
+			for (int i = 0; i < 2; i++)
+			{
+				Program.Input("UI Root/MainUI/BottomLeft/shoulei");
+				Program.Input("UI Root/MainUI/BottomRight/Attack");
+			}
+			Program.Input("wait 1.5");
+			Assert.All(f.Skip(4), x => Assert.True(x.properties.hp <= x.properties.maxHp - 2 * 400f));
+			// The first side to 20 kills (here the player's, his grenades helping) wins: its rows get +30, the rivals' -10.
+			string end = "";
+			for (int i = 0; i < 180 && !end.Contains(END); i++)
+			{
+				end = Program.Input("wait 1");
+			}
+			end = Program.Input("wait 1");
+			Assert.Equal((20, true), (PlayerPVPData.PlayerNumber, PlayerPVPData.EnemyNumber < 20));
 			Assert.Contains(END + "PointNumber/Label: 30", end);
 			Assert.Contains(END + "Grid/PVPEndPerson(Clone)/PointNumber: +30", end);
 			Assert.Contains(END + "Grid/PVPEndPerson(Clone)#6/Name: " + f[4].properties.name, end);
