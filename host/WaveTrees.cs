@@ -59,11 +59,14 @@ namespace Host
 			tree.AddTask(root);
 		}
 
-		/// <summary> An enemy's tree keeps it in AllEnemies while it lives: the wave tree counts them, the medics heal them. </summary>
+		/// <summary>
+		/// An enemy's tree keeps it in AllEnemies while it lives (the wave tree counts them, the medics heal them), and ends at
+		/// its death, so that its end handlers run (the ragdoll, the despawn; a truck's then lets the waves come).
+		/// </summary>
 		public static void Listed(BehaviorTree tree)
 		{
 			SharedInt count = new SharedInt { Name = "EnemyCount" };
-			tree.AddTask(Seq(Until(Is("IsDead", false)), new GameObjectListAdd { sGameObjectList = AllEnemies(), sStoreCount = count }, Until(Is("IsDead", true)), new GameObjectListRemove { sGameObjectList = AllEnemies(), sStoreCount = count }));
+			tree.AddTask(Seq(Until(Is("IsDead", false)), new GameObjectListAdd { sGameObjectList = AllEnemies(), sStoreCount = count }, Until(Is("IsDead", true)), new GameObjectListRemove { sGameObjectList = AllEnemies(), sStoreCount = count }, new StopBehaviorTree()));
 		}
 
 		/// <summary>

@@ -37,16 +37,15 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary> The level ends: won by clearing its waves, or lost when its time runs out and the offer of more is closed. </summary>
+		/// <summary> The level ends: won by clearing its waves, or lost when the soldiers have killed the player and the revive is declined. </summary>
 		static string EndBattle(bool won)
 		{
 			if (won)
 				Play.ClearWaves();
-			else
-			{
-				Program.Run(165f);
-				Program.Input("UI Root/MainUI/Billing/PromptUI/BG/BG/Button/close");
-			}
+			for (int i = 0; i < 165 && !won && Program.Find("UI Root/ResurgenceUI") == null; i++)
+				Program.Run(1f);
+			if (!won)
+				Program.Input("UI Root/ResurgenceUI/Panel/Button/ToFailed");
 			return Program.Input("wait 1");
 		}
 
@@ -87,15 +86,15 @@ namespace Game.Tests
 		{
 			StartLevel(1, ("Exp", 60));
 			CloseDialogue();
-			// Hit below half HP: the HP goal's star is lost.
-			PlayerController.instance.properties.hp = 500;
 			EndBattle(true);
+			// The soldiers' fire decides the HP goal's star: half the HP or more left.
+			int hpStar = PlayerController.instance.properties.hp >= 550f ? 1 : 0;
 			Program.Input("UI Root/TurnoverUI/Panel/ToFali");
 			string page = Program.Screen();
 			Assert.Contains("UI Root/SuccessUI/Goals/2/Label: 剩余血量多余  [00ff00]50%", page);
 			Assert.Contains("UI Root/SuccessUI/Awards/0/Gold: 350", page);
 			Assert.Contains("UI Root/SuccessUI/Awards/0/Exp: 70", page);
-			Assert.Null(Program.Find("UI Root/SuccessUI/Goals/2/Xing"));
+			Assert.Equal(hpStar == 1, Program.Find("UI Root/SuccessUI/Goals/2/Xing") != null);
 			// The way back stays shut until the exp bar has run.
 			Program.Input("UI Root/SuccessUI/BackToLogin");
 			Assert.NotNull(Program.Find("UI Root/SuccessUI"));
@@ -104,7 +103,7 @@ namespace Game.Tests
 
 			string menu = Program.Input("UI Root/SuccessUI/BackToLogin");
 			Assert.Contains("UI Root/UI/TopBar/Gold/Label: 5350", menu);
-			Assert.Equal(new[] { 1, 1, 0 }, new[] { PlayerPrefs.GetInt("Xingxing0_0"), PlayerPrefs.GetInt("Xingxing0_1"), PlayerPrefs.GetInt("Xingxing0_2") });
+			Assert.Equal(new[] { 1, 1, hpStar }, new[] { PlayerPrefs.GetInt("Xingxing0_0"), PlayerPrefs.GetInt("Xingxing0_1"), PlayerPrefs.GetInt("Xingxing0_2") });
 			Assert.Equal(2, PlayerPrefs.GetInt("Levels_NowGKStart"));
 			Assert.Equal(5350, PlayerPrefs.GetInt("gold"));
 			Assert.Equal(10, PlayerPrefs.GetInt("Exp"));
@@ -114,11 +113,11 @@ namespace Game.Tests
 		[Fact]
 		public void DefeatRefundsEnergyRetryPaysAgainAndGoesBackToTheMenu()
 		{
-			StartLevel(1, ("TimeBuyOne", 1));
+			StartLevel(1, ("ResurgenceOne", 1));	// the free first revive used before
 			CloseDialogue();
 			string page = EndBattle(false);
 			Assert.Contains("UI Root/FailedUI/ChapterName: 第1—1关", page);
-			Assert.Contains("UI Root/FailedUI/FailReason/Label: 失败原因:未在指定时间内完成目标。", page);
+			Assert.Contains("UI Root/FailedUI/FailReason/Label: 失败原因:玩家死亡。", page);
 			Assert.Equal(29, PlayerPrefs.GetInt("energy"));
 			// A first defeat points to the weapon swap: the plain way back is shut.
 			Program.Input("UI Root/FailedUI/BackToLogin");
@@ -132,8 +131,7 @@ namespace Game.Tests
 			EndBattle(false);
 			Assert.Equal(28, PlayerPrefs.GetInt("energy"));
 			Assert.Contains("UI Root/UI/WeaponUI/MainWeapon/Name/Name: 【 猎豹 】", Program.Input("UI Root/FailedUI/NeedSwap"));
-			// The two timed-out levels took over 5 minutes: one point has come back.
-			Assert.Contains("UI Root/UI/TopBar/Energy/Label: 29/30", Program.Screen());
+			Assert.Contains("UI Root/UI/TopBar/Energy/Label: 28/30", Program.Screen());
 		}
 
 		[Fact]
@@ -172,7 +170,7 @@ namespace Game.Tests
 			Assert.Contains(new KeyValuePair<string, string>("complete", "72-1"), DCLevels.Recorded);
 			foreach (string e in new[] { "6-1", "5-1", "32-1", "31-1", "52-1", "51-1" })
 				Assert.Contains(new KeyValuePair<string, string>(e, "1"), DCEvent.Recorded);
-			Assert.Contains(new KeyValuePair<string, string>("41-1", "1100"), DCEvent.Recorded);
+			Assert.Contains(new KeyValuePair<string, string>("41-1", PlayerController.instance.properties.hp.ToString()), DCEvent.Recorded);
 		}
 	}
 }

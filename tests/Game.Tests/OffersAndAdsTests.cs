@@ -83,15 +83,7 @@ namespace Game.Tests
 		[Fact]
 		public void CardFlipAfterAWonLevel()
 		{
-			Play.Start();
-			Program.Input("UI Root/UI/Logo/Panel/start");
-			Program.Input("UI Root/UI/CreateRole/BG/Sure");
-			Program.Input("wait 5");
-			for (int i = 0; i < 5 && Program.Find("UI Root/DialguaUI(Clone)") != null; i++)
-			{
-				EngineHost.PressKey(KeyCode.Mouse0);
-				Program.Run(0.1f);
-			}
+			PlayerActionTests.StartLevel();
 			Play.ClearWaves();
 			string card = "UI Root/TurnoverUI/Panel/Grid/TurnoverSprite(Clone)";
 			Assert.Contains(card + "#5/Label: 金币X220", Program.Input("wait 1"));
@@ -149,17 +141,19 @@ namespace Game.Tests
 		{
 			Play.OnMain(() => PlayerPrefs.SetString("CDKey", "OLD123"));
 			Program.Input("UI Root/UI/MainInf/Btn/CDKey");
-			Program.Input("UI Root/UI/CDKeyUI/GetAward");
+			Program.Input("UI Root/UI/CDKeyUI(Clone)/GetAward");
 			Assert.Contains("UI Root/ADTS(Clone)/Label: 兑换码无效！", Program.Screen());
-			// The code redeemed last time is refused before any download.
+			// The page closes and opens anew; the code redeemed last time is refused before any download.
 			Program.Input("wait 2");
-			Program.Input("UI Root/UI/CDKeyUI/Show/Label = OLD123");
-			Program.Input("UI Root/UI/CDKeyUI/GetAward");
+			Program.Input("UI Root/UI/CDKeyUI(Clone)/Close");
+			Program.Input("UI Root/UI/MainInf/Btn/CDKey");
+			Program.Input("UI Root/UI/CDKeyUI(Clone)/Show/Label = OLD123");
+			Program.Input("UI Root/UI/CDKeyUI(Clone)/GetAward");
 			Assert.Contains("UI Root/ADTS(Clone)/Label: 兑换码无效！", Program.Screen());
 			// A new code goes to the server, which has no codes: refused, no reward.
 			Program.Input("wait 2");
-			Program.Input("UI Root/UI/CDKeyUI/Show/Label = NEW456");
-			Program.Input("UI Root/UI/CDKeyUI/GetAward");
+			Program.Input("UI Root/UI/CDKeyUI(Clone)/Show/Label = NEW456");
+			Program.Input("UI Root/UI/CDKeyUI(Clone)/GetAward");
 			Assert.Contains("UI Root/ADTS(Clone)/Label: 兑换码无效！", Program.Screen());
 			Assert.Null(Program.Find("UI Root/UI/TS"));
 			Assert.Equal(100, SaveLoad.diamond);

@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
@@ -63,7 +64,7 @@ namespace Game.Tests
 			Directory.CreateDirectory(Application.persistentDataPath);
 			PlayerPrefs.DeleteAll();
 			// A new device: no carrier id, and the outside services answer as they do unless a test says otherwise.
-			SaveLoad.OperatorID = -1;
+			Environment.SetEnvironmentVariable("SHOOTER_CARRIER", null);
 			BillingService.PayNext = false;
 			AdService.RewardNext = false;
 			GSM.MoreAppsPage.MoreAppHandler.currentDesc = new GSM.MoreAppsPage.MoreAppHandler.MoreAppsDescriptor();
@@ -75,10 +76,8 @@ namespace Game.Tests
 		public static void Relaunch()
 		{
 			EngineHost.Reset();
-			// The game's statics as a new process has them; the carrier id is the device's, sent again at launch.
-			int carrier = SaveLoad.OperatorID;
+			// The game's statics as a new process has them; the device sends its carrier id again at launch.
 			RestoreInitialStatics();
-			SaveLoad.OperatorID = carrier;
 			Host.Scenes.Start();
 			Host.Program.Run(1f);
 		}
@@ -127,32 +126,39 @@ namespace Game.Tests
 			Host.Program.Input("wait 3");
 		}
 
-		/// <summary> The player's shot landing on a hit zone, as WeaponCtrl.FireRay hands it over (the stand-in's rays hit nothing). </summary>
-		internal static void Shoot(AS_BulletHiter zone)
+		/// <summary> Swipes the screen until the sight (the ray through the battle camera's centre) rests on the zone, as a player aims by eye (in a scope, in smaller steps). </summary>
+		public static void AimAt(Collider zone)
 		{
-			object hit = new RaycastHit();
-			typeof(RaycastHit).GetProperty("collider").SetValue(hit, zone.GetComponent<Collider>());
-			typeof(RaycastHit).GetProperty("point").SetValue(hit, zone.transform.position);
-			WeaponConfig weapon = PlayerController.instance.properties.CurrentSelectedWeapon;
-			GameObject shot = new GameObject("Bullet");
-			shot.tag = PlayerController.instance.tag;
-			AS_Bullet bullet = shot.AddComponent<AS_Bullet>();
-			bullet.Damage = weapon.Damage;
-			bullet.HitForce = weapon.Power;
-			bullet.pointShoot = PlayerController.instance.transform.position;
-			zone.OnHit((RaycastHit)hit, bullet);
-			UnityEngine.Object.Destroy(shot);
+			for (int i = 0; i < 30; i++)
+			{
+				Camera cam = GameSystem.instance.CurrentCamera.CameraBase;
+				RaycastHit hit;
+				if (Physics.Raycast(cam.ScreenPointToRay(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f)), out hit, 1000f) && hit.collider == zone)
+					return;
+				Vector3 to = Quaternion.Inverse(cam.transform.rotation) * (zone.transform.TransformPoint(((BoxCollider)zone).center) - cam.transform.position);
+				Host.Program.Swipe(Mathf.Atan(to.x / to.z) * Mathf.Rad2Deg * 10f, Mathf.Atan(to.y / to.z) * Mathf.Rad2Deg * 10f);
+				Host.Program.Run(0.5f);
+			}
+			Xunit.Assert.Fail("the sight never rested on " + zone.name);
 		}
 
-		/// <summary> The player's head shots at every live enemy until the level ends: the waves cleared. </summary>
+		/// <summary> The player swipes toward the nearest live enemy (the truck, behind them, last) and taps Attack while the sight rests on an enemy, until the level ends: the waves cleared. </summary>
 		internal static void ClearWaves()
 		{
-			for (int i = 0; i < 60 && !WaveManager.instance.IsGameOver; i++)
+			for (int i = 0; i < 1000 && !WaveManager.instance.IsGameOver; i++)
 			{
-				foreach (EnemyController e in UnityEngine.Object.FindObjectsOfType<EnemyController>())
-					while (e.gameObject.activeInHierarchy && !e.properties.isDead)
-						Shoot(e.GetComponentInChildren<AS_BulletHiter>());
-				Host.Program.Run(1f);
+				EnemyController e = UnityEngine.Object.FindObjectsOfType<EnemyController>().Where(x => x.gameObject.activeInHierarchy && !x.properties.isDead)
+					.OrderBy(x => x.enemyType == 16).ThenBy(x => x.transform.position.z).FirstOrDefault();
+				Camera cam = GameSystem.instance.CurrentCamera.CameraBase;
+				RaycastHit hit;
+				if (Physics.Raycast(cam.ScreenPointToRay(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f)), out hit, 1000f) && hit.collider.GetComponent<AS_BulletHiter>() != null)
+					Host.Program.Input("UI Root/MainUI/BottomRight/Attack");
+				else if (e != null)
+				{
+					Vector3 to = Quaternion.Inverse(cam.transform.rotation) * (e.transform.position + Vector3.up - cam.transform.position);
+					Host.Program.Swipe(Mathf.Atan(to.x / to.z) * Mathf.Rad2Deg * 10f, Mathf.Atan(to.y / to.z) * Mathf.Rad2Deg * 10f);
+				}
+				Host.Program.Run(0.2f);
 			}
 		}
 
