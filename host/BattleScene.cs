@@ -100,7 +100,8 @@ namespace Host
 			// The PvP match's wave: four fighters on the player's side and five rivals (PvPWave below).
 			List<GameObject> first = scene == "mapPVP" ? PvPFighters(prefabs, tree) : new List<GameObject> { truck, soldier, soldierNear, medic };
 			// The hunt waves (scan missions) hide their leader among six riflemen.
-			if (scene != "mapPVP" && GameConst.showWaveIndex == 6 && (GameConst.showMapIndex == 1 || GameConst.showMapIndex == 3))
+			bool hunt = scene != "mapPVP" && GameConst.showWaveIndex == 6 && (GameConst.showMapIndex == 1 || GameConst.showMapIndex == 3);
+			if (hunt)
 			{
 				first = new List<GameObject> { soldier, soldierNear, soldier, soldierNear, soldier, soldierNear };
 			}
@@ -139,7 +140,8 @@ namespace Host
 			{
 				WaveTrees.Waves(tree, bossWave, soldier, soldierNear);
 			}
-			// The scene's event object: an explosive barrel with a cover spot beside it, spawned by the wave tree.
+			// The scene's event object: an explosive barrel with a cover spot beside it, spawned by the wave tree (not in the
+			// hunts, whose leader is the player's to find and kill).
 			GameObject barrel = Obj(prefabs, "Barrel");
 			Declare(barrel.AddComponent<BehaviorTree>(), new SharedBool { Value = true }, "IsBombIdle");
 			WaveTrees.Barrel(barrel.GetComponent<BehaviorTree>());
@@ -148,13 +150,12 @@ namespace Host
 			blast.DamageRange = 5f;
 			blast.AffectRangeLayer = new LayerMask { value = ~0 };
 			blast.DamageInformation = new DamageConfig { Damage = 1000, Power = 1 };
-			barrel.AddComponent<EventBomb>().IdlePoints = new List<CubeController>();
-			Add<CubeController>(barrel, "IdlePoints/0").cubeType = CubeController.CUBE_TYPE.Cover;
-			// It stands among the closer spawn points' riflemen.
+			// It stands beside the cover spot of the first near spawn point's rifleman.
+			barrel.AddComponent<EventBomb>().IdlePoints = new List<CubeController> { wave.EnemySpawnPointsNear[0].GetComponent<SpawnPointCtrl>().IdlePoints[0].GetComponent<CubeController>() };
 			Transform barrelPoint = Obj(waves, "SpawnPoints/EventObj/0").transform;
-			barrelPoint.position = new Vector3(2f, 0f, 10f);
+			barrelPoint.position = new Vector3(-2f, 0f, 20f);
 			tree.SetVariable("SpawnPointsEventObj", new SharedTransformList { Value = new List<Transform> { barrelPoint } });
-			tree.SetVariable("EventObjs", new SharedGameObjectList { Value = scene == "mapPVP" ? new List<GameObject>() : new List<GameObject> { barrel } });
+			tree.SetVariable("EventObjs", new SharedGameObjectList { Value = scene == "mapPVP" || hunt ? new List<GameObject>() : new List<GameObject> { barrel } });
 			tree.AddTask(new SpawnEventObjAction());
 
 			// The battle UI: UIControl on the root, the HUD (MainUI) and the pages, hidden until opened.

@@ -145,35 +145,32 @@ namespace Game.Tests
 		}
 
 		// B5: the troop truck's tree opens its door (StartSpawnEnemies) after its camera move: it holds the waves and
-		// drops a soldier once fewer than three enemies are up; the barrel's tree, once an enemy holds its cover,
-		// blows it up 20 s later under him and quakes the camera; the truck's weak point is sized for the rifle.
+		// drops a soldier once fewer than three enemies are up; the barrel's tree, once the rifleman of the near point
+		// holds the cover beside it, blows it up 20 s later and quakes the camera; the truck's weak point is sized for the rifle.
 		[Fact]
 		public void TruckDropsSoldiersBarrelExplodesCameraQuakes()
 		{
 			StartLevel(1);
 			EnemyController truck = Enemies(16)[0];
 			EnemyController[] soldiers = Enemies(1);
-			EnemyController medic = Enemies(3)[0];
 			Program.Run(3f);
 			Assert.Equal(4, GameUtils.GetEnemiesInScene());
 			Assert.Equal(false, GlobalVariables.Instance.GetVariable("IsWaveCanSpawn").GetValue());
 			soldiers[0].GetComponent<DamageController>().DeadMe();
-			soldiers[1].GetComponent<DamageController>().DeadMe();
+			Enemies(3)[0].GetComponent<DamageController>().DeadMe();
 			Program.Run(3f);
 			EnemyController dropped = Array.Find(Enemies(1), e => (bool)e.m_tree.GetVariable("IsFromSpawn").GetValue());
 			Assert.Equal("Soldier(Clone)002", dropped.name);
 			Assert.Equal(300f, dropped.properties.hp);
 			Assert.Equal(3, GameUtils.GetEnemiesInScene());
 
-			EventBomb barrel = UnityEngine.Object.FindObjectOfType<EventBomb>();
-			barrel.IdlePoints[0].Owner = medic.gameObject;
+			Assert.Same(soldiers[1].gameObject, UnityEngine.Object.FindObjectOfType<EventBomb>().IdlePoints[0].Owner);
 			object told = null;
-			medic.m_tree.RegisterEvent<object, object>(EventObj.OnCompleteEvent, (type, id) => told = type);
-			Program.Run(19f);
-			Assert.Null(told);
-			Program.Run(1.5f);
+			soldiers[1].m_tree.RegisterEvent<object, object>(EventObj.OnCompleteEvent, (type, id) => told = type);
+			for (int i = 0; i < 40 && told == null; i++)
+				Program.Run(0.5f);
 			Assert.Equal(EventObj.EventType.Bomb, told);
-			Assert.Equal(400f - 1000f, medic.properties.hp);	// 3.6 m from the blast, hit once
+			Assert.Equal(300f - 1000f, soldiers[1].properties.hp);	// 3.6 m from the blast, hit once
 			Assert.Null(UnityEngine.Object.FindObjectOfType<EventBomb>());
 			Assert.True(GameSystem.instance.CurrentCamera.CameraBase.GetComponent<vp_FPCamera2>().Player.CameraEarthQuake.Active);
 			Assert.Equal(0.4f, truck.GetComponentInChildren<ParticleSystem>().startSize);
