@@ -177,7 +177,7 @@ namespace Game.Tests
 		}
 
 		// B5: boss 2 from the boss page (map3 wave 4) meets the destroyer once the HUD is up: its bar and 4:00; its tree's
-		// skill shakes the camera, loops its skill sound and draws the weak-point lines until it stops; its death hides the bar.
+		// skill shakes the camera, loops its skill sound and draws the weak-point lines until it stops; its death hides the bar and wins the fight.
 		[Fact]
 		public void BossSkillShakesTheCameraAndLoopsItsSound()
 		{
@@ -209,6 +209,7 @@ namespace Game.Tests
 			Assert.DoesNotContain(boss.GetComponentsInChildren<AudioSource>(), a => a.loop);
 			boss.GetComponent<DamageController>().DeadMe();
 			Assert.DoesNotContain("BossBar", Program.Input("wait 0.2"));
+			Assert.Equal(true, GlobalVariables.Instance.GetVariable("IsGameResult").GetValue());	// its wave cleared
 		}
 
 		// B15: level 6 hunts a leader among six riflemen: the sight on a rifleman scans "not a match", off him the scan
