@@ -70,7 +70,7 @@ namespace Game.Tests
 		public void PvpMatchCountsKillsRevivesTheDeadAndEndsInTheResultsTable()
 		{
 			// Back in the menu after a level (FromUI): the lobby's matching gives the player row 0. 90 points: tier E.
-			StartSaved(true, ("Levels_NowGKStart", 13), ("CompetitivePoints", 90));
+			StartSaved(true, ("Levels_NowGKStart", 13), ("CompetitivePoints", 90), ("Grenades", 30));
 			Program.Input("UI Root/UI/MainInf/Btn/PK");
 			Program.Input("UI Root/UI/PKUI/right/btnGO");
 			Program.Input("UI Root/UI/WeaponUI/Challenge");
@@ -111,21 +111,22 @@ namespace Game.Tests
 			Program.Input("wait 4.5");
 			Assert.Contains(WaveManager.instance.PlayerSpawnPointsNear, t => t.position == PlayerController.instance.transform.position);
 
-			// The player's grenades hurt every rival in their range.
-			for (int i = 0; i < 2; i++)
+			// The player's grenade hurts every living rival in its range (or he died meanwhile); more of them win the round.
+			FriendController[] rivals = f.Skip(4).Where(x => !x.properties.isDead).ToArray();
+			int[] died = rivals.Select(x => CharacterManger.persondata[x.properties.ID].DieNumber).ToArray();
+			Program.Input("UI Root/MainUI/BottomLeft/shoulei");
+			Program.Input("UI Root/MainUI/BottomRight/Attack");
+			Program.Input("wait 1.5");
+			Assert.All(rivals, x => Assert.True(x.properties.hp <= x.properties.maxHp - 400f || CharacterManger.persondata[x.properties.ID].DieNumber > died[Array.IndexOf(rivals, x)]));
+			string end = "";
+			for (int i = 0; i < 60 && !end.Contains(END); i++)
 			{
 				Program.Input("UI Root/MainUI/BottomLeft/shoulei");
 				Program.Input("UI Root/MainUI/BottomRight/Attack");
-			}
-			Program.Input("wait 1.5");
-			Assert.All(f.Skip(4), x => Assert.True(x.properties.hp <= x.properties.maxHp - 2 * 400f));
-			// The first side to 20 kills (here the player's, his grenades helping) wins: its rows get +30, the rivals' -10.
-			string end = "";
-			for (int i = 0; i < 180 && !end.Contains(END); i++)
-			{
 				end = Program.Input("wait 1");
 			}
 			end = Program.Input("wait 1");
+			// The first side to 20 kills wins: its rows get +30, the rivals' -10.
 			Assert.Equal((20, true), (PlayerPVPData.PlayerNumber, PlayerPVPData.EnemyNumber < 20));
 			Assert.Contains(END + "PointNumber/Label: 30", end);
 			Assert.Contains(END + "Grid/PVPEndPerson(Clone)/PointNumber: +30", end);
@@ -148,7 +149,7 @@ namespace Game.Tests
 			Program.Input("UI Root/UI/MainInf/Btn/PK");
 			Program.Input("UI Root/UI/PKUI/right/btnGO");
 			Program.Input("UI Root/UI/WeaponUI/Challenge");
-			// No kills when the time runs out: the round is lost, the player's row -10.
+			// The player stands by: the rivals (more HP than his squad) reach 20 kills first, the player's row -10.
 			Assert.Contains(END + "Grid/PVPEndPerson(Clone)/PointNumber: -10", Program.Input("wait 182"));
 			Assert.Contains("UI Root/UI/PKUI/right/jifen: 积分:0", Program.Input(END + "Sure"));
 			Assert.Equal((0, 1, 0), (PlayerPrefs.GetInt("CompetitivePoints"), PlayerPrefs.GetInt("PvPFail"), SaveLoad.CarePackage1));
