@@ -26,7 +26,7 @@ namespace Host
 		/// The wave tree of a level (PvP has its own): after its first step (the boss wave's), each wave's list is spawned,
 		/// one a frame; a wave waits for the truck's drop to end (IsWaveCanSpawn), and the next comes once it is cleared
 		/// (AllEnemies empty) or its WaveTimer has run out. A level brings three waves, its first list and then four
-		/// riflemen twice: the 12 spawns at which MainUI opens its offer. The tutorial, hunt and boss levels bring their
+		/// riflemen twice: the 12 spawns after which MainUI shows the level's next story lines (OnShowOnOff). The tutorial, hunt and boss levels bring their
 		/// first only. Clearing the last wave wins the level (IsGameResult, GameOver); a hunt is won by killing its leader (MainUI).
 		/// </summary>
 		public static void Waves(BehaviorTree tree, Task first, GameObject soldier, GameObject soldierNear)
