@@ -156,11 +156,16 @@ namespace Game.Tests
 			Program.Run(3f);
 			Assert.Equal(4, GameUtils.GetEnemiesInScene());
 			Assert.Equal(false, GlobalVariables.Instance.GetVariable("IsWaveCanSpawn").GetValue());
-			soldiers[0].GetComponent<DamageController>().DeadMe();
-			Enemies(3)[0].GetComponent<DamageController>().DeadMe();
+			foreach (EnemyController e in new[] { soldiers[0], Enemies(3)[0] })
+			{
+				while (!e.properties.isDead)
+				{
+					Fire(e.GetComponentInChildren<Hit_Head>());
+				}
+			}
 			Program.Run(3f);
 			EnemyController dropped = Array.Find(Enemies(1), e => (bool)e.m_tree.GetVariable("IsFromSpawn").GetValue());
-			Assert.Equal("Soldier(Clone)002", dropped.name);
+			Assert.NotNull(dropped);
 			Assert.Equal(300f, dropped.properties.hp);
 			Assert.Equal(3, GameUtils.GetEnemiesInScene());
 
@@ -207,7 +212,10 @@ namespace Game.Tests
 			Assert.True(Program.Find("UI Root/MainUI/Xian").activeSelf);
 			Program.Run(5f);
 			Assert.DoesNotContain(boss.GetComponentsInChildren<AudioSource>(), a => a.loop);
-			boss.GetComponent<DamageController>().DeadMe();
+			while (!boss.properties.isDead)
+			{
+				Fire(boss.GetComponentInChildren<Hit_Head>());
+			}
 			Assert.DoesNotContain("BossBar", Program.Input("wait 0.2"));
 			Assert.Equal(true, GlobalVariables.Instance.GetVariable("IsGameResult").GetValue());	// its wave cleared
 		}

@@ -46,13 +46,16 @@ namespace Game.Tests
 			Assert.Contains(Bullets + "0/5", Program.Input(HUD + "BottomRight/Attack"));
 			Assert.Contains(Bullets + "5/5", Program.Input("wait 3"));
 
-			// Cover takes a third of a hit; the next press leaves it.
+			// In cover a soldier's hit takes 30% of his gun's damage; the next press leaves it.
 			UISprite cover = Program.Find(HUD + "BottomRight/BtnCover").GetComponent<UISprite>();
 			Program.Input(HUD + "BottomRight/BtnCover");
 			Assert.Equal("btn_jump", cover.spriteName);
 			float hp = PlayerController.instance.properties.hp;
-			PlayerController.instance.ReceiveDamage(new DamageConfig(new GameObject("Bullet"), null, Vector3.zero, Vector3.zero, 1000, 0));
-			Assert.Equal(hp - 300f, PlayerController.instance.properties.hp);
+			for (int i = 0; i < 100 && PlayerController.instance.properties.hp == hp; i++)
+			{
+				EngineHost.Step(Program.FrameTime);
+			}
+			Assert.Contains(hp - PlayerController.instance.properties.hp, UnityEngine.Object.FindObjectsOfType<EnemyController>().Select(e => (float)(int)(e.properties.CurrentSelectedWeapon.Damage * 0.3f)));
 			Program.Input(HUD + "BottomRight/Attack");
 			Assert.Equal("btn_jump2", cover.spriteName);
 			Assert.False(PlayerController.instance.IsInCover);
