@@ -216,6 +216,9 @@ namespace Host
 		{
 			GameObject hud = main.gameObject;
 			main.GuideSound = new AudioClip[54];
+			// The guide's voice lines are art: blank placeholders of three seconds, as long as a line would last.
+			for (int i = 0; i < main.GuideSound.Length; i++)
+				main.GuideSound[i] = AudioClip.Create("Guide" + i, 3 * 44100, 1, 44100, false);
 			main.SuccessSound = new AudioClip[4];
 			main.CountDownSound = new AudioClip[10];
 			main.moveAudio = new AudioClip[2];

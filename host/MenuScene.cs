@@ -179,6 +179,7 @@ namespace Host
 				b.AddComponent<UISprite>().spriteName = n > 60 ? "btn_gk_ts2" : "btn_gk_pt2";
 				GkButton button = b.AddComponent<GkButton>();
 				button.gkNum = n;
+				button.kai = n > 30 && n <= 35;
 				Bind(gk.gameObject, path, button, "OnPress");
 				gk.invGkBList.Add(button);
 			}

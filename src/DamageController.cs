@@ -329,6 +329,12 @@ public class DamageController : MonoBehaviour
             float hurt = dmg.Damage;
 
             dealDamage(hurt);
+            // The player's kill of an enemy (his shot, grenade or airstrike) is a kill of the day (daily tasks).
+            if (properties.isDead && dmg.Base.tag == GameTagMask.LocalPlayer && tag == GameTagMask.Enemy)
+            {
+                SaveLoad.JSSL++;
+                SaveLoad.SaveJSSL();
+            }
 
             this.dmg_part1.ReciveDamage(dmg);
 

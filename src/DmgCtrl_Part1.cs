@@ -130,11 +130,5 @@ public class DmgCtrl_Part1
         // Assumes the global holds an int. It counts every death while this helper is enabled.
         int curVal = (int)BehaviorDesigner.Runtime.GlobalVariables.Instance.GetVariable("DoubleHitCount").GetValue() + 1;
         BehaviorDesigner.Runtime.GlobalVariables.Instance.SetVariableValue("DoubleHitCount", curVal);
-        // An enemy's death is a kill of the day (daily tasks).
-        if (_ctrl.tag == GameTagMask.Enemy)
-        {
-            SaveLoad.JSSL++;
-            SaveLoad.SaveJSSL();
-        }
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// One-shot delayed calls: In(seconds, callback) calls back from a hidden object's Update once the
+/// One-shot delayed calls: In(seconds, callback) calls back from a hidden object's LateUpdate, after the frame's updates, once the
 /// delay has passed (game time), at the earliest in the next frame, never at once. A callback whose target object has
 /// been destroyed is dropped.
 /// </summary>
@@ -45,7 +45,7 @@ public class TimerUtil : MonoBehaviour
 		timers.Add(new Timer { left = seconds, frame = Time.frameCount, call = call });
 	}
 
-	void Update()
+	void LateUpdate()
 	{
 		List<Timer> due = new List<Timer>();
 		foreach (Timer t in timers)

@@ -206,45 +206,14 @@ public class TopBar : MonoBehaviour
 		diamond.text = SaveLoad.diamond.ToString();
 	}
 
-	/// <summary> Bought diamonds: also counted in AddDiamond, which raises the VIP tier. </summary>
+	/// <summary> Bought diamonds: also counted in AddDiamond, which the VIP page's bar reads to raise the tier. </summary>
 	public void OnBuyDiamond(int n)
 	{
 		SaveLoad.AddDiamond += n;
 		SaveLoad.SaveBuyDiamond();
 		OnDiamond(n);
-		VipUp();
-	}
-
-	/// <summary> Tier t needs AddDiamond of at least the sum of topUp*10 of tiers 1..t (as VipManager reads it). </summary>
-	void VipUp()
-	{
-		int[] topUp = new int[7];
-		UnityEngine.Object text = Resources.Load("VIPBonus");
-		if (text == null)
-			return;
-		foreach (JSONNode row in JSON.Parse(text.ToString()).AsArray)
-		{
-			int v = row["VIP"].AsInt;
-			if (v >= 0 && v < topUp.Length)
-				topUp[v] = row["topUp"].AsInt;
-		}
-		int need = 0;
-		for (int i = 1; i <= SaveLoad.vipNum; i++)
-			need += topUp[i] * 10;
-		int old = SaveLoad.vipNum;
-		while (SaveLoad.vipNum < 5 && topUp[SaveLoad.vipNum + 1] > 0 && SaveLoad.AddDiamond >= need + topUp[SaveLoad.vipNum + 1] * 10)
-		{
-			need += topUp[SaveLoad.vipNum + 1] * 10;
-			SaveLoad.vipNum++;
-		}
-		if (SaveLoad.vipNum != old)
-		{
-			SaveLoad._instance.SaveVipNum();
-			if (VipQDManger._instance != null)
-				VipQDManger._instance.OnKStartClick();
-			OnVip();
-			OnEnergy(0);
-		}
+		if (VipManager._instance != null && VipManager._instance.gameObject.activeInHierarchy)
+			VipManager._instance.BarShow();
 	}
 
 	public void OnChip(int n)
@@ -453,6 +422,7 @@ public class TopBar : MonoBehaviour
 	public void OnVip()
 	{
 		vip.spriteName = "img_vip_" + SaveLoad.vipNum;
+		energy.text = SaveLoad.energy + "/" + EnergyMax();
 	}
 
 	/// <summary> Opens the VIP page from the page on screen. </summary>

@@ -336,7 +336,12 @@ public class VipManager : MonoBehaviour
                 // = 0.5.
                 bar.value = y / (float.Parse(vipbounds[SaveLoad.vipNum + 1, 0] + "0"));
                 topUpNum.text=""+(float.Parse(vipbounds[SaveLoad.vipNum + 1, 0] + "0") - y);
-                
+                // A top-up that reaches the next tier runs the level-up.
+                if (bar.value >= 1f)
+                {
+                    stk = true;
+                    StartCoroutine(WaitAndPrint(0.5f));
+                }
             }
             else
             {
@@ -398,6 +403,8 @@ public class VipManager : MonoBehaviour
         if (SaveLoad.vipNum < 5)
         {
             bar.value = 0;
+            // A top-up past the new tier's threshold too goes on to the next level-up.
+            BarShow();
         }
     }
     IEnumerator WaitVipShow()

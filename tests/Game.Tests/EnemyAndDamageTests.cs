@@ -262,6 +262,9 @@ namespace Game.Tests
 			Transform cam = GameSystem.instance.CurrentCamera.transform;
 			Assert.True(Vector3.Dot(cam.forward, (truck.transform.position - cam.position).normalized) > 0.999f);
 			Program.Run(1f);
+			// Over, the press takes the grenade from cover: first in cover, the machine-gunner's introduction holds it a while.
+			Program.Input("UI Root/MainUI/BottomLeft/shoulei");
+			Program.Run(3f);
 			Assert.Contains("ShouLeiLabel: 1", Program.Input("UI Root/MainUI/BottomLeft/shoulei"));
 		}
 	}

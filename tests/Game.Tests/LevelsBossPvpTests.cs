@@ -56,6 +56,14 @@ namespace Game.Tests
 			Assert.NotNull(Program.Find("UI Root/UI/WeaponUI"));
 			Assert.Equal(2, ButtonClick.Level_G);
 			Assert.Equal(1, ButtonClick.Level_Z);
+
+			// Past progress 4 the chapter's special level shows; its panel opens, and Start its weapons page.
+			StartSaved(("Levels_NowGKStart", 8));
+			Program.Input("UI Root/UI/MainInf/Btn/CG");
+			Assert.Contains(GK + "right/GkNumber/Label: 特殊关卡(3/3)", Program.Input(GK + "QY/Bg1/31"));
+			Program.Input(GK + "Start");
+			Assert.NotNull(Program.Find("UI Root/UI/WeaponUI"));
+			Assert.True(SaveLoad.TSGK);
 		}
 
 		[Fact]

@@ -46,10 +46,13 @@ namespace Game.Tests
 			Assert.Contains(Bullets + "0/5", Program.Input(HUD + "BottomRight/Attack"));
 			Assert.Contains(Bullets + "5/5", Program.Input("wait 3"));
 
-			// In cover a soldier's hit takes 30% of his gun's damage; the next press leaves it.
+			// In cover a soldier's hit takes 30% of his gun's damage; the next press leaves it. The first time in cover
+			// in level 1-1, the machine-gunner is introduced as long as the guide's line lasts.
 			UISprite cover = Program.Find(HUD + "BottomRight/BtnCover").GetComponent<UISprite>();
-			Program.Input(HUD + "BottomRight/BtnCover");
+			Assert.Contains("UI Root/Textintroduce: 这是机枪兵", Program.Input(HUD + "BottomRight/BtnCover"));
 			Assert.Equal("btn_jump", cover.spriteName);
+			Assert.Contains("UI Root/Textintroduce: 这是机枪兵", Program.Input("wait 2"));
+			Assert.DoesNotContain("UI Root/Textintroduce", Program.Input("wait 1.5"));
 			float hp = PlayerController.instance.properties.hp;
 			for (int i = 0; i < 100 && PlayerController.instance.properties.hp == hp; i++)
 			{

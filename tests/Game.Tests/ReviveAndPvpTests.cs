@@ -129,6 +129,8 @@ namespace Game.Tests
 			// The first side to 20 kills wins: its rows get +30, the rivals' -10.
 			Assert.Equal((20, true), (PlayerPVPData.PlayerNumber, PlayerPVPData.EnemyNumber < 20));
 			Assert.Contains(END + "PointNumber/Label: 30", end);
+			Assert.Contains(END + "PlayerNumber: 20", end);
+			Assert.Contains(END + "KillNumber/Label: " + CharacterManger.persondata[0].KillNumber, end);
 			Assert.Contains(END + "Grid/PVPEndPerson(Clone)/PointNumber: +30", end);
 			Assert.Contains(END + "Grid/PVPEndPerson(Clone)#6/Name: " + f[4].properties.name, end);
 			Assert.Contains(END + "Grid/PVPEndPerson(Clone)#6/PointNumber: -10", end);
@@ -145,12 +147,16 @@ namespace Game.Tests
 		public void PvpLostOnTimeLowersThePointsNotBelowZeroAndCountsTheLoss()
 		{
 			// One match played before, and won.
-			StartSaved(true, ("Levels_NowGKStart", 13), ("CompetitivePoints", 5), ("PvPNumber", 1), ("PvPSuccess", 1));
+			StartSaved(true, ("Levels_NowGKStart", 13), ("CompetitivePoints", 5), ("PvPNumber", 1), ("PvPSuccess", 1), ("LV", 2));
 			Program.Input("UI Root/UI/MainInf/Btn/PK");
 			Program.Input("UI Root/UI/PKUI/right/btnGO");
 			Program.Input("UI Root/UI/WeaponUI/Challenge");
-			// The player stands by: the rivals (more HP than his squad) reach 20 kills first, the player's row -10.
-			Assert.Contains(END + "Grid/PVPEndPerson(Clone)/PointNumber: -10", Program.Input("wait 182"));
+			// The player stands by: the rivals (more HP than his squad) reach 20 kills first (a close race: at level 2 with
+			// the tests' fixed random sequence), the player's row -10.
+			// The end page, its table never opened during the round, shows the totals.
+			string end = Program.Input("wait 182");
+			Assert.Contains(END + "Grid/PVPEndPerson(Clone)/PointNumber: -10", end);
+			Assert.Contains(END + "EnemyNumber: 20", end);
 			Assert.Contains("UI Root/UI/PKUI/right/jifen: 积分:0", Program.Input(END + "Sure"));
 			Assert.Equal((0, 1, 0), (PlayerPrefs.GetInt("CompetitivePoints"), PlayerPrefs.GetInt("PvPFail"), SaveLoad.CarePackage1));
 			string info = Program.Input("UI Root/UI/TopBar/TX");

@@ -103,6 +103,13 @@ namespace Game.Tests
 			Program.Input("UI Root/UI/VipUI/Right/Buy");
 			Assert.NotNull(Program.Find("UI Root/UI/TopUpUI"));
 			Assert.Equal(100, SaveLoad.diamond);
+			// A top-up of 540 on the page reaches tier 3 (900 in all): its level-up gives 20 energy.
+			BillingService.PayNext = true;
+			Program.Input("UI Root/UI/TopUpUI/bg/diamond");
+			Program.Input("UI Root/UI/TopUpUI/bg/diamondScroll/Scroll View/Grid/30/buy");
+			Assert.Contains("UI Root/UI/TopBar/Energy/Label: 50/36", Program.Input("wait 1"));
+			Assert.Equal(3, PlayerPrefs.GetInt("vipNum"));
+			Program.Input(Sure);
 
 			Program.Input("UI Root/UI/TopBar/Return");
 			Program.Input("UI Root/UI/MainInf/Btn/Welfare");
@@ -135,10 +142,33 @@ namespace Game.Tests
 		[Fact]
 		public void DailyTaskPaysOnlyWhenBothGoalsAreMet()
 		{
-			Play.OnMain(("SevenDaySign", 7));
+			// In a PvP round the allies' kills are not the player's; his grenades' kills count, and are saved.
+			Play.Saved(Play.SignedInToday, ("SevenDaySign", 7), ("Levels_NowGKStart", 13), ("Grenades", 30));
+			GameConst.FromUI = true;
+			Program.Input("UI Root/UI/Logo/Panel/start");
+			Program.Input("UI Root/UI/MainInf/Btn/PK");
+			Program.Input("UI Root/UI/PKUI/right/btnGO");
+			Program.Input("UI Root/UI/WeaponUI/Challenge");
+			for (int i = 0; i < 60 && PlayerPVPData.PlayerNumber == 0; i++)
+			{
+				Program.Input("wait 1");
+			}
+			Assert.Equal((0, 0), (CharacterManger.persondata[0].KillNumber, SaveLoad.JSSL));
+			for (int i = 0; i < 30 && CharacterManger.persondata[0].KillNumber == 0; i++)
+			{
+				Program.Input("UI Root/MainUI/BottomLeft/shoulei");
+				Program.Input("UI Root/MainUI/BottomRight/Attack");
+				Program.Input("wait 1");
+			}
+			int kills = CharacterManger.persondata[0].KillNumber;
+			Assert.True(kills > 0 && kills < PlayerPVPData.PlayerNumber);
+			Assert.Equal(kills, SaveLoad.JSSL);
+			Play.Relaunch();
+			Program.Input("UI Root/UI/Logo/Panel/start");
+
 			const string task = "UI Root/UI/TaskUI/Scroll View/RWK(Clone)/";
 			Program.Input("UI Root/UI/MainInf/Btn/Task");
-			Assert.Contains(task + "Trsl1: 0/20", Program.Screen());
+			Assert.Contains(task + "Trsl1: " + kills + "/20", Program.Screen());
 			Program.Input(task + "getW");
 			Assert.Equal(5000, SaveLoad.gold);
 			// A battle's kills and head shots count towards the first task.

@@ -5,6 +5,11 @@ namespace UnityEngine
 	{
 		internal AudioClip() { }
 		public float length { get; internal set; }
+		// A blank clip of lengthSamples at frequency: it lasts lengthSamples / frequency seconds.
+		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+		{
+			return new AudioClip { name = name, length = (float)lengthSamples / frequency };
+		}
 	}
 
 	public class AudioListener : Behaviour
