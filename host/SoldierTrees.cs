@@ -120,8 +120,8 @@ namespace Host
 		}
 
 		/// <summary>
-		/// A burst's hit on the target (ShootTarget's tracers carry none): a bullet of the gun's damage from the shooter,
-		/// as the target's controller takes one.
+		/// A burst's hit on the target (ShootTarget's tracers carry none): the gun's damage as UFPS delivers a shot, from
+		/// the soldier's vp_Shooter (its Root the soldier), so the target's controller reads the killer from it.
 		/// </summary>
 		class Hit : Action
 		{
@@ -134,11 +134,9 @@ namespace Host
 				{
 					return TaskStatus.Failure;
 				}
-				WeaponConfig gun = Owner.FindTask<WeaponCtrl_Enemy>().CurrentSelectedWeapon;
-				GameObject bullet = new GameObject("EnemyBullet");
-				bullet.tag = gameObject.tag;
-				target.SendMessage("ReceiveDamage", new DamageConfig(gameObject, bullet, null, (target.transform.position - transform.position).normalized, target.transform.position, gun.Damage, gun.Power), SendMessageOptions.DontRequireReceiver);
-				Object.Destroy(bullet);
+				vp_Shooter shooter = gameObject.GetComponent<vp_Shooter>() ?? gameObject.AddComponent<vp_Shooter>();
+				shooter.Root = transform;
+				target.SendMessage("Damage", new vp_DamageInfo(Owner.FindTask<WeaponCtrl_Enemy>().CurrentSelectedWeapon.Damage, transform, transform), SendMessageOptions.DontRequireReceiver);
 				return TaskStatus.Success;
 			}
 		}

@@ -97,6 +97,9 @@ namespace Game.Tests
 				Program.Run(Program.FrameTime);
 			}
 			Assert.Equal(dead.properties.maxHp, dead.properties.hp);
+			// The table is filled as it opens: it is opened between two bursts' hits (the fixed random sequence puts one
+			// at the revive), so it holds the kills so far.
+			Program.Input("wait 0.5");
 			string table = Program.Input("UI Root/MainUI/PvPTime");
 			Assert.Contains(END + "Grid/PVPEndPerson(Clone)/Name: 李强", table);
 			Assert.Contains(END + "Grid/PVPEndPerson(Clone)#2/KillNumber: " + CharacterManger.persondata[1].KillNumber, table);
@@ -147,12 +150,19 @@ namespace Game.Tests
 		public void PvpLostOnTimeLowersThePointsNotBelowZeroAndCountsTheLoss()
 		{
 			// One match played before, and won.
-			StartSaved(true, ("Levels_NowGKStart", 13), ("CompetitivePoints", 5), ("PvPNumber", 1), ("PvPSuccess", 1), ("LV", 2));
+			StartSaved(true, ("Levels_NowGKStart", 13), ("CompetitivePoints", 5), ("PvPNumber", 1), ("PvPSuccess", 1));
 			Program.Input("UI Root/UI/MainInf/Btn/PK");
 			Program.Input("UI Root/UI/PKUI/right/btnGO");
 			Program.Input("UI Root/UI/WeaponUI/Challenge");
-			// The player stands by: the rivals (more HP than his squad) reach 20 kills first (a close race: at level 2 with
-			// the tests' fixed random sequence), the player's row -10.
+			// The player stands by: the rivals (more HP than his squad) reach 20 kills first (a close race, decided by the
+			// tests' fixed random sequence), the player's row -10.
+			// A rival's kill of the player counts for the rivals and in his row.
+			for (int i = 0; i < 3600 && Hp > 0; i++)
+			{
+				Program.Run(Program.FrameTime);
+			}
+			Assert.True(CharacterManger.persondata[0].DieNumber > 0);
+			Assert.Equal(PlayerPVPData.EnemyNumber, CharacterManger.persondata.Take(5).Sum(p => p.DieNumber));
 			// The end page, its table never opened during the round, shows the totals.
 			string end = Program.Input("wait 182");
 			Assert.Contains(END + "Grid/PVPEndPerson(Clone)/PointNumber: -10", end);
