@@ -257,6 +257,7 @@ namespace UnityEngine
 		public static float Clamp01(float v) { return v < 0f ? 0f : v > 1f ? 1f : v; }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static float MoveTowards(float c, float t, float d) { return Math.Abs(t - c) <= d ? t : c + Sign(t - c) * d; }
+		public static float DeltaAngle(float c, float t) { float d = (t - c) % 360f; if (d < 0f) d += 360f; return d > 180f ? d - 360f : d; }
 	}
 
 	public struct Color

@@ -179,8 +179,8 @@ namespace BehaviorDesigner.Runtime.Tasks
 
         /// <summary>
         /// Only the first finger snapshots the aim into OldX/OldY. Later fingers just record an
-        /// origin, so the aim is always rebuilt from that snapshot plus the summed drag of all
-        /// fingers.
+        /// origin, and a finger that starts again keeps its drag, so the aim is always rebuilt from
+        /// that snapshot plus the summed drag of all fingers.
         /// </summary>
         public void On_SwipeStart(Gesture gesture)
         {
@@ -196,7 +196,9 @@ namespace BehaviorDesigner.Runtime.Tasks
                 OldY = AimY;                
             }
 
-            Origins[gesture.fingerIndex] = gesture.position;
+            Vector2 keptDrag = TouchPosis[gesture.fingerIndex] - Origins[gesture.fingerIndex];
+            Origins[gesture.fingerIndex] = gesture.position - keptDrag;
+            TouchPosis[gesture.fingerIndex] = gesture.position;
             fingerEnable[gesture.fingerIndex] = true;
         }
 
@@ -622,50 +624,11 @@ namespace BehaviorDesigner.Runtime.Tasks
 
             Vector3 euler = FocusData.rotation.eulerAngles;
 
-            // Converts the look yaw to AimX relative to the world rotation. World rotations
-            // outside the listed cases leave ab at 0. Example: world 0 gives ab -180, and yaw 90
-            // gives AimX -90, which maps back to yaw 90.
+            // Converts the look yaw to AimX relative to the world rotation, so that the yaw
+            // -AimX + GameWorldRotationY gives the look back. Example: world 0 and yaw 90 give
+            // AimX -90.
             float camRY = euler.y;
-            float ab = 0;
-            int N = 0;
-            if(GameWorldRotationY>0 && GameWorldRotationY <180)
-            {
-                ab = -GameWorldRotationY;
-                N = 1;
-            }else 
-            if(GameWorldRotationY < 0 && GameWorldRotationY >-180)
-            {
-                ab = GameWorldRotationY;
-                N = 2;
-            }else if(GameWorldRotationY == 0)
-            {
-                ab = -180f;
-            }else if(GameWorldRotationY == 180)
-            {
-                ab = 0;
-            }
-
-            if(camRY>180 && camRY <270)
-            {
-                AimX = 180 - camRY - ab;
-            }else
-            if(camRY>270 && camRY<360)
-            {
-                if(N == 1)
-                {
-                    AimX = 360 - camRY - ab;
-                }else
-                {                
-                    AimX = 180 - camRY - ab;
-                }                
-
-            }else
-            {
-                AimX = -(camRY - ab - 180);
-
-
-            }
-
+            AimX = Mathf.DeltaAngle(camRY, GameWorldRotationY);
 
             // Euler pitch comes as 0 to 360, so 350 becomes -10. No ViewRange clamp is applied
             // here.
