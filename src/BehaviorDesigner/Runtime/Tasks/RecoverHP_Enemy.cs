@@ -56,7 +56,9 @@ namespace BehaviorDesigner.Runtime.Tasks
 
 				if (ThisSpawnPool)
 				{
-					particle_instance = ThisSpawnPool.Spawn(BuffParticles.Instance.SelectParticle("RecoverHP")).gameObject;
+					var spawned = ThisSpawnPool.Spawn(BuffParticles.Instance.SelectParticle("RecoverHP"));
+					if (spawned != null)
+						particle_instance = spawned.gameObject;
 				}
 
 				// Also covers a pool that returns no object.
