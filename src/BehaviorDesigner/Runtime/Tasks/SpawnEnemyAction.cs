@@ -118,7 +118,8 @@ namespace BehaviorDesigner.Runtime.Tasks
                     }
                     if (EnemyPool && EnemyPool.isActiveAndEnabled)
                     {
-                        _enemyPrefab = EnemyPool.Spawn(enemy.transform, _curPoint.position, _curPointRotation).gameObject;
+                        Transform _spawned = EnemyPool.Spawn(enemy.transform, _curPoint.position, _curPointRotation);
+                        if (_spawned != null) _enemyPrefab = _spawned.gameObject;
                     }
                     // Falls back to Spawner when the pool is missing, inactive or returns no
                     // object.
@@ -154,7 +155,8 @@ namespace BehaviorDesigner.Runtime.Tasks
                 {
                     if (EnemyPool && EnemyPool.isActiveAndEnabled)
                     {
-                        _enemyPrefab = EnemyPool.Spawn(enemy.transform, pt.position, pt.rotation).gameObject;
+                        Transform _spawned = EnemyPool.Spawn(enemy.transform, pt.position, pt.rotation);
+                        if (_spawned != null) _enemyPrefab = _spawned.gameObject;
                     }
                     if (_enemyPrefab == null)
                     {
