@@ -20,7 +20,8 @@ namespace Host
 			tree.SetVariable("PlayerStaticPos", new SharedVector3());
 			tree.SetVariable("ThrowOdds", new SharedInt { Value = 10 });
 			tree.AddTask(Death());
-			Task grenade = new Sequence { Children = { new ThrowChance(), new SwapWeapon_Enemy { sToId = 3 }, Attack(true), new Wait { waitTime = 0.01f }, Attack(false), new SwapWeapon_Enemy { sToId = 2 } } };
+			SharedInt toId = new SharedInt { Name = "ToId" };
+			Task grenade = new Sequence { Children = { new ThrowChance(), new SetSharedInt { targetVariable = toId, targetValue = 3 }, new SwapWeapon_Enemy { sToId = toId }, Attack(true), new Wait { waitTime = 0.01f }, Attack(false), new SetSharedInt { targetVariable = toId, targetValue = 2 }, new SwapWeapon_Enemy { sToId = toId } } };
 			ParallelSelector fight = new ParallelSelector { Children = { new Aim_Enemy(), new ShootTarget { sIsRepeat = true }, Every(3f, new Selector { Children = { grenade, Burst() } }) } };
 			if (medic)
 			{

@@ -31,6 +31,7 @@ namespace BehaviorDesigner.Runtime.Tasks
 			{
 				sOldWeaponId.SetValue((int)sWeaponId.GetValue());
 				weaponCtrl.SelectWeapon(ToId);
+				sToId.SetValue(0);
 			}
 			//Else, swap weapon 1<-->2
 			else
