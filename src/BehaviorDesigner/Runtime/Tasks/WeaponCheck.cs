@@ -75,6 +75,11 @@ namespace BehaviorDesigner.Runtime.Tasks
                 PAnimator.SetBool("CantAim", weaponCtrl.ReachMinimumDistance);
             }
 
+            if (weaponCtrl.CurrentSelectedWeapon == null)
+            {
+                return TaskStatus.Success;
+            }
+
             // A full magazine both forbids and cancels reloading. CurrentSelectedWeapon must be
             // non-null from here on.
             if (weaponCtrl.CurrentSelectedWeapon.BulletsLeft == weaponCtrl.CurrentSelectedWeapon.MaxBullets)
