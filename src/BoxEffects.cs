@@ -107,6 +107,8 @@ public class BoxEffects : MonoBehaviour {
 					awardUI.SetActive (true);
 				}else{
 					//奖励是碎片时，直接将宝箱隐藏
+					audio.SetActive(false);
+					tx.SetActive(false);
 					gameObject.SetActive(false);
 				}
 				heimu.SetActive(false);
