@@ -156,8 +156,8 @@ public class ButtonClick : MonoBehaviour
 
                 }
 
-                // Level_G here is the stage number modulo 6, so the sixth stage of a page gives 0.
-                Level_G = SaveLoad.Levels_NowGKStart % 6;
+                // Level_G here is the furthest unlocked stage number.
+                Level_G = SaveLoad.Levels_NowGKStart;
 
                 GkManger._instance.OnZH(SaveLoad.Levels_NowGKStart - 1);
             }
@@ -199,7 +199,7 @@ public class ButtonClick : MonoBehaviour
 
                 }
 
-                Level_G = SaveLoad.Levels_NowGKStart1 % 6;
+                Level_G = SaveLoad.Levels_NowGKStart1;
 
                 GkManger._instance.OnZH(SaveLoad.Levels_NowGKStart1 - 1);
             }
