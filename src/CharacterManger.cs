@@ -114,6 +114,14 @@ public class CharacterManger : MonoBehaviour
                 }
             }
         }
+        if (minid == 0)
+        {
+            minid = 1;
+        }
+        if (maxid == 0)
+        {
+            maxid = playerpvpenemydata.data.Count;
+        }
         for (int i = 0; i < persondata.Length; i++)
         {
             persondata[i] = new PlayerPVPData();
@@ -121,7 +129,7 @@ public class CharacterManger : MonoBehaviour
             string Name1 = (playerpvpname.GetDataByID(Random.Range(1, playerpvpname.data.Count)) as PlayerPVPName).Name1;
             string Name2 = (playerpvpname.GetDataByID(Random.Range(1, playerpvpname.data.Count)) as PlayerPVPName).Name2;
             persondata[i].Name = Name1 + Name2;
-            // maxid stays 0 if the matching rows run to the table end, making the range empty.
+            // A run reaching the table end extends to the last row; with no match, any row but 0.
             persondata[i].EnemyData = playerpvpenemydata.GetDataByID(Random.Range(minid, maxid)) as PlayerPVPEnemyData;
         }
 
