@@ -676,7 +676,7 @@ public class DamageController : MonoBehaviour
         // Linked controllers each run their own full death, including drops and callbacks.
         for (int i = 0, imax = DeadWithItems.Count; i < imax; i++)
         {
-            if (DeadWithItems[i] != null)
+            if (DeadWithItems[i] != null && !DeadWithItems[i].properties.isDead)
             {
                 DeadWithItems[i].DeadMe();
             }
