@@ -116,7 +116,8 @@ public class FriendController : AvatarController
 				m_tree.SetVariableValueSafe ("GrenadeGM", Grenade.weaponObj.PhysicsFireObject);
 				m_tree.SetVariableValueSafe ("GrenadeStartPos", Grenade.weaponObj.PhysicsFireObjectPosition);
 				m_tree.SetVariableValueSafe ("GrenadeDamage", Grenade.Damage);
-				m_tree.SetVariableValueSafe ("WeaponId", properties.weapons [0].WeaponId);
+				if (properties.weapons [0] != null)
+					m_tree.SetVariableValueSafe ("WeaponId", properties.weapons [0].WeaponId);
 			}
 			
 			// Friends with IDs up to 4 get 70 to 99% of the player's max health and later ones 100
