@@ -61,8 +61,8 @@ public class GKJMove : MonoBehaviour
 
     void Show()
     {
-        // nowShow outside 1 to 3 matches no branch, so the panel stays where it was and Startpos
-        // is not updated.
+        // nowShow is kept within 1 to 3, so a swipe past either end snaps to the end page.
+        nowShow = Mathf.Clamp(nowShow, 1, 3);
         if (nowShow == 1)
         {
             pan.gameObject.transform.localPosition = new Vector3(20, -70, 0);
