@@ -52,6 +52,10 @@ public class GetRevivePos : Action
                 }
                 break;
         }
+        if (TempPos == null)
+        {
+            return TaskStatus.Failure;
+        }
         // Vector3 is a struct, so a copy of the position is stored for later tasks.
         sStorePos.Value = TempPos.position;
         return TaskStatus.Success;
