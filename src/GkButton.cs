@@ -226,6 +226,7 @@ public class GkButton : MonoBehaviour
                     else
                     {
                         star2.spriteName = "星2";
+                        star3.spriteName = "星2";
                     }
 
                 }
@@ -257,6 +258,7 @@ public class GkButton : MonoBehaviour
                 else
                 {
                     star2.spriteName = "星2";
+                    star3.spriteName = "星2";
                 }
             }
             else
