@@ -280,7 +280,7 @@ public class GkManger : MonoBehaviour {
     }
     /// <summary>
     /// Unlocks level `id` (0-based list position). Positions 0, 6, 12, 18, 24 and 30 start a
-    /// chapter. These get the lock tween and a chapter shift only if saved progress equals sTKID;
+    /// chapter. These get the lock tween and a chapter shift only if saved progress equals id;
     /// otherwise the previous level is pressed. If the button is not ready yet (stK false), the
     /// work is stored in sTKID/sTK and Update retries it.
     /// </summary>
@@ -291,9 +291,9 @@ public class GkManger : MonoBehaviour {
                 if (i == id) {
                     if (invGkBList[i].stK == true) {
                         if (SaveLoad.isDifficulty == false) {
-                            // sTKID is compared here, not id. It holds the position stored by the
-                            // last deferred call.
-                            if (SaveLoad.Levels_NowGKStart == sTKID) {
+                            // id is compared here. It holds the position being unlocked by this
+                            // call.
+                            if (SaveLoad.Levels_NowGKStart == id) {
                                 sta[id] = true;
                                 ButtonClick._instance.Left();
                                 invGkBList[i].Toween(sta[id]);
@@ -309,7 +309,7 @@ public class GkManger : MonoBehaviour {
                             }
                         }
                         else {
-                            if (SaveLoad.Levels_NowGKStart1 == sTKID) {
+                            if (SaveLoad.Levels_NowGKStart1 == id) {
                                 sta[id] = true;
                                 ButtonClick._instance.Left();
                                 invGkBList[i].Toween(sta[id]);
@@ -369,7 +369,7 @@ public class GkManger : MonoBehaviour {
 
                 }
                 else {
-                    OnZH(id);
+                    return;
                 }
             }
         }
