@@ -142,10 +142,10 @@ public class GkXin : MonoBehaviour
                 // scene runs again.
                 inventoryGkDict.TryGetValue(loadDateTemp.GkNumber, out readDate);
                 // A new ID is added; once an ID is already present, reading stops at that node
-                // unless guide is 5, in which case Add throws on the duplicate key.
+                // unless guide is 5, in which case the existing entry is replaced.
                 if (readDate == null || SaveLoad.guide == 5)
                 {
-                    inventoryGkDict.Add(loadDateTemp.GkNumber, loadDateTemp);
+                    inventoryGkDict[loadDateTemp.GkNumber] = loadDateTemp;
                 }
                 else
                 {
