@@ -62,9 +62,8 @@ public class ITDCManger : MonoBehaviour {
             gameObject.transform.LookAt(Target);
             if (Vector3.Distance(gameObject.transform.position, Target.position) > distan)
             {
-                // Speed is scaled for 60 fps; targetFrameRate is an int, so above 60 it rounds to
-                // 0 and at -1 it goes negative.
-                gameObject.transform.position = Vector3.MoveTowards(gameObject.transform.position, Target.position, seed * (60 / Application.targetFrameRate));
+                // Speed is scaled for 60 fps; an unset (non-positive) targetFrameRate is treated as 60.
+                gameObject.transform.position = Vector3.MoveTowards(gameObject.transform.position, Target.position, seed * (60f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60)));
             }
         }           
 	}  
