@@ -11,13 +11,14 @@ public class KillerSoundManger : MonoBehaviour
 
 	private void Start()
 	{
-		// isDead is copied once at Start and never refreshed.
+		// isDead is copied at Start and refreshed each frame in Update.
 		isDead = base.gameObject.GetComponent<AvatarProperties>().isDead;
 	}
 	private void Update()
 	{
 		if (MainUI._instance.isInit)
 		{
+			isDead = base.gameObject.GetComponent<AvatarProperties>().isDead;
 			// Plays once, then rearms after 4 s, so the sound repeats while the itdc panel stays
 			// hidden.
 			if (this.gameObject.activeSelf && !isDead && !kai && !MainUI._instance.itdc.gameObject.activeSelf)
