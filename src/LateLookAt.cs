@@ -59,9 +59,9 @@ public class LateLookAt : Action
             Vector3 up = targetUp - targetDir * orthoNormalize;
             up.Normalize();
             Vector3 curUp = q * Vector3.up;
-            var angle = Vector3.Dot(up, curUp);
+            var angle = Mathf.Clamp(Vector3.Dot(up, curUp), -1f, 1f);
             // Dot of two unit vectors gives the roll angle in degrees, for example a dot of 0
-            // gives 90. Rounding can push the dot just past 1, and then Acos returns NaN.
+            // gives 90. Rounding can push the dot just past 1, so it is clamped to [-1, 1] first.
             var targetAngle = (float)Math.Acos(angle) * Mathf.Rad2Deg;
             Quaternion s = Quaternion.AngleAxis(targetAngle, targetDir);
             Quaternion final = s * q;
