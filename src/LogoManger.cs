@@ -193,6 +193,8 @@ public class LogoManger : MonoBehaviour
     {
         if (SaveLoad.OperatorID == 1)
         {
+            btnAbout.gameObject.SetActive(true);
+            btnMore.gameObject.SetActive(true);
             about1.SetActive(true);
             about2.SetActive(false);
             if (VersionMark.instance.isSniper)
