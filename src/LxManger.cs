@@ -123,18 +123,19 @@ public class LxManger : MonoBehaviour
 
     void OnKStartClick()
     {
-        // The first pass unlocks every day up to lxqd, and the second pass then marks the first
-        // NowLX of those as claimed. The order matters: run the other way round, the claimed days
-        // would be unlocked again. Example: lxqd 3 and NowLX 1 leaves day 1 claimed, days 2 and 3
-        // claimable, and days 4 and 5 locked. Neither count is checked against 5, so a larger
-        // value goes past the gock array.
+        // The first pass shows every day up to lxqd as reached, with only the next unclaimed day's
+        // button enabled, and the second pass then marks the first NowLX of those as claimed. The
+        // order matters: run the other way round, the claimed days would be unlocked again.
+        // Example: lxqd 3 and NowLX 1 leaves day 1 claimed, day 2 claimable, day 3 claimable once
+        // day 2 is claimed, and days 4 and 5 locked. Neither count is checked against 5, so a
+        // larger value goes past the gock array.
         for (int ii = 0; ii < SaveLoad.lxqd; ii++)
         {
             gock[ii].transform.Find("LQ").GetComponent<UIButton>().normalSprite = "btn_buy1";
             gock[ii].transform.Find("LQ").GetComponent<UISprite>().spriteName = "btn_buy1";
             gock[ii].transform.Find("LQ/Label").gameObject.SetActive(true);
             gock[ii].transform.Find("LQ/Label1").gameObject.SetActive(false);
-            gock[ii].transform.Find("LQ").GetComponent<UIButton>().enabled = true;
+            gock[ii].transform.Find("LQ").GetComponent<UIButton>().enabled = ii == SaveLoad.NowLX;
             gock[ii].transform.Find("LQ/dian").gameObject.SetActive(true);
         }
         for (int ii = 0; ii < SaveLoad.NowLX; ii++)
@@ -247,6 +248,10 @@ public class LxManger : MonoBehaviour
         gock[i].transform.Find("LQ/dian").gameObject.SetActive(false);
         SaveLoad.NowLX++;
         SaveLoad._instance.SaveNowLX();
+        if (SaveLoad.NowLX < SaveLoad.lxqd)
+        {
+            gock[SaveLoad.NowLX].transform.Find("LQ").GetComponent<UIButton>().enabled = true;
+        }
         // SendMessage needs a receiver named OnJC on the parent. Without one, Unity logs an error.
         base.gameObject.transform.parent.SendMessage("OnJC");
     }

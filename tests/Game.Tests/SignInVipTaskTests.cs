@@ -50,6 +50,9 @@ namespace Game.Tests
 			Play.OnMain(("lxqd", 2), ("AddUpSign", 2), ("SevenDaySign", 7));
 			Program.Input("UI Root/UI/MainInf/Btn/Welfare");
 			Program.Input(Welfare + "Tabs/LX");
+			// Day 2 waits for day 1: the saved streak is a count of days claimed in order.
+			Program.Input(Welfare + "LX/Scroll View/Grid/LXWP(Clone)#2/LQ");
+			Assert.Equal(0, SaveLoad.NowLX);
 			string screen = Program.Input(Welfare + "LX/Scroll View/Grid/LXWP(Clone)/LQ");
 			Assert.Contains("UI Root/UI/TS/bg/name: 【金币】 X1000", screen);
 			Assert.Contains(Welfare + "LX/Scroll View/Grid/LXWP(Clone)/LQ/Label1: 已领取", screen);
