@@ -434,7 +434,7 @@ public class PKManager : MonoBehaviour
     {
         // The open decision rests on the label text set by Update, so the label and this string
         // must match exactly.
-        if (boxUse1.text == "可立即打开")
+        if (SaveLoad.CarePackage1 > 4 && boxUse1.text == "可立即打开")
         {
             AwardDate._instance.Select(AwardDate._instance.GetBoxMax(SaveLoad.CarePackage1 - 4));
             if (SaveLoad.CarePackage1 >= 5)
@@ -464,7 +464,7 @@ public class PKManager : MonoBehaviour
     }
     void OnBox2()
     {
-        if (boxUse2.text == "可立即打开")
+        if (SaveLoad.CarePackage2 > 4 && boxUse2.text == "可立即打开")
         {
             AwardDate._instance.Select(AwardDate._instance.GetBoxMax(SaveLoad.CarePackage2 - 4));
             if (SaveLoad.CarePackage2 >= 5)
