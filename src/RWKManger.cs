@@ -90,7 +90,7 @@ public class RWKManger : MonoBehaviour
 		{
 			this.diamoundLabel = base.transform.Find("Grid/Diamond/Label").GetComponent<UILabel>();
 		}
-		if (base.transform.Find("Grid/Chip"))
+		if (base.transform.Find("Grid/Sweep"))
 		{
 			this.sweepLabel = base.transform.Find("Grid/Sweep/Label").GetComponent<UILabel>();
 		}
@@ -177,16 +177,16 @@ public class RWKManger : MonoBehaviour
 	{
 		this.ling--;
 		// The reward amounts are parsed back from the label text, so each label must hold a plain
-		// integer. int.Parse throws on null or empty text.
-		GetTS.num[0] = int.Parse(this.coinLabel.text);
-		GetTS.num[1] = int.Parse(this.chipLabel.text);
-		GetTS.num[2] = int.Parse(this.diamoundLabel.text);
-		GetTS.num[3] = int.Parse(this.sweepLabel.text);
+		// integer. A missing label or null or empty text counts as 0.
+		GetTS.num[0] = this.ParseAmount(this.coinLabel);
+		GetTS.num[1] = this.ParseAmount(this.chipLabel);
+		GetTS.num[2] = this.ParseAmount(this.diamoundLabel);
+		GetTS.num[3] = this.ParseAmount(this.sweepLabel);
 		TaskManger._instance.TSshow();
-		TopBar._instance.OnGold(int.Parse(this.coinLabel.text));
-		TopBar._instance.OnDiamond(int.Parse(this.diamoundLabel.text));
-		TopBar._instance.OnChip(int.Parse(this.chipLabel.text));
-		TopBar._instance.OnSDJ(int.Parse(this.sweepLabel.text));
+		TopBar._instance.OnGold(this.ParseAmount(this.coinLabel));
+		TopBar._instance.OnDiamond(this.ParseAmount(this.diamoundLabel));
+		TopBar._instance.OnChip(this.ParseAmount(this.chipLabel));
+		TopBar._instance.OnSDJ(this.ParseAmount(this.sweepLabel));
 		this.getW.GetComponent<UIButton>().normalSprite = "btn_buy2";
 		this.getW.GetComponent<UISprite>().spriteName = "btn_buy2";
 		this.getW.gameObject.transform.Find("Label").gameObject.SetActive(false);
@@ -204,6 +204,15 @@ public class RWKManger : MonoBehaviour
 		// above leaves the task unsaved.
 		SaveLoad.dayTask[this.id - 1] = 1;
 		SaveLoad._instance.SaveDayTask(this.id - 1);
+	}
+
+	private int ParseAmount(UILabel label)
+	{
+		if (label == null || string.IsNullOrEmpty(label.text))
+		{
+			return 0;
+		}
+		return int.Parse(label.text);
 	}
 
 	/// <summary>
@@ -595,8 +604,14 @@ public class RWKManger : MonoBehaviour
 		this.target2.text = json["Target2"];
 		this.coinLabel.text = json["Jlsl1"];
 		this.chipLabel.text = json["Jlsl2"];
-		this.diamoundLabel.text = json["Jlsl3"];
-		this.sweepLabel.text = json["Jlsl4"];
+		if (this.diamoundLabel != null)
+		{
+			this.diamoundLabel.text = json["Jlsl3"];
+		}
+		if (this.sweepLabel != null)
+		{
+			this.sweepLabel.text = json["Jlsl4"];
+		}
 		this.name.text = json["RW"];
 		this.num1 = json["Trsl1"].AsInt;
 		this.num2 = json["Trsl2"].AsInt;
@@ -612,12 +627,12 @@ public class RWKManger : MonoBehaviour
 		{
 			UnityEngine.Object.Destroy(this.chipLabel.transform.parent.gameObject);
 		}
-		if (this.diamoundLabel.text == null && base.transform.Find("Grid/Diamond"))
+		if (this.diamoundLabel != null && this.diamoundLabel.text == null && base.transform.Find("Grid/Diamond"))
 		{
 			UnityEngine.Object.Destroy(this.diamoundLabel.transform.parent.gameObject);
 		}
 		// An empty sweep amount also removes its slot.
-		if ((this.sweepLabel.text == null && base.transform.Find("Grid/Chip")) || this.sweepLabel.text == string.Empty)
+		if (this.sweepLabel != null && ((this.sweepLabel.text == null && base.transform.Find("Grid/Chip")) || this.sweepLabel.text == string.Empty))
 		{
 			UnityEngine.Object.Destroy(this.sweepLabel.transform.parent.gameObject);
 		}
