@@ -166,6 +166,7 @@ public class ResurgenceManger : MonoBehaviour
             if (this.downtime <= 0)
             {
                 this.resutime.text = "[ff0000ff]" + 0 + "[ffffffff]秒后自动关闭"; 
+                this.OnToFail();
             }
 		}
 	}

@@ -63,7 +63,9 @@ namespace Game.Tests
 			Program.Input(RES + "Button/FuHuo");
 			Assert.NotNull(Program.Find("UI Root/Diamond/PromptUI"));
 			Assert.Equal((0f, 2), (Hp, SaveLoad.diamond));
-			Assert.Contains("UI Root/FailedUI/FailReason/Label: 失败原因:玩家死亡。", Program.Input(RES + "Button/ToFailed"));
+			// With the prompt closed the panel's countdown runs on, and at its end the panel closes itself: the level is lost.
+			Program.Input("UI Root/Diamond/PromptUI/Diamond/Button/close");
+			Assert.Contains("UI Root/FailedUI/FailReason/Label: 失败原因:玩家死亡。", Program.Input("wait 11"));
 		}
 
 		[Fact]
