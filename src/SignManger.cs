@@ -40,10 +40,12 @@ public class SignManger : MonoBehaviour {
 	}
 	void UpdateShow(){
 		//每日签到
-		if(System.DateTime.Now.Month == SaveLoad.month){
-			// Compares day numbers within the same month only, so a gap across a month boundary
-			// falls to the outer else and resets the streak.
-			if(System.DateTime.Now.Day - SaveLoad.day == 1){
+		System.DateTime yesterday = System.DateTime.Now.AddDays(-1);
+		bool signedYesterday = yesterday.Month == SaveLoad.month && yesterday.Day == SaveLoad.day;
+		if(System.DateTime.Now.Month == SaveLoad.month || signedYesterday){
+			// Extends the streak when the last sign-in was yesterday, also across a month boundary;
+			// any other gap resets the streak.
+			if(signedYesterday){
 				SaveLoad.lxqd ++;
 				// Streak is capped at 5; NowLX is pulled back to 4 so one streak reward stays
 				// claimable.
