@@ -132,7 +132,7 @@ public class StrengthenUI : MonoBehaviour {
     /// </summary>
     private GameObject go;
     //花费
-    private int ConsumeGold = 2000;
+    private int ConsumeGold = 1000;
     private int ConsumeChip = 1;
 
     /// <summary>
@@ -788,8 +788,8 @@ public class StrengthenUI : MonoBehaviour {
                 consume.SetActive(false);
                 useUpgrade.SetActive(true);
             }
-            btnUpgrade.defaultColor = Color.white;
-            btnUpgrade.enabled = true;
+            btnUpgrade.defaultColor = SaveLoad.weapon[weapon.ID - 1, 7] != 0 ? Color.white : Color.gray;
+            btnUpgrade.enabled = SaveLoad.weapon[weapon.ID - 1, 7] != 0;
         }
 
         // At level 3 this replaces the preview text that the click handler just set.

@@ -47,18 +47,18 @@ namespace Game.Tests
 		[Fact]
 		public void UpgradePromoteAndResetAWeapon()
 		{
-			Play.OnMain(("weaponDebris0", 12));
+			Play.OnMain(("weaponDebris0", 12), ("gold", 2500));
 			string s = "UI Root/UI/StrengthenUI/";
 			Program.Input("UI Root/UI/MainInf/Btn/Shop");
 			Program.Input(Card + "/BtnRight");
 			Program.Input(s + "WeaponShow/Component/Sights");
 			Program.Input(s + "Attribute/Upgrade");
 			Assert.Contains(s + "Attribute/Part/Now: 暴击率 6%", Program.Screen());
-			Assert.Equal(3000, SaveLoad.gold);
+			Assert.Equal(1500, SaveLoad.gold);
 			Assert.Equal(4, SaveLoad.chip);
-			// 4000 gold for the next level: not enough, the top-up page opens.
+			// 2000 gold for the next level: not enough, the top-up page opens.
 			Program.Input(s + "Attribute/Upgrade");
-			Assert.Equal(3000, SaveLoad.gold);
+			Assert.Equal(1500, SaveLoad.gold);
 			Assert.NotNull(Program.Find("UI Root/UI/TopUpUI"));
 			Program.Input(s + "Attribute/jinjie");
 			Assert.Equal(2, PlayerPrefs.GetInt("weaponStar0"));
