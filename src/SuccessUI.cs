@@ -534,6 +534,10 @@ public class SuccessUI : MonoBehaviour
                     if (99 == SaveLoad.LV && SaveLoad.Exp >= TopBar.playerLevel[SaveLoad.LV])
                     {
                         bar.value = 1f;
+                        if (!kai && !BackToLogin.enabled)
+                        {
+                            EXExp();
+                        }
                     }
                     else if (Mathf.Abs(bar.value - (float)SaveLoad.Exp / (float)TopBar.playerLevel[SaveLoad.LV]) >= 0.01f)
                     {
