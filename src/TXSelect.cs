@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Portrait picker with eight buttons TX1..TX8, numbered 1 to 8. Only Sure writes the choice to
-/// SaveLoad; Close just hides the screen.
+/// SaveLoad; Close drops the pick and hides the screen.
 /// </summary>
 public class TXSelect : MonoBehaviour {
     public GameObject roleInfo;
@@ -28,7 +28,7 @@ public class TXSelect : MonoBehaviour {
 
     /// <summary>
     /// Holds the last clicked portrait number (1-8). It is meaningful only while isDown is true,
-    /// which marks a click since the last confirm.
+    /// which marks a click since the last confirm or close.
     /// </summary>
     private int txSelect;
     private bool isDown;
@@ -229,6 +229,7 @@ public class TXSelect : MonoBehaviour {
 
     void OnCloseClick()
     {
+        isDown = false;
         gameObject.SetActive(false);
     }
 }
