@@ -374,8 +374,8 @@ public class VipManager : MonoBehaviour
             VipShow();
         }
 
-        // Uses vipNum and not vip here, so the grid snaps to the current tier's page.
-        grid.transform.localPosition = new Vector3(0 - 400 * (SaveLoad.vipNum - 1), 51.05f, 0);
+        // Uses vip here, so the grid snaps to the same page as the labels and arrows.
+        grid.transform.localPosition = new Vector3(0 - 400 * (vip - 1), 51.05f, 0);
         if (vip == 1)
         {
             btnLeft.gameObject.SetActive(false);
