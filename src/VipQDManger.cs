@@ -113,7 +113,7 @@ public class VipQDManger : MonoBehaviour {
 	/// 界面初始化
 	/// </summary>
 	public void OnKStartClick(){
-		for(int i=0;i<SaveLoad.vipNum;i++){
+		for(int i=0;i<SaveLoad.vipNum&&i<=SaveLoad.YLQVIP;i++){
 			gock[i].transform.Find("LQ").GetComponent<UIButton>().normalSprite="btn_buy1";
 			gock[i].transform.Find("LQ").GetComponent<UISprite>().spriteName="btn_buy1";
 			gock[i].transform.Find("LQ/Label").gameObject.SetActive(true);
@@ -220,6 +220,7 @@ public class VipQDManger : MonoBehaviour {
 		gock[i].transform.Find("LQ/Label1").gameObject.SetActive(true);
 		gock[i].transform.Find("LQ").GetComponent<UIButton>().enabled=false;
 		gock[i].transform.Find("LQ/dian").gameObject.SetActive(false);
+		OnKStartClick();
 	}
 	/// <summary>
 	/// Not started anywhere in this class.

@@ -117,6 +117,9 @@ namespace Game.Tests
 			Program.Input("UI Root/UI/TopBar/Return");
 			Program.Input("UI Root/UI/MainInf/Btn/Welfare");
 			Program.Input(Welfare + "Tabs/VIP");
+			// Tier 2 waits for tier 1: the day's claims are saved as a count.
+			Program.Input(Welfare + "VIP/Scroll View/Grid/VipWP(Clone)#2/LQ");
+			Assert.Equal(0, SaveLoad.YLQVIP);
 			Program.Input(Welfare + "VIP/Scroll View/Grid/VipWP(Clone)/LQ");
 			Program.Input(Sure);
 			Program.Input(Welfare + "VIP/Scroll View/Grid/VipWP(Clone)/LQ");
