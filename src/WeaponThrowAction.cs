@@ -23,13 +23,12 @@ public class WeaponThrowAction : BehaviorDesigner.Runtime.Tasks.Action
     }
 
     /// <summary>
-    /// Starts a new throw on every tick and never reports success or failure, so the tree must
-    /// abort this task after the first tick or it spawns one grenade per frame.
+    /// Starts one throw and reports success at once, so only one grenade is spawned per run.
     /// </summary>
     public override TaskStatus OnUpdate()
     {
         TrajectoryFire();
-        return TaskStatus.Running;
+        return TaskStatus.Success;
     }
 
 
