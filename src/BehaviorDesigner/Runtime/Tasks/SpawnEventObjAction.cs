@@ -41,7 +41,8 @@ namespace BehaviorDesigner.Runtime.Tasks
                     GameObject _obj = null;
                     if (EnemyPool && EnemyPool.isActiveAndEnabled)
                     {
-                        _obj = EnemyPool.Spawn(_sourceObj, pt.position, pt.rotation).gameObject;
+                        Transform _spawned = EnemyPool.Spawn(_sourceObj, pt.position, pt.rotation);
+                        if (_spawned != null) _obj = _spawned.gameObject;
                     }
                     if (_obj == null)
                     {
