@@ -113,7 +113,8 @@ public class TruckController2 : MonoBehaviour
             GameObject go = null;
             if (ThisSpawnPool)
             {
-                go = ThisSpawnPool.Spawn(SpawnEnemie, SpawnPoint.position, SpawnPoint.rotation).gameObject;
+                Transform spawned = ThisSpawnPool.Spawn(SpawnEnemie, SpawnPoint.position, SpawnPoint.rotation);
+                if (spawned != null) go = spawned.gameObject;
             }
             else
                 go = Spawner.Spawn(SpawnEnemie, SpawnPoint.position, SpawnPoint.rotation);
