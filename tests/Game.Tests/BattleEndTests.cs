@@ -1,4 +1,4 @@
-// B8 pause menu, B10 victory, B11 defeat, B13 story dialogue in battle, B14 analytics.
+// Pause menu, victory, defeat, story dialogue in battle, analytics.
 using System.Collections.Generic;
 using BehaviorDesigner.Runtime;
 using Host;

@@ -1,4 +1,4 @@
-// B1: role creation's confirm on a new save loads the first level; the battle scene is up with the
+// Role creation's confirm on a new save loads the first level; the battle scene is up with the
 // player, the HUD from the save and the first wave, and BackToLogin brings the menu back.
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// B3 enemies, B4 damage, B5 vehicles and scene events, B15 scan missions; the daily kill tasks.
+// Enemies, damage, vehicles and scene events, scan missions; the daily kill tasks.
 using System;
 using System.Collections.Generic;
 using BehaviorDesigner.Runtime;
@@ -49,7 +49,7 @@ namespace Game.Tests
 			return before - weapon.BulletsLeft;
 		}
 
-		// B3: the wave's soldiers take the cover spots of their spawn points and fire bursts at the player (his HP falls),
+		// The wave's soldiers take the cover spots of their spawn points and fire bursts at the player (his HP falls),
 		// throw grenades (the warning ring shows until the blast hurts him), and the medic restores a comrade he wounds.
 		[Fact]
 		public void EnemiesTakeCoverShootThrowGrenadesAndHeal()
@@ -77,7 +77,7 @@ namespace Game.Tests
 			Assert.Equal(300f, s.properties.hp);
 		}
 
-		// B4: the player swipes the sight onto a rifleman and taps Attack: the rifle's 60 on his body, x1.5 on his head,
+		// The player swipes the sight onto a rifleman and taps Attack: the rifle's 60 on his body, x1.5 on his head,
 		// until he dies: his tree ends and a ragdoll takes his place; the streak counter (its tree) shows the kills; an enemy's hit lowers the player's HP and lights the hurt direction.
 		[Fact]
 		public void BodyAndHeadHitsKillCountStreakRagdollAndHurtDirection()
@@ -144,7 +144,7 @@ namespace Game.Tests
 			Assert.Contains("UI Root/UI/TaskUI/Scroll View/RWK(Clone)/Trsl2: 1/10", screen);
 		}
 
-		// B5: the troop truck's tree opens its door (StartSpawnEnemies) after its camera move: it holds the waves and
+		// The troop truck's tree opens its door (StartSpawnEnemies) after its camera move: it holds the waves and
 		// drops a soldier once fewer than three enemies are up; the barrel's tree, once the rifleman of the near point
 		// holds the cover beside it, blows it up 20 s later and quakes the camera; the truck's weak point is sized for the rifle.
 		[Fact]
@@ -181,7 +181,7 @@ namespace Game.Tests
 			Assert.Equal(0.4f, truck.GetComponentInChildren<ParticleSystem>().startSize);
 		}
 
-		// B5: boss 2 from the boss page (map3 wave 4) meets the destroyer once the HUD is up: its bar and 4:00; its tree's
+		// Boss 2 from the boss page (map3 wave 4) meets the destroyer once the HUD is up: its bar and 4:00; its tree's
 		// skill shakes the camera, loops its skill sound and draws the weak-point lines until it stops; its death hides the bar and wins the fight.
 		[Fact]
 		public void BossSkillShakesTheCameraAndLoopsItsSound()
@@ -220,7 +220,7 @@ namespace Game.Tests
 			Assert.Equal(true, GlobalVariables.Instance.GetVariable("IsGameResult").GetValue());	// its wave cleared
 		}
 
-		// B15: level 6 hunts a leader among six riflemen: the sight on a rifleman scans "not a match", off him the scan
+		// Level 6 hunts a leader among six riflemen: the sight on a rifleman scans "not a match", off him the scan
 		// closes, on the leader it reads "match", and shooting him dead wins the level.
 		[Fact]
 		public void ScanFindsTheLeaderAndKillingHimWins()
@@ -250,7 +250,7 @@ namespace Game.Tests
 			Assert.Equal(true, GlobalVariables.Instance.GetVariable("IsGameResult").GetValue());
 		}
 
-		// B5: the truck's entrance, a camera move, turns the camera to it and blocks the player's buttons (a grenade tap
+		// The truck's entrance, a camera move, turns the camera to it and blocks the player's buttons (a grenade tap
 		// does nothing) until it is over, 2 s after the story dialogue closed.
 		[Fact]
 		public void CameraMoveBlocksThePlayersButtonsUntilOver()

@@ -1,4 +1,4 @@
-// M5 level select, M6 chapter star boxes, M7 sweep, M25 boss challenge, M26 PvP arena.
+// Level select, chapter star boxes, sweep, boss challenge, PvP arena.
 using System;
 using Host;
 using UnityEngine;

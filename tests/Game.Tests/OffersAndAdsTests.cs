@@ -1,4 +1,4 @@
-// M12 paid offers, M13 reward ads, M29 more-apps banner, M23 CD key, M20 top-up rebate, M21 card flip: through the
+// Paid offers, reward ads, more-apps banner, CD key, top-up rebate, card flip: through the
 // billing, ads and more-apps stand-ins (unpaid, nothing shown unless a test says so).
 using System;
 using GSM.MoreAppsPage;

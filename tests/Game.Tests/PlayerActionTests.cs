@@ -1,4 +1,4 @@
-// B2 player actions, B6 battle items, B7 ally soldier.
+// Player actions, battle items, ally soldier.
 using System;
 using System.Linq;
 using BehaviorDesigner.Runtime.Tasks;
@@ -26,7 +26,7 @@ namespace Game.Tests
 			Program.Input("wait 2");	// the truck's entrance: the camera move holds the player's buttons
 		}
 
-		// B2: fire the rifle with taps on the attack button, reload, swap to the sniper and empty it, take and leave
+		// Fire the rifle with taps on the attack button, reload, swap to the sniper and empty it, take and leave
 		// cover, throw both grenades.
 		[Fact]
 		public void PlayerFiresReloadsSwapsTakesCoverAndThrowsGrenades()
@@ -77,7 +77,7 @@ namespace Game.Tests
 			Assert.Equal(2, SaveLoad.SYSL);
 		}
 
-		// B6: medkit, airstrike, buying airstrikes with gold; the grenade pack without the diamonds.
+		// Medkit, airstrike, buying airstrikes with gold; the grenade pack without the diamonds.
 		[Fact]
 		public void MedkitAirstrikeAndBuyingMoreInBattle()
 		{
@@ -116,7 +116,7 @@ namespace Game.Tests
 			Assert.Equal(30, SaveLoad.diamond);
 		}
 
-		// B7: a squad ally in the PvP match.
+		// A squad ally in the PvP match.
 		[Fact]
 		public void AllySoldierTargetsARivalAndFiresBesideThePlayer()
 		{

@@ -1,4 +1,4 @@
-// B9 revive after death (free, for diamonds or an ad, refused without diamonds; PvP: countdown, the revive spot and the fighters' revive boxes), B12 PvP battle and results table, and what it writes to the save (points, wins, losses).
+// Revive after death (free, for diamonds or an ad, refused without diamonds; PvP: countdown, the revive spot and the fighters' revive boxes), PvP battle and results table, and what it writes to the save (points, wins, losses).
 using System;
 using System.Linq;
 using Host;

@@ -1,4 +1,4 @@
-// M14 daily sign-in, M15 streak and cumulative gifts, M16 seven-day gifts, M17 VIP, M18 week/month cards, M19 daily tasks.
+// Daily sign-in, streak and cumulative gifts, seven-day gifts, VIP, week/month cards, daily tasks.
 using System;
 using Host;
 using UnityEngine;

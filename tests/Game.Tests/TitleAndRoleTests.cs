@@ -1,4 +1,4 @@
-// M1 title, M2 save reset, M3 role creation, M4 top bar, M24 role info, M27 guide dialogue.
+// Title, save reset, role creation, top bar, role info, guide dialogue.
 using System;
 using Host;
 using UnityEngine;

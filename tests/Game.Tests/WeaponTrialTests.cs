@@ -1,4 +1,4 @@
-// M28: the battle's weapon trial offer (UI Root/TyrOut). Nothing in src opens it: the battle's Behavior Designer tree
+// The battle's weapon trial offer (UI Root/TyrOut). Nothing in src opens it: the battle's Behavior Designer tree
 // (missing asset) would, so the test switches the scene's page on as the tree would, then plays it as a player.
 using Host;
 using UnityEngine;

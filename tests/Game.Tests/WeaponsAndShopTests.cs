@@ -1,4 +1,4 @@
-// M8 level start, M9 arsenal, M10 weapon upgrades, M11 armour, M30 item shop, M22 lucky draw.
+// Level start, arsenal, weapon upgrades, armour, item shop, lucky draw.
 using Host;
 using UnityEngine;
 using Xunit;
