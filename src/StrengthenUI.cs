@@ -435,13 +435,13 @@ public class StrengthenUI : MonoBehaviour {
         DotShow(weapon.GunstockLevel, btnGunstock);
     }
     /// <summary>
-    /// Red dot on a part when it is below level 3 and gold is at least (lv + 1) * 1000 and chips
-    /// are at least lv + 1. Example: lv 1 needs 2000 gold and 2 chips. It ignores ConsumeGold and
-    /// free upgrades.
+    /// Red dot on a part when it is below level 3 and gold is at least (lv + 1) * ConsumeGold and
+    /// chips are at least lv + 1. Example: lv 1 needs 2000 gold and 2 chips. It ignores free
+    /// upgrades.
     /// </summary>
     void DotShow(int lv, UIButton btn)
     {
-        if (lv < 3 && SaveLoad.gold >= (lv + 1) * 1000 && SaveLoad.chip >= (lv + 1))
+        if (lv < 3 && SaveLoad.gold >= (lv + 1) * ConsumeGold && SaveLoad.chip >= (lv + 1))
         {
             btn.transform.Find("dian").gameObject.SetActive(true);
         }
