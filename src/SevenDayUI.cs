@@ -162,7 +162,7 @@ public class SevenDayUI : MonoBehaviour {
         }
         switch (SaveLoad.SevenDaySign)
         {
-            case (int)(1):
+            case 1:
 
                 TopBar._instance.OnGold(num[0] * 2);
                 GetTS.type[0] = "金币";
@@ -171,7 +171,7 @@ public class SevenDayUI : MonoBehaviour {
                 TopBar._instance.TS.SetActive(true);
 
                 break;
-            case (int)(2):
+            case 2:
                 // The weapon array uses a zero-based row, so weapon 11 is row 10. SaveWeapon and
                 // haveWeaponList take the id 11 itself. If the weapon is already owned, fragments
                 // are given instead.
@@ -192,7 +192,7 @@ public class SevenDayUI : MonoBehaviour {
 
                 TopBar._instance.TS.SetActive(true);
                 break;
-            case (int)(3):
+            case 3:
                 // Sex 1 unlocks role slot 1 and sex 2 unlocks slot 0. Any other value unlocks no
                 // role, but the popup still opens.
                 if (SaveLoad.sex == 1)
@@ -212,7 +212,7 @@ public class SevenDayUI : MonoBehaviour {
 
                 TopBar._instance.TS.SetActive(true);
                 break;
-            case (int)(4):
+            case 4:
 
                 TopBar._instance.OnDiamond(num[3] * 2);
                 GetTS.type[0] = "钻石";
@@ -220,7 +220,7 @@ public class SevenDayUI : MonoBehaviour {
 
                 TopBar._instance.TS.SetActive(true);
                 break;
-            case (int)(5):
+            case 5:
                 SaveLoad.weaponDebris[0] += 30*2;
                 SaveLoad.SaveWeaponDebris(0);
                 GetTS.num[0] = 30*2;
@@ -230,7 +230,7 @@ public class SevenDayUI : MonoBehaviour {
 
                 TopBar._instance.TS.SetActive(true);
                 break;
-            case (int)(6):
+            case 6:
 
                 TopBar._instance.OnDiamond(num[5] * 2);
                 GetTS.type[0] = "钻石";
@@ -238,7 +238,7 @@ public class SevenDayUI : MonoBehaviour {
 
                 TopBar._instance.TS.SetActive(true);
                 break;
-            case (int)(7):
+            case 7:
                 if (SaveLoad.weapon[3, 7] == 0)
                 {
 
@@ -272,7 +272,7 @@ public class SevenDayUI : MonoBehaviour {
         // SevenDaySign already holds the new count here, so case N is day N.
         switch (SaveLoad.SevenDaySign)
         {
-            case (int)(1):
+            case 1:
 
                 TopBar._instance.OnGold(num[0]);
                 GetTS.type[0] = "金币";
@@ -281,7 +281,7 @@ public class SevenDayUI : MonoBehaviour {
                 TopBar._instance.TS.SetActive(true);
 
                 break;
-            case (int)(2):
+            case 2:
                 // Weapon 11 sits in row 10 of the weapon array. If it is already owned, 10
                 // fragments are given instead.
                 if (SaveLoad.weapon[10, 7] == 0)
@@ -301,7 +301,7 @@ public class SevenDayUI : MonoBehaviour {
 
                 TopBar._instance.TS.SetActive(true);
                 break;
-            case (int)(3):
+            case 3:
                 if (SaveLoad.sex == 1)
                 {
                     SaveLoad.role[1] = 1;
@@ -319,7 +319,7 @@ public class SevenDayUI : MonoBehaviour {
 
                 TopBar._instance.TS.SetActive(true);
                 break;
-            case (int)(4):
+            case 4:
 
                 TopBar._instance.OnDiamond(num[3]);
                 GetTS.type[0] = "钻石";
@@ -327,7 +327,7 @@ public class SevenDayUI : MonoBehaviour {
 
                 TopBar._instance.TS.SetActive(true);
                 break;
-            case (int)(5):
+            case 5:
                 SaveLoad.weaponDebris[0] += 30;
                 SaveLoad.SaveWeaponDebris(0);
                 GetTS.num[0] = 30;
@@ -337,7 +337,7 @@ public class SevenDayUI : MonoBehaviour {
 
                 TopBar._instance.TS.SetActive(true);
                 break;
-            case (int)(6):
+            case 6:
 
                 TopBar._instance.OnDiamond(num[5]);
                 GetTS.type[0] = "钻石";
@@ -345,7 +345,7 @@ public class SevenDayUI : MonoBehaviour {
 
                 TopBar._instance.TS.SetActive(true);
                 break;
-            case (int)(7):
+            case 7:
                 // Weapon 4 sits in row 3. If it is already owned, 10 fragments go to debris slot
                 // 3.
                 if (SaveLoad.weapon[3, 7] == 0)

@@ -11,7 +11,7 @@ public class ShieldManger : MonoBehaviour
 	private void Update()
 	{
 		// Checks each link in the chain for null before reading the weapon id.
-		if ((UnityEngine.Object)PlayerController.instance != null && (UnityEngine.Object)PlayerController.instance.properties != null && PlayerController.instance.properties.CurrentSelectedWeapon != null)
+		if (PlayerController.instance != null && PlayerController.instance.properties != null && PlayerController.instance.properties.CurrentSelectedWeapon != null)
 		{
 			// Weapons 12 and 15 turn the shield collider off; every other weapon turns it back on.
 			if (PlayerController.instance.properties.CurrentSelectedWeapon.WeaponDataId == 12 || PlayerController.instance.properties.CurrentSelectedWeapon.WeaponDataId == 15)

@@ -112,12 +112,12 @@ public class SuccessUI : MonoBehaviour
         BackToLogin.gameObject.GetComponent<UISprite>().color = Color.gray;
         BackToLogin2.enabled = false;
         BackToLogin2.gameObject.GetComponent<UISprite>().color = Color.gray;
-        ShardLabel = ((Component)BackToLogin2.transform.Find("Label")).GetComponent<UILabel>();
+        ShardLabel = BackToLogin2.transform.Find("Label").GetComponent<UILabel>();
         properties = PlayerController.instance.playerProperties;
         // Global clicks and touch input are switched off while this screen is shown.
         UIControl.UIClickEnable = false;
         EasyTouchManager.IsEnable = false;
-        if ((Object)BGM != (Object)null)
+        if (BGM != null)
         {
             BGM.Stop();
         }
@@ -214,46 +214,46 @@ public class SuccessUI : MonoBehaviour
                 LabelsAdvAward2[1].text = inv2.GkScram1;
                 LabelsAdvAward2[0].text = inv2.GkScram2;
                 diamond = inv2.GkScram3;
-                ((Component)StarsTarget[0].transform.parent.Find("Label")).GetComponent<UILabel>().text = inv2.GkTarget1;
+                StarsTarget[0].transform.parent.Find("Label").GetComponent<UILabel>().text = inv2.GkTarget1;
                 // The label format follows the goal type: 2 is seconds, 3 is a percentage, 1 is
                 // the bare text, and every other type is a count shown as X.
                 if (inv2.Goal2 == 2)
                 {
-                    ((Component)StarsTarget[1].transform.parent.Find("Label")).GetComponent<UILabel>().text = inv2.GkTarget2 + "  [00ff00]" + inv2.Num2 + "秒";
+                    StarsTarget[1].transform.parent.Find("Label").GetComponent<UILabel>().text = inv2.GkTarget2 + "  [00ff00]" + inv2.Num2 + "秒";
                 }
                 else if (inv2.Goal2 == 3)
                 {
-                    ((Component)StarsTarget[1].transform.parent.Find("Label")).GetComponent<UILabel>().text = inv2.GkTarget2 + "  [00ff00]" + inv2.Num2 + "%";
+                    StarsTarget[1].transform.parent.Find("Label").GetComponent<UILabel>().text = inv2.GkTarget2 + "  [00ff00]" + inv2.Num2 + "%";
                 }
                 else if (inv2.Goal2 == 1)
                 {
-                    ((Component)StarsTarget[1].transform.parent.Find("Label")).GetComponent<UILabel>().text = inv2.GkTarget2;
+                    StarsTarget[1].transform.parent.Find("Label").GetComponent<UILabel>().text = inv2.GkTarget2;
                 }
                 else
                 {
-                    ((Component)StarsTarget[1].transform.parent.Find("Label")).GetComponent<UILabel>().text = inv2.GkTarget2 + "  [00ff00]X" + inv2.Num2;
+                    StarsTarget[1].transform.parent.Find("Label").GetComponent<UILabel>().text = inv2.GkTarget2 + "  [00ff00]X" + inv2.Num2;
                 }
                 if (inv2.Goal3 == 2)
                 {
-                    ((Component)StarsTarget[2].transform.parent.Find("Label")).GetComponent<UILabel>().text = inv2.GkTarget3 + "  [00ff00]" + inv2.Num3 + "秒";
+                    StarsTarget[2].transform.parent.Find("Label").GetComponent<UILabel>().text = inv2.GkTarget3 + "  [00ff00]" + inv2.Num3 + "秒";
                 }
                 else if (inv2.Goal3 == 3)
                 {
-                    ((Component)StarsTarget[2].transform.parent.Find("Label")).GetComponent<UILabel>().text = inv2.GkTarget3 + "  [00ff00]" + inv2.Num3 + "%";
+                    StarsTarget[2].transform.parent.Find("Label").GetComponent<UILabel>().text = inv2.GkTarget3 + "  [00ff00]" + inv2.Num3 + "%";
                 }
                 else if (inv2.Goal3 == 1)
                 {
-                    ((Component)StarsTarget[2].transform.parent.Find("Label")).GetComponent<UILabel>().text = inv2.GkTarget3;
+                    StarsTarget[2].transform.parent.Find("Label").GetComponent<UILabel>().text = inv2.GkTarget3;
                 }
                 else
                 {
-                    ((Component)StarsTarget[2].transform.parent.Find("Label")).GetComponent<UILabel>().text = inv2.GkTarget3 + "  [00ff00]X" + inv2.Num3;
+                    StarsTarget[2].transform.parent.Find("Label").GetComponent<UILabel>().text = inv2.GkTarget3 + "  [00ff00]X" + inv2.Num3;
                 }
                 if (SaveLoad.TSGK)
                 {
-                    ((Component)StarsTarget[0].transform.parent.Find("Label")).GetComponent<UILabel>().text = "战斗胜利";
-                    ((Component)StarsTarget[1].transform.parent.Find("Label")).GetComponent<UILabel>().text = "战斗胜利";
-                    ((Component)StarsTarget[2].transform.parent.Find("Label")).GetComponent<UILabel>().text = "战斗胜利";
+                    StarsTarget[0].transform.parent.Find("Label").GetComponent<UILabel>().text = "战斗胜利";
+                    StarsTarget[1].transform.parent.Find("Label").GetComponent<UILabel>().text = "战斗胜利";
+                    StarsTarget[2].transform.parent.Find("Label").GetComponent<UILabel>().text = "战斗胜利";
                 }
                 // Entries 51–59 grant the second and third stars with no condition. The switches
                 // below can then only set stars that are already set.
@@ -369,43 +369,43 @@ public class SuccessUI : MonoBehaviour
                 Checkpoint0 checkpoint0 = (Checkpoint0)hash3.GetDataByID(GameConst.showWaveIndex);
                 LabelsAdvAward2[1].text = "" + checkpoint0.Exp;
                 LabelsAdvAward2[0].text = "" + checkpoint0.gold;
-                ((Component)StarsTarget[0].transform.parent.Find("Label")).GetComponent<UILabel>().text = "战斗胜利";
+                StarsTarget[0].transform.parent.Find("Label").GetComponent<UILabel>().text = "战斗胜利";
                 if (checkpoint0.goal2 == 2)
                 {
-                    ((Component)StarsTarget[1].transform.parent.Find("Label")).GetComponent<UILabel>().text = gkTarget[checkpoint0.goal2 - 1] + "  [00ff00]" + checkpoint0.num2 + "秒";
+                    StarsTarget[1].transform.parent.Find("Label").GetComponent<UILabel>().text = gkTarget[checkpoint0.goal2 - 1] + "  [00ff00]" + checkpoint0.num2 + "秒";
                 }
                 else if (checkpoint0.goal2 == 1)
                 {
-                    ((Component)StarsTarget[1].transform.parent.Find("Label")).GetComponent<UILabel>().text = gkTarget[checkpoint0.goal2 - 1];
+                    StarsTarget[1].transform.parent.Find("Label").GetComponent<UILabel>().text = gkTarget[checkpoint0.goal2 - 1];
                 }
                 else if (checkpoint0.goal2 == 3)
                 {
-                    ((Component)StarsTarget[1].transform.parent.Find("Label")).GetComponent<UILabel>().text = gkTarget[checkpoint0.goal2 - 1] + "  [00ff00]" + checkpoint0.num2 + "%";
+                    StarsTarget[1].transform.parent.Find("Label").GetComponent<UILabel>().text = gkTarget[checkpoint0.goal2 - 1] + "  [00ff00]" + checkpoint0.num2 + "%";
                 }
                 else
                 {
-                    ((Component)StarsTarget[1].transform.parent.Find("Label")).GetComponent<UILabel>().text = gkTarget[checkpoint0.goal2 - 1] + "  [00ff00]X" + checkpoint0.num2;
+                    StarsTarget[1].transform.parent.Find("Label").GetComponent<UILabel>().text = gkTarget[checkpoint0.goal2 - 1] + "  [00ff00]X" + checkpoint0.num2;
                 }
                 if (checkpoint0.goal3 == 2)
                 {
-                    ((Component)StarsTarget[2].transform.parent.Find("Label")).GetComponent<UILabel>().text = gkTarget[checkpoint0.goal3 - 1] + "  [00ff00]" + checkpoint0.num3 + "秒";
+                    StarsTarget[2].transform.parent.Find("Label").GetComponent<UILabel>().text = gkTarget[checkpoint0.goal3 - 1] + "  [00ff00]" + checkpoint0.num3 + "秒";
                 }
                 else if (checkpoint0.goal3 == 1)
                 {
-                    ((Component)StarsTarget[2].transform.parent.Find("Label")).GetComponent<UILabel>().text = gkTarget[checkpoint0.goal3 - 1];
+                    StarsTarget[2].transform.parent.Find("Label").GetComponent<UILabel>().text = gkTarget[checkpoint0.goal3 - 1];
                 }
                 else if (checkpoint0.goal3 == 3)
                 {
-                    ((Component)StarsTarget[2].transform.parent.Find("Label")).GetComponent<UILabel>().text = gkTarget[checkpoint0.goal3 - 1] + "  [00ff00]" + checkpoint0.num3 + "%";
+                    StarsTarget[2].transform.parent.Find("Label").GetComponent<UILabel>().text = gkTarget[checkpoint0.goal3 - 1] + "  [00ff00]" + checkpoint0.num3 + "%";
                 }
                 else
                 {
-                    ((Component)StarsTarget[2].transform.parent.Find("Label")).GetComponent<UILabel>().text = gkTarget[checkpoint0.goal3 - 1] + "  [00ff00]X" + checkpoint0.num3;
+                    StarsTarget[2].transform.parent.Find("Label").GetComponent<UILabel>().text = gkTarget[checkpoint0.goal3 - 1] + "  [00ff00]X" + checkpoint0.num3;
                 }
                 SaveLoad._instance.SaveGuide();
             }
             LBLevel.text = "LV." + SaveLoad.LV;
-            bar = ((Component)LBLevel.transform.Find("BarBg")).GetComponent<UISlider>();
+            bar = LBLevel.transform.Find("BarBg").GetComponent<UISlider>();
             // The bar starts from the experience held before this win. Exp is raised only
             // afterwards, so FixedUpdate animates from the old value up to the new one. For
             // example, 50 of 200 starts the bar at 0.25.
@@ -841,7 +841,7 @@ public class SuccessUI : MonoBehaviour
         stringBuilder.Append("X" + diamond);
         WeapTXManger._instance.ShowUpdate(diamond, "钻石");
         AdvAward1[0].spriteName = "钻石";
-        ((Component)AdvAward1[0].transform.parent.gameObject.transform.Find("Name")).GetComponent<UILabel>().text = stringBuilder.ToString();
+        AdvAward1[0].transform.parent.gameObject.transform.Find("Name").GetComponent<UILabel>().text = stringBuilder.ToString();
         // The sprite is shown at half its atlas size.
         AdvAward1[0].width = AdvAward1[0].GetAtlasSprite().width / 2;
         AdvAward1[0].height = AdvAward1[0].GetAtlasSprite().height / 2;
@@ -876,7 +876,7 @@ public class SuccessUI : MonoBehaviour
                     stringBuilder.Append("X1");
                     WeapTXManger._instance.ShowUpdate(10, weaponID.ToString());
                     AdvAward1[0].spriteName = weaponID.ToString();
-                    ((Component)AdvAward1[0].transform.parent.gameObject.transform.Find("Name")).GetComponent<UILabel>().text = stringBuilder.ToString();
+                    AdvAward1[0].transform.parent.gameObject.transform.Find("Name").GetComponent<UILabel>().text = stringBuilder.ToString();
                 }
                 else
                 {
@@ -886,7 +886,7 @@ public class SuccessUI : MonoBehaviour
                     stringBuilder.Append("组件X3");
                     WeapTXManger._instance.ShowUpdate(3, weaponID.ToString());
                     AdvAward1[0].spriteName = weaponID.ToString();
-                    ((Component)AdvAward1[0].transform.parent.gameObject.transform.Find("Name")).GetComponent<UILabel>().text = stringBuilder.ToString();
+                    AdvAward1[0].transform.parent.gameObject.transform.Find("Name").GetComponent<UILabel>().text = stringBuilder.ToString();
                 }
                 break;
             case 2:
@@ -896,7 +896,7 @@ public class SuccessUI : MonoBehaviour
                 stringBuilder.Append("组件X1");
                 WeapTXManger._instance.ShowUpdate(1, weaponID.ToString());
                 AdvAward1[0].spriteName = weaponID.ToString();
-                ((Component)AdvAward1[0].transform.parent.gameObject.transform.Find("Name")).GetComponent<UILabel>().text = stringBuilder.ToString();
+                AdvAward1[0].transform.parent.gameObject.transform.Find("Name").GetComponent<UILabel>().text = stringBuilder.ToString();
                 break;
             case 3:
                 // Each of the six consumables is equally likely.
@@ -908,7 +908,7 @@ public class SuccessUI : MonoBehaviour
                         stringBuilder.Append("X1");
                         WeapTXManger._instance.ShowUpdate(1, "医疗包");
                         AdvAward1[0].spriteName = "医疗包";
-                        ((Component)AdvAward1[0].transform.parent.gameObject.transform.Find("Name")).GetComponent<UILabel>().text = stringBuilder.ToString();
+                        AdvAward1[0].transform.parent.gameObject.transform.Find("Name").GetComponent<UILabel>().text = stringBuilder.ToString();
                         break;
                     case 1:
                         stringBuilder.Append("【");
@@ -916,7 +916,7 @@ public class SuccessUI : MonoBehaviour
                         stringBuilder.Append("X1");
                         WeapTXManger._instance.ShowUpdate(1, "火力压制");
                         AdvAward1[0].spriteName = "火力压制";
-                        ((Component)AdvAward1[0].transform.parent.gameObject.transform.Find("Name")).GetComponent<UILabel>().text = stringBuilder.ToString();
+                        AdvAward1[0].transform.parent.gameObject.transform.Find("Name").GetComponent<UILabel>().text = stringBuilder.ToString();
                         break;
                     case 2:
                         stringBuilder.Append("【");
@@ -924,7 +924,7 @@ public class SuccessUI : MonoBehaviour
                         stringBuilder.Append("X1");
                         WeapTXManger._instance.ShowUpdate(1, "手雷");
                         AdvAward1[0].spriteName = "手雷";
-                        ((Component)AdvAward1[0].transform.parent.gameObject.transform.Find("Name")).GetComponent<UILabel>().text = stringBuilder.ToString();
+                        AdvAward1[0].transform.parent.gameObject.transform.Find("Name").GetComponent<UILabel>().text = stringBuilder.ToString();
                         break;
                     case 3:
                         stringBuilder.Append("【");
@@ -932,7 +932,7 @@ public class SuccessUI : MonoBehaviour
                         stringBuilder.Append("X1");
                         WeapTXManger._instance.ShowUpdate(1, "强化芯片");
                         AdvAward1[0].spriteName = "强化芯片";
-                        ((Component)AdvAward1[0].transform.parent.gameObject.transform.Find("Name")).GetComponent<UILabel>().text = stringBuilder.ToString();
+                        AdvAward1[0].transform.parent.gameObject.transform.Find("Name").GetComponent<UILabel>().text = stringBuilder.ToString();
                         break;
                     case 4:
                         stringBuilder.Append("【");
@@ -940,7 +940,7 @@ public class SuccessUI : MonoBehaviour
                         stringBuilder.Append("X5");
                         WeapTXManger._instance.ShowUpdate(5, "扫荡券");
                         AdvAward1[0].spriteName = "扫荡券";
-                        ((Component)AdvAward1[0].transform.parent.gameObject.transform.Find("Name")).GetComponent<UILabel>().text = stringBuilder.ToString();
+                        AdvAward1[0].transform.parent.gameObject.transform.Find("Name").GetComponent<UILabel>().text = stringBuilder.ToString();
                         break;
                     case 5:
                         stringBuilder.Append("【");
@@ -948,7 +948,7 @@ public class SuccessUI : MonoBehaviour
                         stringBuilder.Append("X500");
                         WeapTXManger._instance.ShowUpdate(500, "金币");
                         AdvAward1[0].spriteName = "金币1";
-                        ((Component)AdvAward1[0].transform.parent.gameObject.transform.Find("Name")).GetComponent<UILabel>().text = stringBuilder.ToString();
+                        AdvAward1[0].transform.parent.gameObject.transform.Find("Name").GetComponent<UILabel>().text = stringBuilder.ToString();
                         break;
                 }
                 AdvAward1[0].width = AdvAward1[0].GetAtlasSprite().width / 2;

@@ -40,7 +40,7 @@ namespace LoaderLib.Datas
 		public object GetDataByID(int id)
 		{
 			T row;
-			return data.TryGetValue(id, out row) ? (object)row : null;
+			return data.TryGetValue(id, out row) ? row : null;
 		}
 	}
 }
