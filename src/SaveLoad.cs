@@ -175,7 +175,8 @@ public class SaveLoad : MonoBehaviour
 	/// </summary>
 	static void NewDay(DateTime now)
 	{
-		if (now.Month == month && now.Day - day == 1)
+		DateTime yesterday = now.AddDays(-1);
+		if (yesterday.Month == month && yesterday.Day == day)
 		{
 			lxqd = Math.Min(lxqd + 1, 5);
 			if (NowLX >= 5)

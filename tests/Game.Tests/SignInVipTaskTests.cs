@@ -1,5 +1,6 @@
 // Daily sign-in, streak and cumulative gifts, seven-day gifts, VIP, week/month cards, daily tasks.
 using System;
+using System.Reflection;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -74,6 +75,13 @@ namespace Game.Tests
 			Assert.Contains(SignIn + "addup/AddUp/btnLabel: 目标奖励已领取", screen);
 			Assert.Equal(1, SaveLoad.weapon[1, 7]);
 			Assert.Equal(new[] { 1, 0, 0 }, SaveLoad.SignInGiftGet);
+
+			// Last signed in on 30 November, started again on 1 December: the streak goes on across the month.
+			SaveLoad.month = 11;
+			SaveLoad.day = 30;
+			SaveLoad.lxqd = 2;
+			typeof(SaveLoad).GetMethod("NewDay", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new DateTime(2026, 12, 1) });
+			Assert.Equal(3, PlayerPrefs.GetInt("lxqd"));
 		}
 
 		[Fact]
