@@ -229,7 +229,7 @@ public class WeaponUI : MonoBehaviour
         if (Input.GetMouseButtonDown(0) && lastChallengeNum != 0)
         {
             lastChallengeNum = 0;
-            btnMainChange.transform.Find("Sprite").gameObject.SetActive(false);
+            btnMainStrengthen.transform.Find("Sprite").gameObject.SetActive(false);
             btn2.transform.Find("Sprite").gameObject.SetActive(false);           
         }
     }
@@ -958,6 +958,7 @@ public class WeaponUI : MonoBehaviour
         {
             SaveLoad.guide++;
             dialogueUI.SetActive(false);
+            SaveLoad.IsOneFail = 1;
             SaveLoad.SaveIsOneFail();
         }
         this.gameObject.SetActive(false);

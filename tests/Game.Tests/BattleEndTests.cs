@@ -132,6 +132,20 @@ namespace Game.Tests
 			Assert.Equal(28, PlayerPrefs.GetInt("energy"));
 			Assert.Contains("UI Root/UI/WeaponUI/MainWeapon/Name/Name: 【 猎豹 】", Program.Input("UI Root/FailedUI/NeedSwap"));
 			Assert.Contains("UI Root/UI/TopBar/Energy/Label: 28/30", Program.Screen());
+
+			// The guide's step to the upgrade page ends the first defeat: the next one leaves the way back open, and the
+			// swap lights the upgrade button until the next tap.
+			Program.Input("UI Root/UI/WeaponUI/MainWeapon/Strengthen");
+			Program.Input("UI Root/UI/TopBar/Return");
+			Program.Input("UI Root/UI/WeaponUI/Challenge");
+			Program.Input("wait 3");
+			CloseDialogue();
+			EndBattle(false);
+			Assert.True(Program.Find("UI Root/FailedUI/BackToLogin").GetComponent<UIButton>().enabled);
+			Program.Input("UI Root/FailedUI/NeedSwap");
+			Assert.NotNull(Program.Find("UI Root/UI/WeaponUI/MainWeapon/Strengthen/Sprite"));
+			Program.Input("UI Root/UI/WeaponUI/MainWeapon/Name");
+			Assert.Null(Program.Find("UI Root/UI/WeaponUI/MainWeapon/Strengthen/Sprite"));
 		}
 
 		[Fact]
