@@ -327,11 +327,12 @@ public class SDManger : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Marks the sweep guide as seen. Closing destroys the grid, and OnEnable makes a new one.
+	/// Marks the sweep guide as seen, in the save. Closing destroys the grid, and OnEnable makes a new one.
 	/// </summary>
 	public void Close()
 	{
 		SaveLoad.isSD = 1;
+		SaveLoad._instance.SaveIsSD();
 		base.gameObject.SetActive(false);
 		UnityEngine.Object.Destroy(this.gri.gameObject);
 		if (this.dialogueUI.activeSelf)

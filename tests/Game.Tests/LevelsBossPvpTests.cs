@@ -93,8 +93,10 @@ namespace Game.Tests
 		[Fact]
 		public void SweepNeedsThreeStarsAndSpendsATicketAndEnergy()
 		{
-			StartSaved(("Levels_NowGKStart", 3), ("Xingxing0_0", 1), ("Xingxing0_1", 1), ("Xingxing0_2", 1), ("Xingxing1_0", 1));
-			Program.Input("UI Root/UI/MainInf/Btn/CG");
+			// The first sweep: the guide's line on sweeping shows until the sweep page is closed, also after a restart.
+			Play.Saved(() => { Play.SignedInToday(); PlayerPrefs.SetInt("isSD", 0); }, ("Levels_NowGKStart", 3), ("Xingxing0_0", 1), ("Xingxing0_1", 1), ("Xingxing0_2", 1), ("Xingxing1_0", 1));
+			Program.Input("UI Root/UI/Logo/Panel/start");
+			Assert.Contains("UI Root/UI/DialogueUI/dialogue/txt: 关卡已经三星通关，您可以选择扫荡关卡！", Program.Input("UI Root/UI/MainInf/Btn/CG"));
 			Program.Input(GK + "QY/Bg1/2");
 			Program.Input(GK + "SD");
 			Assert.NotNull(Program.Find("UI Root/UI/Levels/TS"));
@@ -113,6 +115,10 @@ namespace Game.Tests
 			Assert.NotNull(Program.Find("UI Root/UI/PromptUI"));
 			Assert.Equal("扫荡券", TopBar.addType);
 			Assert.Equal(4, SaveLoad.SDJ);
+			Program.Input("UI Root/UI/Levels/SD/close");
+			Play.Relaunch();
+			Program.Input("UI Root/UI/Logo/Panel/start");
+			Assert.DoesNotContain("DialogueUI", Program.Input("UI Root/UI/MainInf/Btn/CG"));
 		}
 
 		[Fact]
