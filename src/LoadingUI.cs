@@ -39,11 +39,11 @@ public class LoadingUI : MonoBehaviour
 
     }
     /// <summary>
-    /// Static, so eight flags are shared across every instance and scene. Enable sets them all back
+    /// Static, so eight flags are shared across every instance and scene. OnEnable sets them all back
     /// to false.
     /// </summary>
     public static bool[] IsSmash = new bool[8];
-    void Enable()//初始化
+    void OnEnable()//初始化
     {
         for (int i = 0; i < 8; i++)
         {

@@ -12,7 +12,7 @@ namespace Game.Tests
 	public class EnemyAndDamageTests
 	{
 		/// <summary> A saved player past the tutorial, the levels before this one cleared, in its battle with the story dialogue closed. </summary>
-		static void StartLevel(int level)
+		static void StartLevel(int level, params (string key, int value)[] prefs)
 		{
 			Play.Saved(() =>
 			{
@@ -20,14 +20,20 @@ namespace Game.Tests
 				{
 					PlayerPrefs.SetInt("Xingxing" + i / 3 + "_" + i % 3, 1);
 				}
-			}, ("Levels_NowGKStart", level));
+			}, [("Levels_NowGKStart", level), .. prefs]);
 			Program.Input("UI Root/UI/Logo/Panel/start");
 			Program.Input("UI Root/UI/MainInf/Btn/CG");
-			Program.Input("UI Root/UI/Levels/GK/QY/Bg1/" + level);
+			Program.Input("UI Root/UI/Levels/GK/QY/Bg" + ((level - 1) / 6 + 1) + "/" + ((level - 1) % 6 + 1));
+			Battle();
+		}
+
+		/// <summary> The chosen level's battle from the level select, with the story dialogue closed. </summary>
+		static void Battle()
+		{
 			Program.Input("UI Root/UI/Levels/GK/Start");
 			Program.Tap("UI Root/UI/WeaponUI/Challenge");
 			Program.Run(5f);
-			for (int i = 0; i < 2; i++)
+			while (Program.Find("UI Root/DialguaUI(Clone)") != null)
 			{
 				EngineHost.PressKey(KeyCode.Mouse0);
 				Program.Run(1f);
@@ -179,6 +185,27 @@ namespace Game.Tests
 			Assert.Null(UnityEngine.Object.FindObjectOfType<EventBomb>());
 			Assert.True(GameSystem.instance.CurrentCamera.CameraBase.GetComponent<vp_FPCamera2>().Player.CameraEarthQuake.Active);
 			Assert.Equal(0.4f, truck.GetComponentInChildren<ParticleSystem>().startSize);
+		}
+
+		// Level 5-5 brings the tank behind its riflemen: the player shoots them from the nearest, then the tank, which
+		// lights the "destroy the tank" goal in the pause menu, for that battle only.
+		[Fact]
+		public void TankDestroyedLightsItsGoalForThatBattleOnly()
+		{
+			StartLevel(29, ("isLimitStar", 1));
+			EnemyController[] line = [.. Enemies(1), .. Enemies(101)];
+			Array.Sort(line, (a, b) => a.transform.position.z.CompareTo(b.transform.position.z));
+			foreach (EnemyController e in line)
+			{
+				while (!e.properties.isDead)
+					Fire(e.GetComponentInChildren<Hit_Head>());
+			}
+			Assert.Contains("UI Root/OptionsUI/Grid/Xing3/Label: 击毁坦克数量  [00ff00]X1", Program.Input("UI Root/MainUI/TopLeft/Pause"));
+			Assert.NotNull(Program.Find("UI Root/OptionsUI/Grid/Xing3/Xing"));
+			Program.Input("UI Root/OptionsUI/BackToLogin");
+			Battle();
+			Program.Input("UI Root/MainUI/TopLeft/Pause");
+			Assert.Null(Program.Find("UI Root/OptionsUI/Grid/Xing3/Xing"));
 		}
 
 		// Boss 2 from the boss page (map3 wave 4) meets the destroyer once the HUD is up: its bar and 4:00; its tree's
