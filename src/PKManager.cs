@@ -141,16 +141,14 @@ public class PKManager : MonoBehaviour
             // nothing.
             if (SaveLoad.CarePackage1 == 0 || SaveLoad.CarePackage2 == 0)
             {
-                // BoxDrop is saved before the wrap check, so a stored value of Length+1 is
-                // possible; the wrap below only corrects the in-memory value.
                 SaveLoad.BoxDrop += 1;
-                SaveLoad._instance.SaveBoxDrop();
                 // Wrap keeps BoxDrop in 1..Length. For example, with 24 entries, 25 becomes 1 and
                 // entry index 0 is used.
                 if (SaveLoad.BoxDrop > CarePackageDrop.Length)
                 {
                     SaveLoad.BoxDrop = 1;
                 }
+                SaveLoad._instance.SaveBoxDrop();
                 if (SaveLoad.CarePackage1 == 0)
                 {
                     SaveLoad.CarePackage1 = CarePackageDrop[SaveLoad.BoxDrop - 1];

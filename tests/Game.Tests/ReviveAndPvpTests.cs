@@ -72,7 +72,8 @@ namespace Game.Tests
 		public void PvpMatchCountsKillsRevivesTheDeadAndEndsInTheResultsTable()
 		{
 			// Back in the menu after a level (FromUI): the lobby's matching gives the player row 0. 90 points: tier E.
-			StartSaved(true, ("Levels_NowGKStart", 13), ("CompetitivePoints", 90), ("Grenades", 30));
+			// The crate order's last entry came last time: this win's crate is the first entry, and the order starts again.
+			StartSaved(true, ("Levels_NowGKStart", 13), ("CompetitivePoints", 90), ("Grenades", 30), ("BoxDrop", 24));
 			Program.Input("UI Root/UI/MainInf/Btn/PK");
 			Program.Input("UI Root/UI/PKUI/right/btnGO");
 			Program.Input("UI Root/UI/WeaponUI/Challenge");
@@ -144,7 +145,7 @@ namespace Game.Tests
 			Assert.Contains("UI Root/UI/PKUI/right/jifen: 积分:120", lobby);
 			Assert.Contains("UI Root/UI/PKUI/right/name1: D级战场", lobby);
 			Assert.Contains("UI Root/UI/PKUI/box1/box/notopen/time: 15分钟后开启", lobby);
-			Assert.Equal((1, 1, 120), (PlayerPrefs.GetInt("PvPNumber"), SaveLoad.PKLevel, PlayerPrefs.GetInt("CompetitivePoints")));
+			Assert.Equal((1, 1, 120, 1), (PlayerPrefs.GetInt("PvPNumber"), SaveLoad.PKLevel, PlayerPrefs.GetInt("CompetitivePoints"), PlayerPrefs.GetInt("BoxDrop")));
 			Assert.Contains("UI Root/UI/RoleInfoUI/Info/BG/Info/PVPSuccess: 1", Program.Input("UI Root/UI/TopBar/TX"));
 		}
 
