@@ -46,15 +46,10 @@ public class TaskManger : MonoBehaviour {
 		}
 		//排序
 		TaskOrder();
-		// Clears the first five reward counters and sets the first four type labels each time the
-		// panel opens.
+		// Clears the first five reward counters each time the panel opens.
 		for(int i = 0;i<5;i++){
 			GetTS.num[i] = 0;
 		}
-		GetTS.type[0] = "金币";
-		GetTS.type[1] = "强化芯片";
-		GetTS.type[2] = "钻石";
-		GetTS.type[3] = "扫荡券";
 	}
 	void Start () {
 	
@@ -202,7 +197,12 @@ public class TaskManger : MonoBehaviour {
 			TopBar._instance.OnConv(this.gameObject,levels);
 		}
 	}
+	// Sets the first four type labels for each claim: the reward popup clears them when it closes.
 	public void TSshow(){
+		GetTS.type[0] = "金币";
+		GetTS.type[1] = "强化芯片";
+		GetTS.type[2] = "钻石";
+		GetTS.type[3] = "扫荡券";
 		TS.SetActive(true);
 	}
 }

@@ -185,10 +185,12 @@ namespace Game.Tests
 			Assert.Contains(task + "Trsl1: " + kills + "/20", Program.Screen());
 			Program.Input(task + "getW");
 			Assert.Equal(5000, SaveLoad.gold);
-			// A battle's kills and head shots count towards the first task.
+			// A battle's kills and head shots count towards the first task; with a grenade bought (the round's were
+			// thrown), the fourth is met too, and both are claimed in one visit.
 			Program.Input("UI Root/UI/TopBar/Return");
 			SaveLoad.JSSL = 20;
 			SaveLoad.BTSL = 10;
+			SaveLoad.GMSL = 1;
 			Program.Input("UI Root/UI/MainInf/Btn/Task");
 			int chip = SaveLoad.chip;
 			string screen = Program.Input(task + "getW");
@@ -197,6 +199,10 @@ namespace Game.Tests
 			Assert.Equal(6000, SaveLoad.gold);
 			Assert.Equal(chip + 5, SaveLoad.chip);
 			Assert.Equal(1, PlayerPrefs.GetInt("dayTask0"));
+			while (Program.Find(Sure) != null)
+				Program.Input(Sure);
+			Assert.Contains("UI Root/UI/TS/bg/name: 【金币】 X500", Program.Input("UI Root/UI/TaskUI/Scroll View/RWK(Clone)#4/getW"));
+			Assert.Equal(6500, SaveLoad.gold);
 		}
 	}
 }
