@@ -51,12 +51,12 @@ public class TimeManager : MonoBehaviour {
 	private void Awake()
 	{
 
-		// Reading createTime writes the first-play records when none is stored, so the first
-		// launch sets up all date keys.
-		_CreateTime = createTime;
 		// NowTime adds the seconds since startup back, giving Unix seconds without re-reading the
 		// clock: now 1000100 at 100 s in gives 1000000, and 30 s later NowTime is 1000130.
 		_StartTime = long.Parse( now ) - (long)Time.realtimeSinceStartup;
+		// Reading createTime writes the first-play records when none is stored, so the first
+		// launch sets up all date keys.
+		_CreateTime = createTime;
 
 		// Starts the 5-second self-rescheduling save; false adds the whole time since startup to
 		// today's play time instead of 5 s.

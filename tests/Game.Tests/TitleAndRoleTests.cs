@@ -23,6 +23,9 @@ namespace Game.Tests
 		public void TitleAboutPerCarrierBackTwiceQuitsStartOpensRoleCreation()
 		{
 			Play.Start();
+			// The first launch dates the save in Unix seconds.
+			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			Assert.InRange(long.Parse(PlayerPrefs.GetString("createTime")), now - 60, now + 60);
 			Assert.Null(Program.Find("UI Root/UI/Logo/Panel/about"));
 			// A device of carrier 1: it sends the id at launch, before the title shows.
 			Environment.SetEnvironmentVariable("SHOOTER_CARRIER", "1");
