@@ -24,18 +24,18 @@ public class Car_Effect_Control : MonoBehaviour
 	/// 播放粒子系统.
 	/// </summary>
 	public void PlayThePS(){
-		// P_01 must carry a ParticleSystem, because GetComponent returns null otherwise and Play
-		// throws.
+		// Each of P_01 to P_04 must carry a ParticleSystem, because GetComponent returns null
+		// otherwise and Play throws.
 		P_01.GetComponent<ParticleSystem> ().Play ();
-		P_01.GetComponent<ParticleSystem> ().Play ();
-		P_01.GetComponent<ParticleSystem> ().Play ();
-		P_01.GetComponent<ParticleSystem> ().Play ();
+		P_02.GetComponent<ParticleSystem> ().Play ();
+		P_03.GetComponent<ParticleSystem> ().Play ();
+		P_04.GetComponent<ParticleSystem> ().Play ();
 	}
 	public void StopThePS(){
 		// Default Stop only ends emission, so particles already alive finish their lifetime.
 		P_01.GetComponent<ParticleSystem> ().Stop ();
-		P_01.GetComponent<ParticleSystem> ().Stop ();
-		P_01.GetComponent<ParticleSystem> ().Stop ();
-		P_01.GetComponent<ParticleSystem> ().Stop ();
+		P_02.GetComponent<ParticleSystem> ().Stop ();
+		P_03.GetComponent<ParticleSystem> ().Stop ();
+		P_04.GetComponent<ParticleSystem> ().Stop ();
 	}
 }
