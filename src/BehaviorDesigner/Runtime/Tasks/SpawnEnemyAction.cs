@@ -62,11 +62,12 @@ namespace BehaviorDesigner.Runtime.Tasks
             if (curEnemyIndex < _enemyPrefabList.Count)
             {
                 GameObject _curEnemy = _enemyPrefabList[curEnemyIndex];
-                // A null list entry uses up one start point and reports success. curEnemyIndex is
-                // not advanced, so the same null entry is met again on the next tick.
+                // A null list entry uses up one start point and reports success, and the next tick
+                // moves on to the following entry.
                 if (_curEnemy == null)
                 {
                     curPointOnStart++;
+                    curEnemyIndex++;
                     return true;
                 }
                 bool _canSpawn = CreateEnemy(_curEnemy);
